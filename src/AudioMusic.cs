@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class AudioMusic : MonoBehaviour
+{
+	void Start()
+	{
+
+	}
+
+	void Update()
+	{
+
+	}
+}
