@@ -66,7 +66,7 @@ public class CreateLevelScript : MonoBehaviour
 
     void Start()
     {
-        LevelPathDir = ".\\LevelsGame2\\";
+        LevelPathDir = "./LevelsGame2/";
         LevelFullPath = string.Empty;
         // Sized for the largest grid so that resizing only creates or destroys cells and never
         // reallocates the array.

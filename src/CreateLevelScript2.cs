@@ -44,7 +44,7 @@ public class CreateLevelScript2 : MonoBehaviour
     bool isOpenMenu;
     void Start()
     {
-        LevelPathDir = ".\\LevelsGame1\\";
+        LevelPathDir = "./LevelsGame1/";
         LevelFullPath = string.Empty;
 
         this.Planes = new TemplatePlane[10, 10];

@@ -386,20 +386,20 @@ public class GameGUIScript : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        LanguagesPath = ".\\Languages\\";
-        PlayerNamePath = ".\\Players\\PlayerName.txt";
+        LanguagesPath = "./Languages/";
+        PlayerNamePath = "./Players/PlayerName.txt";
 
-        LevelPathDir = ".\\LevelsGame1\\";
+        LevelPathDir = "./LevelsGame1/";
 
         // The whole file text is the player name, including any trailing newline, and every
         // per-player path is built from it.
         PlayerName = File.ReadAllText(PlayerNamePath);
 
-        PlayerDirectory = ".\\Players\\" + PlayerName;
-        SkorePath = ".\\Players\\" + PlayerName + "\\Skore.txt";
-        SettingsPath = ".\\Players\\" + PlayerName + "\\Settings.txt";
-        GameSpeedSettingsPath = ".\\Players\\" + PlayerName + "\\GameSpeed.txt";
-        CommandsPath = ".\\Players\\" + PlayerName + "\\Commands.txt";
+        PlayerDirectory = "./Players/" + PlayerName;
+        SkorePath = "./Players/" + PlayerName + "/Skore.txt";
+        SettingsPath = "./Players/" + PlayerName + "/Settings.txt";
+        GameSpeedSettingsPath = "./Players/" + PlayerName + "/GameSpeed.txt";
+        CommandsPath = "./Players/" + PlayerName + "/Commands.txt";
 
         imageTime.SetActive(false);
 
@@ -1800,7 +1800,7 @@ public class GameGUIScript : MonoBehaviour
     }
     private void LoadCommands()
     {
-        if (File.Exists(".\\Commands.txt"))
+        if (File.Exists("./Commands.txt"))
         {
             WroteCommands = new List<string>(System.IO.File.ReadAllLines(CommandsPath));
             foreach (String l in WroteCommands)

@@ -424,18 +424,18 @@ public class GameGUIScript_2 : MonoBehaviour
 
     void Start()
     {
-        LanguagesPath = ".\\Languages\\";
+        LanguagesPath = "./Languages/";
 
-        PlayerNamePath = ".\\Players\\PlayerName.txt";
-        LevelPathDir = ".\\LevelsGame2\\";
+        PlayerNamePath = "./Players/PlayerName.txt";
+        LevelPathDir = "./LevelsGame2/";
 
         PlayerName = File.ReadAllText(PlayerNamePath);
-        PlayerDirectory = ".\\Players\\" + PlayerName;
+        PlayerDirectory = "./Players/" + PlayerName;
 
-        SkorePath = ".\\Players\\" + PlayerName + "\\Skore.txt";
-        SettingsPath = ".\\Players\\" + PlayerName + "\\Settings.txt";
-        GameSpeedSettingsPath = ".\\Players\\" + PlayerName + "\\GameSpeed.txt";
-        CommandsPath = ".\\Players\\" + PlayerName + "\\Commands.txt";
+        SkorePath = "./Players/" + PlayerName + "/Skore.txt";
+        SettingsPath = "./Players/" + PlayerName + "/Settings.txt";
+        GameSpeedSettingsPath = "./Players/" + PlayerName + "/GameSpeed.txt";
+        CommandsPath = "./Players/" + PlayerName + "/Commands.txt";
 
         imageTime.SetActive(false);
 

@@ -215,17 +215,17 @@ public class GameGUIScript_3 : MonoBehaviour
 
     private void Start()
     {
-        LanguagesPath = @".\Languages\";
-        PlayerNamePath = @".\Players\PlayerName.txt";
-        LevelPathDir = @".\LevelsGame3\";
-        LevelGame1Path = @".\LevelsGame1\";
-        LevelGame2Path = @".\LevelsGame2\";
+        LanguagesPath = @"./Languages/";
+        PlayerNamePath = @"./Players/PlayerName.txt";
+        LevelPathDir = @"./LevelsGame3/";
+        LevelGame1Path = @"./LevelsGame1/";
+        LevelGame2Path = @"./LevelsGame2/";
         PlayerName = File.ReadAllText(PlayerNamePath);
-        PlayerDirectory = @".\Players\" + PlayerName;
-        SkorePath = @".\Players\" + PlayerName + @"\Skore.txt";
-        SettingsPath = @".\Players\" + PlayerName + @"\Settings.txt";
-        GameSpeedSettingsPath = @".\Players\" + PlayerName + @"\GameSpeed.txt";
-        CommandsPath = @".\Players\" + PlayerName + @"\Commands.txt";
+        PlayerDirectory = @"./Players/" + PlayerName;
+        SkorePath = @"./Players/" + PlayerName + @"/Skore.txt";
+        SettingsPath = @"./Players/" + PlayerName + @"/Settings.txt";
+        GameSpeedSettingsPath = @"./Players/" + PlayerName + @"/GameSpeed.txt";
+        CommandsPath = @"./Players/" + PlayerName + @"/Commands.txt";
         SetDefaultPersonsPosition();
         // Grid start is the top-left cell: x runs right from it and z runs down. With SizeGrid 25
         // and width 2 this gives 20 - 24 = -4 and 40 + 24 = 64. It uses the default SizeGrid;

@@ -62,8 +62,8 @@ public class PlayerMenu_GUI : MonoBehaviour
 	void Start()
 	{
 		// Paths are relative to the working directory and use backslash separators.
-		PlayersDirectory = "." + @"\Players";
-		PlayerNamePath = "." + @"\Players\PlayerName.txt";
+		PlayersDirectory = "." + @"/Players";
+		PlayerNamePath = "." + @"/Players/PlayerName.txt";
 		if (!Directory.Exists(PlayersDirectory))
 		{
 			Directory.CreateDirectory(PlayersDirectory);
@@ -136,7 +136,7 @@ public class PlayerMenu_GUI : MonoBehaviour
 	{
 		// Overwrites any existing Settings.txt with defaults. Only PersonID carries the chosen
 		// character.
-		SettingsPath = "." + @"\Players\" + PlayerName + @"\Settings.txt";
+		SettingsPath = "." + @"/Players/" + PlayerName + @"/Settings.txt";
 		SettingsLines.Clear();
 		SettingsLines.Add("Camera3D=True");
 		SettingsLines.Add("LevelIndex=0");
@@ -266,10 +266,10 @@ public class PlayerMenu_GUI : MonoBehaviour
 			PlayerID = PlayersNames.Count - 1;
 		}
 		PlayerName = PlayersNames[PlayerID];
-		PlayerDirectory = "." + @"\Players\" + PlayerName;
-		SkorePath = "." + @"\Players\" + PlayerName + @"\Skore.txt";
-		SettingsPath = "." + @"\Players\" + PlayerName + @"\Settings.txt";
-		GameSpeedPath = "." + @"\Players\" + PlayerName + @"\GameSpeed.txt";
+		PlayerDirectory = "." + @"/Players/" + PlayerName;
+		SkorePath = "." + @"/Players/" + PlayerName + @"/Skore.txt";
+		SettingsPath = "." + @"/Players/" + PlayerName + @"/Settings.txt";
+		GameSpeedPath = "." + @"/Players/" + PlayerName + @"/GameSpeed.txt";
 		// Must run before Instantiate, because it sets the PersonID that picks the preview model
 		// from Winners.
 		LoadSettings();
@@ -301,10 +301,10 @@ public class PlayerMenu_GUI : MonoBehaviour
 			PlayerID = 0;
 		}
 		PlayerName = PlayersNames[PlayerID];
-		PlayerDirectory = "." + @"\Players\" + PlayerName;
-		SkorePath = "." + @"\Players\" + PlayerName + @"\Skore.txt";
-		SettingsPath = "." + @"\Players\" + PlayerName + @"\Settings.txt";
-		GameSpeedPath = "." + @"\Players\" + PlayerName + @"\GameSpeed.txt";
+		PlayerDirectory = "." + @"/Players/" + PlayerName;
+		SkorePath = "." + @"/Players/" + PlayerName + @"/Skore.txt";
+		SettingsPath = "." + @"/Players/" + PlayerName + @"/Settings.txt";
+		GameSpeedPath = "." + @"/Players/" + PlayerName + @"/GameSpeed.txt";
 		LoadSettings();
 		if (SelectPlayerChar != null)
 		{
@@ -332,7 +332,7 @@ public class PlayerMenu_GUI : MonoBehaviour
 		if (PlayerNameText.text != string.Empty)
 		{
 			PlayerName = PlayerNameText.text;
-			PlayerDirectory = "." + @"\Players\" + PlayerName;
+			PlayerDirectory = "." + @"/Players/" + PlayerName;
 			// An existing folder means the name is taken. A new player always starts at character
 			// 0.
 			if (!Directory.Exists(PlayerDirectory))

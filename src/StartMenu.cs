@@ -94,21 +94,21 @@ public class StartMenu : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        LanguagesPath = ".\\Languages\\";
-        PlayerNamePath = ".\\Players\\PlayerName.txt";
+        LanguagesPath = "./Languages/";
+        PlayerNamePath = "./Players/PlayerName.txt";
 
 
-        LevelGame1Path = ".\\LevelsGame1\\";
-        LevelGame2Path = ".\\LevelsGame2\\";
-        LevelGame3Path = ".\\LevelsGame3\\";
+        LevelGame1Path = "./LevelsGame1/";
+        LevelGame2Path = "./LevelsGame2/";
+        LevelGame3Path = "./LevelsGame3/";
 
         // Every per-player path below is built from this name, so it must be read before anything
         // else. ReadAllText throws if PlayerName.txt is missing.
         PlayerName = File.ReadAllText(PlayerNamePath);
-        PlayerDirectory = ".\\Players\\" + PlayerName;
-        SkorePath = ".\\Players\\" + PlayerName + "\\Skore.txt";
-        SettingsPath = ".\\Players\\" + PlayerName + "\\Settings.txt";
-        GameSpeedPath = ".\\Players\\" + PlayerName + "\\GameSpeed.txt";
+        PlayerDirectory = "./Players/" + PlayerName;
+        SkorePath = "./Players/" + PlayerName + "/Skore.txt";
+        SettingsPath = "./Players/" + PlayerName + "/Settings.txt";
+        GameSpeedPath = "./Players/" + PlayerName + "/GameSpeed.txt";
 
         SetDefaultCanvases();
 
@@ -1165,7 +1165,7 @@ public class StartMenu : MonoBehaviour
 
     }
     /// <summary>
-    /// Game 3 has one default level. It uses PersonY where the other games use PersonZ.
+    /// Game 3 has one default level.
     /// </summary>
     private void CreateDefaultLevel3()
     {
@@ -1176,7 +1176,7 @@ public class StartMenu : MonoBehaviour
         defaultLines.Clear();
         defaultLines.Add("SizeGrid=" + 25);   //velkost
         defaultLines.Add("PersonX=" + 2);       //riadok robota
-        defaultLines.Add("PersonY=" + 4);       // stlpec robota
+        defaultLines.Add("PersonZ=" + 4);       // stlpec robota
         defaultLines.Add("Side=" + 1);       //smer robota : Sever=1, Východ=2, Juh=3, Západ=4
 
         defaultLines.Add("Attempts=" + -1);    //pocet krokov
@@ -1251,12 +1251,12 @@ public class StartMenu : MonoBehaviour
         }
 
 
-        if (!File.Exists(LevelGame1Path + "Level1.txt"))
+        if (!File.Exists(LevelGame1Path + "Level01.txt"))
         {
             CreateDefaultLevel1();
         }
 
-        if (!File.Exists(LevelGame2Path + "Level1.txt"))
+        if (!File.Exists(LevelGame2Path + "Level01.txt"))
         {
             CreateDefaultLevel2();
         }

@@ -63,7 +63,7 @@ public class guiScripts : MonoBehaviour
     public Text textUnderApple;
 
     private int LevelIndex;
-    private static String SettingsPath = ".\\Settings.txt";
+    private static String SettingsPath = "./Settings.txt";
     public InputField InputFieldText;
     public GameObject Character;
 
@@ -74,7 +74,7 @@ public class guiScripts : MonoBehaviour
     public int N = 4; //Default size
     public float scale = 0.2f;
 
-    private string LevelPath = @".\Levels\Default.txt";
+    private string LevelPath = @"./Levels/Default.txt";
     public bool Camera_3D;
     public Texture myTexture;
     public Sprite DiceTexture0;
@@ -1559,33 +1559,33 @@ public class guiScripts : MonoBehaviour
         // reloads.
         if (!under_Togglee.isOn)
         {
-            if (LevelPath.Contains(@".\Levels\"))
+            if (LevelPath.Contains(@"./Levels/"))
             {
                 LevelIndex = 1;
                 LevelPath = string.Empty;
                 LevelPaths.Clear();
-                LevelPaths.AddRange(Directory.GetFiles(@".\LevelsUnder\", "*.txt"));
+                LevelPaths.AddRange(Directory.GetFiles(@"./LevelsUnder/", "*.txt"));
                 if (LevelPaths.Count > 0)
                     LevelPath = LevelPaths[0];
                 SaveSettingsToList();
                 SceneManager.LoadScene("Scene_Game");
             }
-            LevelPath = LevelPath.Replace(@".\Levels\", @".\LevelsUnder\");
+            LevelPath = LevelPath.Replace(@"./Levels/", @"./LevelsUnder/");
         }
         else
         {
-            if (LevelPath.Contains(@".\LevelsUnder\"))
+            if (LevelPath.Contains(@"./LevelsUnder/"))
             {
                 LevelIndex = 1;
                 LevelPath = string.Empty;
                 LevelPaths.Clear();
-                LevelPaths.AddRange(Directory.GetFiles(@".\Levels\", "*.txt"));
+                LevelPaths.AddRange(Directory.GetFiles(@"./Levels/", "*.txt"));
                 if (LevelPaths.Count > 0)
                     LevelPath = LevelPaths[0];
                 SaveSettingsToList();
                 SceneManager.LoadScene("Scene_Game");
             }
-            LevelPath = LevelPath.Replace(@".\LevelsUnder\", @".\Levels\");
+            LevelPath = LevelPath.Replace(@"./LevelsUnder/", @"./Levels/");
         }
     }
 
@@ -1596,7 +1596,7 @@ public class guiScripts : MonoBehaviour
     /// </summary>
     private void SetProgrammingLanguage()
     {
-        string path = @".\Languages\" + ProgrammingLanguage + ".txt";
+        string path = @"./Languages/" + ProgrammingLanguage + ".txt";
         textNamePL.text = ProgrammingLanguage;
         if (File.Exists(path))
         {
@@ -1662,7 +1662,7 @@ public class guiScripts : MonoBehaviour
         SettingsLines.Add("LevelIndex=" + LevelIndex);
         SettingsLines.Add("Helper=" + helper_Togglee.isOn.ToString());
         File.WriteAllLines(SettingsPath, SettingsLines.ToArray());
-        File.WriteAllLines(@".\Commands.txt", WroteCommands.ToArray());
+        File.WriteAllLines(@"./Commands.txt", WroteCommands.ToArray());
         if (ProgrammingType != ProgrammingType_Toggle.isOn)
         {
             SceneManager.LoadScene("Scene_Game");
@@ -1744,13 +1744,13 @@ public class guiScripts : MonoBehaviour
     /// </summary>
     private void LoadLanguages()
     {
-        var files = Directory.GetFiles(@".\Languages\", "*.txt");
+        var files = Directory.GetFiles(@"./Languages/", "*.txt");
         dropdownLanguages.options.Clear();
         int item = 0;
         int x = 0;
         foreach (var file in files)
         {
-            string pom = file.Replace(@".\Languages\", string.Empty).Replace(@".txt", string.Empty);
+            string pom = file.Replace(@"./Languages/", string.Empty).Replace(@".txt", string.Empty);
             dropdownLanguages.options.Add(new Dropdown.OptionData { text = pom });
             if (ProgrammingLanguage == pom)
             {
@@ -1776,11 +1776,11 @@ public class guiScripts : MonoBehaviour
             LevelIndex = LevelPaths.Count - 1;
         if (!under_Togglee.isOn)
         {
-            LevelPaths.AddRange(Directory.GetFiles(@".\LevelsUnder\", "*.txt"));
+            LevelPaths.AddRange(Directory.GetFiles(@"./LevelsUnder/", "*.txt"));
         }
         else
         {
-            LevelPaths.AddRange(Directory.GetFiles(@".\Levels\", "*.txt"));
+            LevelPaths.AddRange(Directory.GetFiles(@"./Levels/", "*.txt"));
         }
         LevelPath = LevelPaths[LevelIndex];
 
@@ -1790,7 +1790,7 @@ public class guiScripts : MonoBehaviour
             {
                 LevelPath = string.Empty;
                 LevelPaths.Clear();
-                LevelPaths.AddRange(Directory.GetFiles(@".\Levels\", "*.txt"));
+                LevelPaths.AddRange(Directory.GetFiles(@"./Levels/", "*.txt"));
                 if (LevelPaths.Count > 0)
                     LevelPath = LevelPaths[0];
             }
@@ -1798,7 +1798,7 @@ public class guiScripts : MonoBehaviour
             {
                 LevelPath = string.Empty;
                 LevelPaths.Clear();
-                LevelPaths.AddRange(Directory.GetFiles(@".\LevelsUnder\", "*.txt"));
+                LevelPaths.AddRange(Directory.GetFiles(@"./LevelsUnder/", "*.txt"));
                 if (LevelPaths.Count > 0)
                     LevelPath = LevelPaths[0];
             }
@@ -1835,11 +1835,11 @@ public class guiScripts : MonoBehaviour
             LevelIndex = 0;
         if (!under_Togglee.isOn)
         {
-            LevelPaths.AddRange(Directory.GetFiles(@".\LevelsUnder\", "*.txt"));
+            LevelPaths.AddRange(Directory.GetFiles(@"./LevelsUnder/", "*.txt"));
         }
         else
         {
-            LevelPaths.AddRange(Directory.GetFiles(@".\Levels\", "*.txt"));
+            LevelPaths.AddRange(Directory.GetFiles(@"./Levels/", "*.txt"));
         }
         LevelPath = LevelPaths[LevelIndex];
 
@@ -1847,7 +1847,7 @@ public class guiScripts : MonoBehaviour
         {
             LevelPath = string.Empty;
             LevelPaths.Clear();
-            LevelPaths.AddRange(Directory.GetFiles(@".\Levels\", "*.txt"));
+            LevelPaths.AddRange(Directory.GetFiles(@"./Levels/", "*.txt"));
             if (LevelPaths.Count > 0)
                 LevelPath = LevelPaths[0];
 
@@ -1855,7 +1855,7 @@ public class guiScripts : MonoBehaviour
             {
                 LevelPath = string.Empty;
                 LevelPaths.Clear();
-                LevelPaths.AddRange(Directory.GetFiles(@".\LevelsUnder\", "*.txt"));
+                LevelPaths.AddRange(Directory.GetFiles(@"./LevelsUnder/", "*.txt"));
                 if (LevelPaths.Count > 0)
                     LevelPath = LevelPaths[0];
             }
@@ -1867,9 +1867,9 @@ public class guiScripts : MonoBehaviour
 
     private void LoadCommands()
     {
-        if (File.Exists(@".\Commands.txt"))
+        if (File.Exists(@"./Commands.txt"))
         {
-            WroteCommands = new List<string>(File.ReadAllLines(@".\Commands.txt"));
+            WroteCommands = new List<string>(File.ReadAllLines(@"./Commands.txt"));
 
             foreach (var command in WroteCommands)
             {
@@ -1894,11 +1894,11 @@ public class guiScripts : MonoBehaviour
         LevelPaths.Clear();
         if (!under_Togglee.isOn)
         {
-            LevelPaths.AddRange(Directory.GetFiles(@".\LevelsUnder\", "*.txt"));
+            LevelPaths.AddRange(Directory.GetFiles(@"./LevelsUnder/", "*.txt"));
         }
         else
         {
-            LevelPaths.AddRange(Directory.GetFiles(@".\Levels\", "*.txt"));
+            LevelPaths.AddRange(Directory.GetFiles(@"./Levels/", "*.txt"));
         }
 
         if (File.Exists(LevelPath))

@@ -50,9 +50,9 @@ public class menuScript : MonoBehaviour {
     List<string> LevelPaths;
     List<string> SettingsPL;
 
-    static string SettingsPath = @".\Settings.txt";
+    static string SettingsPath = @"./Settings.txt";
     string ProgrammingLanguage;
-    string LevelPath = @".\Levels\Level1.txt";
+    string LevelPath = @"./Levels/Level1.txt";
     #endregion
 
     #region Dependencies
@@ -95,7 +95,7 @@ public class menuScript : MonoBehaviour {
     /// </summary>
     void CreateDefaultLanguage()
     {
-        if (!File.Exists(@".\Languages\Slovak.txt")) {
+        if (!File.Exists(@"./Languages/Slovak.txt")) {
             List<string> SettingsList = new List<string>();
             SettingsList.Add("GO=dopredu");
             SettingsList.Add("Left=vlavo");
@@ -104,7 +104,7 @@ public class menuScript : MonoBehaviour {
             SettingsList.Add("RightSide=vpravobok");
             SettingsList.Add("Repeat=opakuj#[#]");
             SettingsList.Add("GetApple=zobrat");
-            File.WriteAllLines(@".\Languages\Slovak.txt", SettingsList.ToArray());
+            File.WriteAllLines(@"./Languages/Slovak.txt", SettingsList.ToArray());
         }
     }
 
@@ -125,11 +125,11 @@ public class menuScript : MonoBehaviour {
         LevelLines.Add("PersonY=1");
         LevelLines.Add("SetApple=1#1#2");
         LevelLines.Add("Attempts=-1");
-        if (!File.Exists(@".\Levels\Default.txt")) {
-            WriteToFile(LevelLines, @".\Levels\Default.txt");
+        if (!File.Exists(@"./Levels/Default.txt")) {
+            WriteToFile(LevelLines, @"./Levels/Default.txt");
         }
-        if (!File.Exists(@".\Levels\Level01.txt")) {
-            WriteToFile(LevelLines, @".\Levels\Level01.txt");
+        if (!File.Exists(@"./Levels/Level01.txt")) {
+            WriteToFile(LevelLines, @"./Levels/Level01.txt");
         }
 
         LevelLines.Clear();
@@ -138,11 +138,11 @@ public class menuScript : MonoBehaviour {
         LevelLines.Add("PersonY=1");
         LevelLines.Add("SetApple=1#1#1");
         LevelLines.Add("Attempts=-1");
-        if (!File.Exists(@".\LevelsUnder\Default.txt")) {
-            WriteToFile(LevelLines, @".\LevelsUnder\Default.txt");
+        if (!File.Exists(@"./LevelsUnder/Default.txt")) {
+            WriteToFile(LevelLines, @"./LevelsUnder/Default.txt");
         }
-        if (!File.Exists(@".\LevelsUnder\Level01.txt")) {
-            WriteToFile(LevelLines, @".\LevelsUnder\Level01.txt");
+        if (!File.Exists(@"./LevelsUnder/Level01.txt")) {
+            WriteToFile(LevelLines, @"./LevelsUnder/Level01.txt");
         }
     }
 
@@ -152,11 +152,11 @@ public class menuScript : MonoBehaviour {
     /// </summary>
     void CreateDefaultSettings()
     {
-        if (!File.Exists(@".\Settings.txt")) {
+        if (!File.Exists(@"./Settings.txt")) {
             SettingsLines.Clear();
             SettingsLines.Add("Camera 3D=True");
             SettingsLines.Add("Programming Type=False");
-            SettingsLines.Add("Level=.\\LevelsUnder\\Level01.txt");
+            SettingsLines.Add("Level=./LevelsUnder/Level01.txt");
             SettingsLines.Add("LevelIndex=1");
             SettingsLines.Add("Under=True");
             SettingsLines.Add("ProgrammingLanguage=Slovak");
@@ -171,9 +171,9 @@ public class menuScript : MonoBehaviour {
     /// </summary>
     void CheckAll()
     {
-        CreateDirectory(@".\Levels");
-        CreateDirectory(@".\LevelsUnder");
-        CreateDirectory(@".\Languages");
+        CreateDirectory(@"./Levels");
+        CreateDirectory(@"./LevelsUnder");
+        CreateDirectory(@"./Languages");
         CreateDefaultLanguage();
     }
 
@@ -196,7 +196,7 @@ public class menuScript : MonoBehaviour {
     void LoadPL()
     {
 
-        string path = @".\Languages\" + ProgrammingLanguage + ".txt";
+        string path = @"./Languages/" + ProgrammingLanguage + ".txt";
         
         IFName.text = ProgrammingLanguage;
         if (File.Exists(path)) {
@@ -283,7 +283,7 @@ public class menuScript : MonoBehaviour {
         {
             // The language name becomes the file name, so saving with an existing name overwrites
             // that file.
-            string name = @".\Languages\" + IFName.text + ".txt";
+            string name = @"./Languages/" + IFName.text + ".txt";
 
             ProgrammingLanguage = IFName.text;
 
@@ -322,7 +322,7 @@ public class menuScript : MonoBehaviour {
     /// </summary>
     void LoadLanguages()
     {
-        string[] files = Directory.GetFiles(@".\Languages\","*.txt");
+        string[] files = Directory.GetFiles(@"./Languages/","*.txt");
         dropdownLanguages.options.Clear();
 
         int Index = 0;
@@ -330,7 +330,7 @@ public class menuScript : MonoBehaviour {
         foreach (string s in files) {
             // Strips the folder prefix and extension. For example, ".\Languages\Slovak.txt"
             // becomes "Slovak".
-            string option = s.Replace(@".\Languages\", string.Empty).Replace(".txt", string.Empty);
+            string option = s.Replace(@"./Languages/", string.Empty).Replace(".txt", string.Empty);
             dropdownLanguages.options.Add(new Dropdown.OptionData() { text = option });
             if (ProgrammingLanguage == option) {
                 Index = Iter;
@@ -429,13 +429,13 @@ public class menuScript : MonoBehaviour {
     /// </summary>
     void LoadPLToDropDown()
     {
-        string[] files = Directory.GetFiles(@".\Languages\", "*.txt");
+        string[] files = Directory.GetFiles(@"./Languages/", "*.txt");
         dropdownLoadPL.options.Clear();
 
         int Index = 0;
         int Iter = 0;
         foreach (string s in files) {
-            string option = s.Replace(@".\Languages\", string.Empty).Replace(".txt", string.Empty);
+            string option = s.Replace(@"./Languages/", string.Empty).Replace(".txt", string.Empty);
             dropdownLoadPL.options.Add(new Dropdown.OptionData() { text = option });
             if (ProgrammingLanguage == option) {
                 Index = Iter;
@@ -484,14 +484,14 @@ public class menuScript : MonoBehaviour {
         startMenu.enabled = false;
         LevelPath = string.Empty;
         LevelPaths.Clear();
-        LevelPaths.AddRange(Directory.GetFiles(@".\Levels\", "*.txt"));
+        LevelPaths.AddRange(Directory.GetFiles(@"./Levels/", "*.txt"));
         if (LevelPaths.Count > 0) {
             LevelPath = LevelPaths[0];
         }
         if (!under_Togglee.isOn) {
             LevelPath = string.Empty;
             LevelPaths.Clear();
-            LevelPaths.AddRange(Directory.GetFiles(@".\LevelsUnder\", "*.txt"));
+            LevelPaths.AddRange(Directory.GetFiles(@"./LevelsUnder/", "*.txt"));
             if (LevelPaths.Count > 0) {
                 LevelPath = LevelPaths[0];
             }
@@ -500,8 +500,8 @@ public class menuScript : MonoBehaviour {
         // reads it there.
         SaveSettingsToList();
         // Removes any earlier Commands.txt so the next scene starts without it.
-        if (File.Exists(@".\Commands.txt")) {
-            File.Delete(@".\Commands.txt");
+        if (File.Exists(@"./Commands.txt")) {
+            File.Delete(@"./Commands.txt");
         }
         UnityEngine.SceneManagement.SceneManager.LoadScene("Scene_Game");
     }

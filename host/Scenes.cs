@@ -1,0 +1,73 @@
+// The scene table: each scene the scripts load, built as the missing scene files would build it.
+// Every public field that the scene fills gets an object named after the field, holding the
+// component its type names; missing art is a blank placeholder.
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityStandardAssets.Cameras;
+
+public static class Scenes
+{
+    public const int CharacterCount = 15;
+
+    public static void Build(string name)
+    {
+        Console.WriteLine("Scene: " + name);
+        new GameObject("SoundEffect") { tag = "SoundEffect" }.AddComponent<AudioSource>();
+        switch (name)
+        {
+            case "SelectPlayer":
+                Wire(Script<PlayerMenu_GUI>());
+                break;
+            case "StartMenu":
+                StartMenu menu = Script<StartMenu>();
+                menu.Winners = Characters("Winners");
+                menu.animator = menu.Winners.Select(w => w.AddComponent<Animator>()).ToArray();
+                Wire(menu);
+                menu.handCamera.AddComponent<HandHeldCam>();
+                menu.handCamera.AddComponent<TargetFieldOfView>();
+                break;
+        }
+    }
+
+    public static T Script<T>() where T : MonoBehaviour
+    {
+        return new GameObject(typeof(T).Name).AddComponent<T>();
+    }
+
+    public static GameObject[] Characters(string name)
+    {
+        return Enumerable.Range(0, CharacterCount).Select(i => new GameObject(name + i)).ToArray();
+    }
+
+    /// <summary>Fills each empty public (or serialized) field with a scene object named after it.</summary>
+    public static void Wire(object script)
+    {
+        foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+        {
+            if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+            if (f.GetValue(script) != null) continue;
+            Type type = f.FieldType;
+            if (type.IsArray && typeof(UnityEngine.Object).IsAssignableFrom(type.GetElementType()))
+            {
+                Array items = Array.CreateInstance(type.GetElementType(), CharacterCount);
+                for (int i = 0; i < CharacterCount; i++) items.SetValue(Make(type.GetElementType(), f.Name + i), i);
+                f.SetValue(script, items);
+            }
+            else if (typeof(UnityEngine.Object).IsAssignableFrom(type))
+            {
+                f.SetValue(script, Make(type, f.Name));
+            }
+        }
+    }
+
+    public static UnityEngine.Object Make(Type type, string name)
+    {
+        if (type == typeof(GameObject)) return new GameObject(name);
+        if (typeof(Component).IsAssignableFrom(type)) return new GameObject(name).AddComponent(type);
+        UnityEngine.Object asset = (UnityEngine.Object)Activator.CreateInstance(type);
+        asset.name = name;
+        return asset;
+    }
+}
