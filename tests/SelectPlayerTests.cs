@@ -12,7 +12,10 @@ public class SelectPlayerTests : Play
         Assert.Equal("True", Show("SelectCharMenu.enabled"));
         Run("click SelectCharNext\nclick SelectCharNext\nclick SelectCharPrevious");
         Assert.Equal("54", Show("SelectCharCamera.transform.position.x"));
+        AudioSource music = (AudioSource)Host.Resolve("Music");
+        Assert.True(music.isPlaying);
         Run("click AcceptCharIndex");
+        Assert.False(music.isPlaying);
         Assert.Equal("StartMenu", Scene);
         Assert.Equal("Ema", Read("Players/PlayerName.txt"));
         Assert.Contains("PersonID=1", File.ReadAllLines("Players/Ema/Settings.txt"));
