@@ -53,7 +53,7 @@ public static class Host
                 Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), target));
                 Frame();
                 break;
-            case "point": Physics.pointed = Engine.Objects.FirstOrDefault(g => g.name == target && g.activeInHierarchy); break;
+            case "point": Physics.pointed = Engine.Objects.FirstOrDefault(g => g.name == line.Substring(command.Length + 1) && g.activeInHierarchy); break;
             case "mouse":
                 int button = int.Parse(target);
                 Input.SetMouseButton(button, true, true, false);

@@ -28,6 +28,9 @@ public static class Scenes
                 menu.handCamera.AddComponent<HandHeldCam>();
                 menu.handCamera.AddComponent<TargetFieldOfView>();
                 break;
+            case "CreateGameLevel1": Scene_LevelEditors.BuildLevelEditor<CreateLevelScript2>(); break;
+            case "CreateGameLevel2": Scene_LevelEditors.BuildLevelEditor<CreateLevelScript>(); break;
+            case "Scene_CreateLevel": Scene_LevelEditors.BuildLevelEditor<CreateLevelScript>(); break;
         }
     }
 

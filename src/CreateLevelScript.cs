@@ -345,11 +345,10 @@ public class CreateLevelScript : MonoBehaviour
         if (TimeToggle.isOn) { templateFile.Add("Time=" + inputFieldNumber.text); templateFile.Add("Attempts=" + -1); }
         else { templateFile.Add("Time=" + -1); templateFile.Add("Attempts=" + inputFieldNumber.text); }
 
-        // All 100 slots are scanned, not just N x N. Any slot that still holds an object is
-        // written.
-        for (int x = 0; x < 10; x++)//Velkost celej oblasti 10x10
+        // Only the live N x N cells are written; cells removed by shrinking keep their old state.
+        for (int x = 0; x < N; x++)
         {
-            for (int z = 0; z < 10; z++)//Velkost celej oblasti 10x10
+            for (int z = 0; z < N; z++)
             {
                 if (Planes[x, z] != null)
                 {

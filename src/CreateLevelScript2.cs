@@ -348,11 +348,10 @@ public class CreateLevelScript2 : MonoBehaviour
         }
         
 
-        // The loop runs over the full 10x10 array. Null entries are slots never created, and they
-        // are skipped.
-        for (int x = 0; x < 10; x++)
+        // Only the live N x N cells are written; cells removed by shrinking keep their old state.
+        for (int x = 0; x < N; x++)
         {
-            for (int y = 0; y < 10; y++)
+            for (int y = 0; y < N; y++)
             {
                 if (Planes[x, y] != null)
                 {
