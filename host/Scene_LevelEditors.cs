@@ -16,9 +16,6 @@ public static class Scene_LevelEditors
         size.value = 3;
         Field<GameObject>(editor, "Plane_Template").AddComponent<MeshRenderer>().material.name = "Plane";
         Field<GameObject>(editor, "PlaneRoad_Template").AddComponent<MeshRenderer>().material.name = "Road";
-        Camera camera = Field<Camera>(editor, "MainCamera");
-        camera.tag = "MainCamera";
-        camera.transform.position = new Vector3(-2, 13, 2);
         // The time and attempts toggles are one toggle group: turning one on turns the other off.
         Toggle time = Field<Toggle>(editor, "TimeToggle"), attempts = Field<Toggle>(editor, "AttemptsToggle");
         time.isOn = true;
