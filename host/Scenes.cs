@@ -28,6 +28,7 @@ public static class Scenes
                 menu.handCamera.AddComponent<HandHeldCam>();
                 menu.handCamera.AddComponent<TargetFieldOfView>();
                 break;
+            case "Game3": Scene_Game3.BuildGame3(); break;
         }
     }
 

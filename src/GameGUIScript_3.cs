@@ -1375,11 +1375,8 @@ public class GameGUIScript_3 : MonoBehaviour
             Person_pos_end.x = (float)Math.Round(Person_pos_end.x, 0);
             Person_pos_end.z = (float)Math.Round(Person_pos_end.z, 0);
 
-            // Abs is taken before building the name key. With a negative x or z the key will not
-            // match the cube created at that spot, so grid start positions are expected to keep
-            // those coordinates non-negative.
-            float PersonScreenX = Mathf.Abs(Person_pos_end.x);
-            float PersonScreenZ = Mathf.Abs(Person_pos_end.z);
+            float PersonScreenX = Person_pos_end.x;
+            float PersonScreenZ = Person_pos_end.z;
             var cubes = GameObject.FindGameObjectsWithTag("Cube");
             int counter = 0;
             foreach (var item in cubes)
@@ -1458,8 +1455,8 @@ public class GameGUIScript_3 : MonoBehaviour
             Person_pos_end.x = (float)Math.Round(Person_pos_end.x, 0);
             Person_pos_end.z = (float)Math.Round(Person_pos_end.z, 0);
 
-            float PersonScreenX = Mathf.Abs(Person_pos_end.x);
-            float PersonScreenZ = Mathf.Abs(Person_pos_end.z);
+            float PersonScreenX = Person_pos_end.x;
+            float PersonScreenZ = Person_pos_end.z;
             var cubes = GameObject.FindGameObjectsWithTag("Cube");
             int counter = 0;
             foreach (var item in cubes)
