@@ -89,15 +89,6 @@ public class Game3Tests : Play
         Assert.Equal("(0.0, 0.1, 60.0)", Show(Robot));
     }
 
-    [Fact]
-    public void WalkingOffTheGridIsReported()
-    {
-        Enter();
-        Program("vlavo 180 dopredu 3");
-        Assert.EndsWith("--> Nemôžeš ísť mimo mapy.", Show("Report"));
-        Assert.Equal("(0.0, 0.2, 56.0)", Show(Robot));
-    }
-
     [Theory]
     [InlineData("1", "vlavobok", 1.5)]
     [InlineData("1", "polozit", 1.5)]
@@ -259,10 +250,11 @@ public class Game3Tests : Play
     [InlineData(3, 1, "(-4.0, 0.2, 64.0)")]
     [InlineData(2, 2, "(-4.0, 0.1, 60.0)")]
     [InlineData(2, 3, "(-4.0, 0.2, 64.0)")]
-    public void WalksStayInsideTheGrid(int side, int steps, string end)
+    public void WalkingOffTheGridIsRefusedAndReported(int side, int steps, string end)
     {
         Enter("SizeGrid=3\nPersonX=0\nPersonZ=0\nSide=" + side);
         Program("dopredu " + steps);
         Assert.Equal(end, Show(Robot));
+        Assert.Equal(end == "(-4.0, 0.2, 64.0)", Show("Report").EndsWith("--> Nemôžeš ísť mimo mapy."));
     }
 }
