@@ -31,6 +31,7 @@ public static class Scenes
             case "CreateGameLevel1": Scene_LevelEditors.BuildLevelEditor<CreateLevelScript2>(); break;
             case "CreateGameLevel2": Scene_LevelEditors.BuildLevelEditor<CreateLevelScript>(); break;
             case "Scene_CreateLevel": Scene_LevelEditors.BuildLevelEditor<CreateLevelScript>(); break;
+            case "Game3": Scene_Game3.BuildGame3(); break;
         }
     }
 
