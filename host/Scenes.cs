@@ -28,6 +28,8 @@ public static class Scenes
                 menu.handCamera.AddComponent<HandHeldCam>();
                 menu.handCamera.AddComponent<TargetFieldOfView>();
                 break;
+            case "Scene_Start": Scene_Older.BuildStart(); break;
+            case "Scene_Game": Scene_Older.BuildGame(); break;
         }
     }
 

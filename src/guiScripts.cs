@@ -1561,7 +1561,7 @@ public class guiScripts : MonoBehaviour
         {
             if (LevelPath.Contains(@"./Levels/"))
             {
-                LevelIndex = 1;
+                LevelIndex = 0;
                 LevelPath = string.Empty;
                 LevelPaths.Clear();
                 LevelPaths.AddRange(Directory.GetFiles(@"./LevelsUnder/", "*.txt"));
@@ -1576,7 +1576,7 @@ public class guiScripts : MonoBehaviour
         {
             if (LevelPath.Contains(@"./LevelsUnder/"))
             {
-                LevelIndex = 1;
+                LevelIndex = 0;
                 LevelPath = string.Empty;
                 LevelPaths.Clear();
                 LevelPaths.AddRange(Directory.GetFiles(@"./Levels/", "*.txt"));

@@ -74,10 +74,12 @@ public class menuScript : MonoBehaviour {
         createPLPasswordMenu.enabled = false;
         CheckAll();
         ButtonsON();
-        // Allocated here, before LoadSettings, which reads and refills these lists.
+        // Allocated here, before the defaults and LoadSettings, which read and refill these lists.
         SettingsLines = new List<string>(5);
         SettingsPL = new List<string>(9);
         LevelPaths = new List<string>(100);
+        CreateDefaultLevels();
+        CreateDefaultSettings();
         LoadSettings();
         LoadLanguages();
     }
@@ -393,8 +395,8 @@ public class menuScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// Rewrites the whole file. LevelIndex is always written as 1, and the language is taken from
-    /// the dropdown, not the field.
+    /// Rewrites the whole file. LevelIndex is always written as 0, the first level, and the
+    /// language is taken from the dropdown, not the field.
     /// </summary>
     public void SaveSettingsToList()
     {
@@ -402,7 +404,7 @@ public class menuScript : MonoBehaviour {
         SettingsLines.Add("Camera 3D=" + Camera_3D_Toggle.isOn.ToString());
         SettingsLines.Add("Programming Type=" + ProgrammingType_Toggle.isOn.ToString());
         SettingsLines.Add("Level=" + LevelPath);
-        SettingsLines.Add("LevelIndex=1");
+        SettingsLines.Add("LevelIndex=0");
         SettingsLines.Add("Under=" + under_Togglee.isOn.ToString());
         SettingsLines.Add("ProgrammingLanguage=" + dropdownLanguages.options[dropdownLanguages.value].text);
         SettingsLines.Add("Helper=" + helper_Togglee.isOn.ToString());
