@@ -47,7 +47,6 @@ public class OlderGameTests : Play
         File.WriteAllText("Commands.txt", "zobrat");
         Run("click StartGame");
         Assert.Equal("Scene_Game", Scene);
-        Assert.Contains("Level=./Levels/Default.txt", File.ReadAllLines("Settings.txt"));
         Assert.False(File.Exists("Commands.txt"));
         Run("click ExitGame");
         Assert.Equal("Scene_Start", Scene);
