@@ -32,6 +32,8 @@ public static class Scenes
             case "CreateGameLevel2": Scene_LevelEditors.BuildLevelEditor<CreateLevelScript>(); break;
             case "Scene_CreateLevel": Scene_LevelEditors.BuildLevelEditor<CreateLevelScript>(); break;
             case "Game3": Scene_Game3.BuildGame3(); break;
+            case "Scene_Start": Scene_Older.BuildStart(); break;
+            case "Scene_Game": Scene_Older.BuildGame(); break;
         }
     }
 
