@@ -56,13 +56,23 @@ public static class Host
             case "point": Physics.pointed = Engine.Objects.FirstOrDefault(g => g.name == target && g.activeInHierarchy); break;
             case "mouse":
                 int button = int.Parse(target);
-                Input.SetMouseButton(button, true, true, false);
-                Frame();
-                Input.SetMouseButton(button, false, false, true);
-                Frame();
+                if (rest != "up")
+                {
+                    Input.SetMouseButton(button, true, true, false);
+                    Frame();
+                }
+                if (rest != "down")
+                {
+                    Input.SetMouseButton(button, false, false, true);
+                    Frame();
+                }
+                break;
+            case "cursor":
+                Input.mousePosition = new Vector3(float.Parse(target, CultureInfo.InvariantCulture), float.Parse(rest, CultureInfo.InvariantCulture));
                 break;
             case "axis":
-                Input.SetAxis(target, float.Parse(rest, CultureInfo.InvariantCulture));
+                int last = line.LastIndexOf(' ');
+                Input.SetAxis(line.Substring(5, last - 5), float.Parse(line.Substring(last + 1), CultureInfo.InvariantCulture));
                 break;
             case "wait":
                 for (int i = 0; i < Math.Round(double.Parse(target, CultureInfo.InvariantCulture) / Engine.FrameStep); i++) Frame();
@@ -149,9 +159,28 @@ public static class Host
             if (target is Toggle toggle) toggle.isOn = bool.Parse(value);
             else if (target is Slider slider) slider.value = float.Parse(value, CultureInfo.InvariantCulture);
             else if (target is Dropdown dropdown) dropdown.value = int.Parse(value);
-            else Console.WriteLine("nothing to set: " + field);
+            else Assign(field, value);
         });
         Frame();
+    }
+
+    // Any other field or property of a script or component, as Unity's Inspector sets it.
+    static void Assign(string path, string value)
+    {
+        int dot = path.LastIndexOf('.');
+        string name = path.Substring(dot + 1);
+        object owner = dot < 0 ? Scripts().FirstOrDefault(m => Member(m, name, out _)) : Resolve(path.Substring(0, dot));
+        FieldInfo f = owner?.GetType().GetField(name, Members);
+        PropertyInfo p = owner?.GetType().GetProperty(name, Members);
+        Type type = f != null ? f.FieldType : p?.PropertyType;
+        if (type == null)
+        {
+            Console.WriteLine("nothing to set: " + path);
+            return;
+        }
+        object converted = type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+        if (f != null) f.SetValue(owner, converted);
+        else p.SetValue(owner, converted);
     }
 
     static MonoBehaviour[] Scripts()

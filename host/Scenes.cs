@@ -28,6 +28,7 @@ public static class Scenes
                 menu.handCamera.AddComponent<HandHeldCam>();
                 menu.handCamera.AddComponent<TargetFieldOfView>();
                 break;
+            case "Prototype": Scene_Prototype.Build(); break;
         }
     }
 
