@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -6,7 +8,7 @@ public class PrototypeTests : Play
 {
     const string Step = "click Walk\nwait 0.5\n";
 
-    static int Count(System.Func<GameObject, bool> which) { return Engine.Objects.Count(g => g.activeInHierarchy && which(g)); }
+    static int Count(Func<GameObject, bool> which) { return Engine.Objects.Count(g => g.activeInHierarchy && which(g)); }
 
     static Transform[] Tiles { get { return GameObject.Find("Plane").transform.Cast<Transform>().ToArray(); } }
 
@@ -52,7 +54,12 @@ public class PrototypeTests : Play
     public void StepsOntoTheRedBorderAreRefused(string turns, string position)
     {
         Host.Start("Prototype");
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
         Run(turns + Step);
+        Console.SetOut(console);
+        Assert.EndsWith("ERROR" + Environment.NewLine, log.ToString());
         Assert.Equal(position, Show("Char.transform.position"));
     }
 
@@ -119,7 +126,7 @@ public class PrototypeTests : Play
     public void MouseLookSmoothFollowAndSpinTurnTheirObjects()
     {
         Host.Start("Prototype");
-        System.Func<string> look = () => Show("MouseLook.transform.localEulerAngles").Replace("-0.0", "0.0");
+        Func<string> look = () => Show("MouseLook.transform.localEulerAngles").Replace("-0.0", "0.0");
         Run("axis Mouse X 1\naxis Mouse Y 1\nset axes MouseX");
         Assert.Equal("(0.0, 15.0, 0.0)", look());
         Run("set axes MouseY");
