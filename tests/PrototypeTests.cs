@@ -67,7 +67,7 @@ public class PrototypeTests : Play
     public void ButtonsWaitUntilAStepEnds()
     {
         Host.Start("Prototype");
-        Run("click Walk\nclick Walk\nclick Right\nclick GetApple\nwait 1");
+        Run("click Walk\nclick Walk\nclick Right\nwait 1");
         Assert.Equal("(2.0, 0.0, 4.0)", Show("Char.transform.position"));
         Assert.Equal("(0.0, 0.0, 0.0)", Show("Char.transform.eulerAngles"));
     }
