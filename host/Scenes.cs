@@ -34,6 +34,7 @@ public static class Scenes
             case "Game3": Scene_Game3.BuildGame3(); break;
             case "Scene_Start": Scene_Older.BuildStart(); break;
             case "Scene_Game": Scene_Older.BuildGame(); break;
+            case "Prototype": Scene_Prototype.Build(); break;
         }
     }
 
