@@ -18,6 +18,7 @@ public static class Host
         foreach (GameObject go in Engine.Objects.ToList()) UnityEngine.Object.DestroyImmediate(go);
         Engine.QuitRequested = false;
         Physics.pointed = null;
+        Input.Reset();
         Engine.SceneBuilder = Scenes.Build;
         Engine.LoadScene(scene);
         Engine.Frame();

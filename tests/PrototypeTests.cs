@@ -126,7 +126,7 @@ public class PrototypeTests : Play
     public void MouseLookSmoothFollowAndSpinTurnTheirObjects()
     {
         Host.Start("Prototype");
-        Func<string> look = () => Show("MouseLook.transform.localEulerAngles").Replace("-0.0", "0.0");
+        Func<string> look = () => Show("MouseLook.transform.localEulerAngles");
         Run("axis Mouse X 1\naxis Mouse Y 1\nset axes MouseX");
         Assert.Equal("(0.0, 15.0, 0.0)", look());
         Run("set axes MouseY");

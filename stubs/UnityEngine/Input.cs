@@ -43,6 +43,15 @@ namespace UnityEngine
         /// <summary>An axis value (e.g. "Mouse X", "Mouse ScrollWheel") that holds until set again.</summary>
         public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 
+        /// <summary>Nothing pressed, held or moved: the state a scene starts from.</summary>
+        public static void Reset()
+        {
+            EndFrame();
+            axes.Clear();
+            mousePosition = Vector3.zero;
+            for (int i = 0; i < 3; i++) buttonHeld[i] = false;
+        }
+
         internal static void EndFrame()
         {
             keysDown.Clear();

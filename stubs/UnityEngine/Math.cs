@@ -132,7 +132,7 @@ namespace UnityEngine
         static float Normalize(double radians)
         {
             double degrees = Math.Round(radians * 180.0 / Math.PI, 4) % 360.0;
-            return (float)(degrees < 0 ? degrees + 360.0 : degrees);
+            return (float)(degrees < 0 ? degrees + 360.0 : degrees) + 0f;
         }
 
         public static Quaternion LookRotation(Vector3 forward)
