@@ -28,6 +28,7 @@ public static class Scenes
                 menu.handCamera.AddComponent<HandHeldCam>();
                 menu.handCamera.AddComponent<TargetFieldOfView>();
                 break;
+            case "Game1": Scene_Game1.Build(); break;
         }
     }
 

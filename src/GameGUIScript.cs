@@ -1020,7 +1020,7 @@ public class GameGUIScript : MonoBehaviour
         LevelPaths.Clear();
         // Level order is the order Directory.GetFiles returns, so level numbers follow the files
         // found in the folder.
-        LevelPaths.AddRange(System.IO.Directory.GetFiles(LevelPathDir, "*.txt"));
+        LevelPaths.AddRange(Directory.GetFiles(LevelPathDir, "*.txt"));
         if (LevelPaths.Count > LevelIndex)
         {
             SaveSettingsToList();
@@ -1110,7 +1110,7 @@ public class GameGUIScript : MonoBehaviour
         PersonZ = 4;
 
         LevelPaths.Clear();
-        LevelPaths.AddRange(System.IO.Directory.GetFiles(LevelPathDir, "*.txt"));
+        LevelPaths.AddRange(Directory.GetFiles(LevelPathDir, "*.txt"));
         if (LevelPaths.Count > 0)
         {
             // LevelIndex past the number of files throws here, before any building.
@@ -1715,7 +1715,7 @@ public class GameGUIScript : MonoBehaviour
     /// </summary>
     private void LoadLanguages()
     {
-        String[] LanguagesPaths = System.IO.Directory.GetFiles(LanguagesPath, "*.txt");
+        String[] LanguagesPaths = Directory.GetFiles(LanguagesPath, "*.txt");
 
         ProgrammingLangDropdown.options.Clear();
         int Value = 1;
@@ -2217,8 +2217,8 @@ public class GameGUIScript : MonoBehaviour
         int j = (int)(GridStartPosition_Z - Person.transform.position.z) / 2;
 
         Treasures = new List<TemplatePlane>();
-        StartCoroutine(BigShowRoad_Experiment(i, j));
         StopHelpMenu = false;
+        StartCoroutine(BigShowRoad_Experiment(i, j));
     }
     /// <summary>
     /// Quarter-turn helpers with wrap-around: left of 0 is 3, right of 3 is 0.
@@ -2616,8 +2616,8 @@ public class GameGUIScript : MonoBehaviour
         int l = (int)(Person.transform.position.x - GridStartPosition_X) / 2;
         int k = (int)(GridStartPosition_Z - Person.transform.position.z) / 2;
         Treasures = new List<TemplatePlane>();
-        StartCoroutine(BigShowRoad(l, k));
         StopHelpMenu = false;
+        StartCoroutine(BigShowRoad(l, k));
     }
    
     IEnumerator BigShowRoad(int l, int k)
