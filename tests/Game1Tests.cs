@@ -125,6 +125,7 @@ public class Game1Tests : Play
         Assert.Equal("True", Show("FireWorks.activeSelf"));
         Assert.Equal("False", Show("Person.activeSelf"));
         Assert.Equal("(20.0, 4.7, 38.0)", Show("Person_Winner_1.transform.position"));
+        Assert.Equal("Person_Winner_1", Show("cameraMulti.Target.gameObject"));
         string[] card = LastScore().Split('#');
         Assert.Equal(new[] { "Scena1", "5", "dopredu 1 zobrat||dopredu 2 zobrat||", "500" }, new[] { card[0], card[1], card[3], card[4] });
         Assert.Equal("0\n+       500\n------------\n500", Show("SkoreText"));
