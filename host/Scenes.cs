@@ -35,6 +35,7 @@ public static class Scenes
             case "Scene_Start": Scene_Older.BuildStart(); break;
             case "Scene_Game": Scene_Older.BuildGame(); break;
             case "Prototype": Scene_Prototype.Build(); break;
+            case "Game1": Scene_Game1.Build(); break;
         }
     }
 
