@@ -28,6 +28,7 @@ public static class Scenes
                 menu.handCamera.AddComponent<HandHeldCam>();
                 menu.handCamera.AddComponent<TargetFieldOfView>();
                 break;
+            case "Game2": Scene_Game2.BuildGame2(); break;
         }
     }
 
