@@ -16,5 +16,9 @@ public static class Scene_Game2
         game.Animators = game.Persons_Winner.Select(w => w.AddComponent<Animator>()).ToArray();
         new GameObject("MultipurposeCameraRig").AddComponent<AutoCam>();
         Scenes.Wire(game);
+        game.GameSpeedSlider.minValue = 1;
+        game.GameSpeedSlider.maxValue = 4;
+        game.RepeatSlider.minValue = 1;
+        game.RepeatSlider.maxValue = 10;
     }
 }

@@ -2421,9 +2421,9 @@ public class GameGUIScript_2 : MonoBehaviour
 
         Apples = new List<TemplatePlane>();
 
-        StartCoroutine(BigShowRoad_Experiment(pos_Person_X, pos_Person_Z));
-
         StopHelpMenu = false;
+
+        StartCoroutine(BigShowRoad_Experiment(pos_Person_X, pos_Person_Z));
 
         // The extra apple is placed far off the grid, so the Fruit tag count stays above zero
         // while help takes every apple. Otherwise Get would report a win. It is destroyed when the
@@ -2888,16 +2888,15 @@ public class GameGUIScript_2 : MonoBehaviour
 
         Apples = new List<TemplatePlane>();
 
-        StartCoroutine(BigShowRoad(pos_Person_X, pos_Person_Z));
-
         StopHelpMenu = false;
+
+        StartCoroutine(BigShowRoad(pos_Person_X, pos_Person_Z));
     }
 
     /// <summary>
     /// Shows arrows along the path to the nearest apple without moving the character. It marks that
     /// apple as taken in the grid, searches again from there, and repeats until no apple is
-    /// reachable or Stop is pressed. The taken apples are then respawned and restored as apple
-    /// cells.
+    /// reachable or Stop is pressed. The taken apples are then restored as apple cells.
     /// </summary>
     IEnumerator BigShowRoad(int pos_Person_X, int pos_Person_Z)
     {
@@ -2998,12 +2997,6 @@ public class GameGUIScript_2 : MonoBehaviour
                             yield return new WaitForSeconds(3);
                             AppleTexture.transform.position = new Vector3(999, 999, 999);
 
-                            // The Get calls run while the character is parked off the board, so
-                            // they find no fruit in reach.
-                            for (int j = 0; j < Reverse[i].Count; j++)
-                            {
-                                Get();
-                            }
                             Planes[Reverse[i].x, Reverse[i].y].isApple = false;
                             Planes[Reverse[i].x, Reverse[i].y].isRoad = true;
                             Apples.Add(Planes[Reverse[i].x, Reverse[i].y]);
@@ -3024,7 +3017,6 @@ public class GameGUIScript_2 : MonoBehaviour
 
             foreach (TemplatePlane Apple in Apples)
             {
-                SetApple(Apple.Count, Apple.x, Apple.y);
                 Apple.isApple = true;
                 Apple.isRoad = false;
             }
@@ -3468,7 +3460,7 @@ public class GameGUIScript_2 : MonoBehaviour
                 if (numberOfAttempts != -1)
                 {
                     numberOfAttempts--;
-                    textTime.color = new Color32(58, 95, 11, 255);
+                    textAttempts.color = new Color32(58, 95, 11, 255);
 
                     if (numberOfAttempts == 1)
                     {
