@@ -36,6 +36,7 @@ public static class Scenes
             case "Scene_Game": Scene_Older.BuildGame(); break;
             case "Prototype": Scene_Prototype.Build(); break;
             case "Game1": Scene_Game1.Build(); break;
+            case "Game2": Scene_Game2.BuildGame2(); break;
         }
     }
 
