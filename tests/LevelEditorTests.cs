@@ -185,6 +185,8 @@ public class LevelEditorTests : Play
         Assert.Equal(game, Scene);
         Assert.Contains("LevelIndex=" + index, File.ReadAllLines("Players/Ema/Settings.txt"));
         Assert.EndsWith("Moja.txt", Directory.GetFiles("./LevelsGame" + n + "/", "*.txt")[index]);
+        Assert.Equal("3", Show("SizeGrid"));
+        Assert.StartsWith("Zostávajúci čas: 4", Show("textTime"));
     }
 
     [Theory]
