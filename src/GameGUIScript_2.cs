@@ -933,6 +933,7 @@ public class GameGUIScript_2 : MonoBehaviour
         ManualButton.gameObject.SetActive(true);
         HelpButton_Experiment.gameObject.SetActive(true);
         GameSpeedSlider.gameObject.SetActive(true);
+        DiceImage.gameObject.SetActive(true);
     }
 
 

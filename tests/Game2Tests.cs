@@ -167,6 +167,7 @@ public class Game2Tests : Play
         Assert.Equal("(12.0, 0.1, 50.0)", Robot);
         Assert.Equal("False", Show("StopHelpButton.gameObject.activeSelf"));
         Assert.Equal("True", Show("BigHelpButton.gameObject.activeSelf"));
+        Assert.Equal("True", Show("DiceImage.gameObject.activeSelf"));
     }
 
     [Fact]
