@@ -23,9 +23,7 @@ public static class Scene_Game1
         new GameObject("MultipurposeCameraRig", typeof(AutoCam));
         Scenes.Wire(game);
         // Game speeds 1x to 4x; repeat counts 1 to 10.
-        game.GameSpeedSlider.minValue = 1;
-        game.GameSpeedSlider.maxValue = 4;
-        game.RepeatSlider.minValue = 1;
-        game.RepeatSlider.maxValue = 10;
+        Scenes.Range(game.GameSpeedSlider, 1, 4);
+        Scenes.Range(game.RepeatSlider, 1, 10);
     }
 }

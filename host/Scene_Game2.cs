@@ -10,15 +10,12 @@ public static class Scene_Game2
     public static void BuildGame2()
     {
         GameGUIScript_2 game = Scenes.Script<GameGUIScript_2>();
-        game.Persons = Scenes.Characters("Persons");
-        foreach (GameObject person in game.Persons) person.AddComponent<ThirdPersonCharacter>();
+        game.Persons = Scenes.Characters("Persons", typeof(ThirdPersonCharacter));
         game.Persons_Winner = Scenes.Characters("Persons_Winner");
         game.Animators = game.Persons_Winner.Select(w => w.AddComponent<Animator>()).ToArray();
         new GameObject("MultipurposeCameraRig").AddComponent<AutoCam>();
         Scenes.Wire(game);
-        game.GameSpeedSlider.minValue = 1;
-        game.GameSpeedSlider.maxValue = 4;
-        game.RepeatSlider.minValue = 1;
-        game.RepeatSlider.maxValue = 10;
+        Scenes.Range(game.GameSpeedSlider, 1, 4);
+        Scenes.Range(game.RepeatSlider, 1, 10);
     }
 }

@@ -11,8 +11,7 @@ public static class Scene_Game3
     public static void BuildGame3()
     {
         GameGUIScript_3 game = Scenes.Script<GameGUIScript_3>();
-        game.Persons = Scenes.Characters("Persons");
-        foreach (GameObject person in game.Persons) person.AddComponent<ThirdPersonCharacter>();
+        game.Persons = Scenes.Characters("Persons", typeof(ThirdPersonCharacter));
         game.Persons_Winner = Scenes.Characters("Persons_Winner");
         game.Animators = game.Persons_Winner.Select(w => w.AddComponent<Animator>()).ToArray();
         new GameObject("MultipurposeCameraRig").AddComponent<AutoCam>();
@@ -24,9 +23,7 @@ public static class Scene_Game3
         game.Plane_Template = GameObject.CreatePrimitive(PrimitiveType.Plane);
         game.Plane_Template.name = "Plane_Template";
         Scenes.Wire(game);
-        game.GameSpeedSlider.minValue = 1;
-        game.GameSpeedSlider.maxValue = 3;
-        game.RepeatSlider.minValue = 1;
-        game.RepeatSlider.maxValue = 10;
+        Scenes.Range(game.GameSpeedSlider, 1, 3);
+        Scenes.Range(game.RepeatSlider, 1, 10);
     }
 }

@@ -11,8 +11,7 @@ public static class Scene_LevelEditors
         T editor = Scenes.Script<T>();
         Scenes.Wire(editor);
         Slider size = Field<Slider>(editor, "sliderSizeGrid");
-        size.minValue = 2;
-        size.maxValue = 10;
+        Scenes.Range(size, 2, 10);
         size.value = 3;
         Field<GameObject>(editor, "Plane_Template").AddComponent<MeshRenderer>().material.name = "Plane";
         Field<GameObject>(editor, "PlaneRoad_Template").AddComponent<MeshRenderer>().material.name = "Road";

@@ -22,8 +22,7 @@ public static class Scene_Older
         game.Winner = new GameObject("Winner");
         game.animator = game.Winner.AddComponent<Animator>();
         Scenes.Wire(game);
-        game.RepeatSlider.minValue = 1;
-        game.RepeatSlider.maxValue = 10;
+        Scenes.Range(game.RepeatSlider, 1, 10);
         game.InputFieldText.gameObject.AddComponent<AutoCompleteField>().inputField = game.InputFieldText;
     }
 }

@@ -5,6 +5,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using UnityStandardAssets.Cameras;
 
 public static class Scenes
@@ -45,9 +46,16 @@ public static class Scenes
         return new GameObject(typeof(T).Name).AddComponent<T>();
     }
 
-    public static GameObject[] Characters(string name)
+    public static GameObject[] Characters(string name, params Type[] components)
     {
-        return Enumerable.Range(0, CharacterCount).Select(i => new GameObject(name + i)).ToArray();
+        return Enumerable.Range(0, CharacterCount).Select(i => new GameObject(name + i, components)).ToArray();
+    }
+
+    /// <summary>The range a slider has in the scene file (a new slider runs 0 to 1).</summary>
+    public static void Range(Slider slider, float min, float max)
+    {
+        slider.minValue = min;
+        slider.maxValue = max;
     }
 
     /// <summary>Fills each empty public (or serialized) field with a scene object named after it.</summary>
