@@ -2920,6 +2920,11 @@ public class GameGUIScript_2 : MonoBehaviour
                 mensiaCstaODlzka = crecent;
                 crecent = crecent.parent;
             }
+            // An apple on the start cell has no parent: it is shown as the one-cell path.
+            if (Reverse.Count == 0)
+            {
+                Reverse.Add(mensiaCstaODlzka);
+            }
 
             handCamera2D.enabled = true;
             StopHelpButton.gameObject.SetActive(true);

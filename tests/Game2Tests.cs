@@ -205,6 +205,24 @@ public class Game2Tests : Play
         Assert.Equal("DiceTexture6", Show("DiceImage.sprite"));
     }
 
+    [Fact]
+    public void BigHelpShowsTheAppleUnderTheRobotThenGoesOn()
+    {
+        // Level03: the robot on cell 2,0 with an apple, a ring road, apples on the four corners.
+        Level(2);
+        Run("click BigHelp");
+        Assert.Equal("(14.0, 4.7, 50.0)", Show("AppleTexture.transform.position"));
+        Run("wait 9.1");
+        Assert.Equal("(14.0, 4.7, 50.0)", Show("ArrowTexture.transform.position"));
+        Run("wait 6");
+        Assert.Equal("(10.0, 4.7, 50.0)", Show("AppleTexture.transform.position"));
+        Run("click StopHelpMenuPressed\nwait 10");
+        Assert.Equal("(14.0, 0.1, 50.0)", Robot);
+        Assert.Equal("DiceTexture1", Show("DiceImage.sprite"));
+        Run("click GetButtonPress\nwait 0.1");
+        Assert.Equal(3, Fruit);
+    }
+
     [Theory]
     [InlineData("BigHelp")]
     [InlineData("BigHelp_Experiment")]
