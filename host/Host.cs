@@ -19,6 +19,7 @@ public static class Host
         Engine.QuitRequested = false;
         Physics.pointed = null;
         Input.Reset();
+        Time.Reset();
         Engine.SceneBuilder = Scenes.Build;
         Engine.LoadScene(scene);
         Engine.Frame();

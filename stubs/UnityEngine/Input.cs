@@ -76,6 +76,9 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static int frameCount { get; internal set; }
+
+        /// <summary>Game time from zero, as when the game starts.</summary>
+        public static void Reset() { time = 0f; }
     }
 
     public static class Screen
