@@ -402,9 +402,9 @@ public class CreateLevelScript : MonoBehaviour
         LevelPaths = new List<string>();
         LevelPaths.Clear();
         LevelPaths.AddRange(Directory.GetFiles(LevelPathDir, "*.txt"));
+        LevelsDropDown.options.Clear();
         if (LevelPaths.Count > 0)
         {
-            LevelsDropDown.options.Clear();
             foreach (string i in LevelPaths)
             {
                 LevelsDropDown.options.Add(new Dropdown.OptionData() { text = i.Replace(LevelPathDir, string.Empty).Replace(".txt", string.Empty) });
@@ -424,6 +424,7 @@ public class CreateLevelScript : MonoBehaviour
     public void LoadLevel()
     {
         int PersonX = 0, PersonZ = 0;
+        if (LevelPaths.Count == 0) { return; } // no level files to load
 
         LevelFullPath = LevelPaths[LevelsDropDown.value];
 
@@ -468,6 +469,8 @@ public class CreateLevelScript : MonoBehaviour
                             { }
                         }
                     }
+                    // The person's cell is gone too, so SetPosition below does not redraw its fruit.
+                    Person_Object.ParentPlane = null;
                     //ADD PLANES AS REQUIRED IN FILE
                     for (int x = 0; x < N; x++)
                     {
@@ -569,6 +572,14 @@ public class CreateLevelScript : MonoBehaviour
                 // The inner loop starts one lower, so the corner cell already destroyed by the
                 // line above is not destroyed again.
                 for (int i = Lastsize - deep - 1; i >= 0; i--) { Planes[Lastsize - deep, i].DestroyAll(); }
+            }
+            // A person standing in the removed border moves to the nearest live cell; its old cell
+            // is gone, so it is not redrawn.
+            if (Person_Object.x >= CurrentSize || Person_Object.y >= CurrentSize)
+            {
+                int px = Math.Min(Person_Object.x, CurrentSize - 1), pz = Math.Min(Person_Object.y, CurrentSize - 1);
+                Person_Object.ParentPlane = null;
+                Person_Object.SetPosition(px, pz, Planes[px, pz]);
             }
         }
         else

@@ -423,10 +423,9 @@ public class CreateLevelScript2 : MonoBehaviour
         LevelPaths.Clear();
 
         LevelPaths.AddRange(Directory.GetFiles(LevelPathDir, "*.txt"));
+        LevelsDropDown.options.Clear();
         if (LevelPaths.Count > 0)
         {
-            LevelsDropDown.options.Clear();
-
             foreach (string s in LevelPaths)
             {
                 LevelsDropDown.options.Add(new Dropdown.OptionData() { text = s.Replace(LevelPathDir, string.Empty).Replace(".txt", string.Empty) });
@@ -442,6 +441,10 @@ public class CreateLevelScript2 : MonoBehaviour
     {
         int persoX = 0;
         int persoZ = 0;
+        if (LevelPaths.Count == 0)
+        {
+            return;
+        }
 
         // The dropdown options were filled from LevelPaths in the same order, so the selected
         // index maps straight to a path.
@@ -604,6 +607,12 @@ public class CreateLevelScript2 : MonoBehaviour
                     Planes[on-r, i].DestroyAll();
                 }
                 r++;
+            }
+            // A person standing in a removed ring moves to the nearest live plane.
+            if (Person_Object.x >= n || Person_Object.y >= n)
+            {
+                int px = Math.Min(Person_Object.x, n - 1), pz = Math.Min(Person_Object.y, n - 1);
+                Person_Object.SetPosition(px, pz, Planes[px, pz]);
             }
         }
         else

@@ -192,10 +192,12 @@ public class LevelEditorTests : Play
     [Theory]
     [InlineData(Treasures, "SelectTreasure", "LevelsGame1")]
     [InlineData(Apples, "SelectApple", "LevelsGame2")]
-    public void CellsRemovedByShrinkingAreNotSaved(string button, string tool, string folder)
+    public void ShrinkingDropsRemovedCellsAndMovesThePersonIn(string button, string tool, string folder)
     {
         Editor(button);
-        Run("set sliderSizeGrid 5\nclick BuildGrid\nclick " + tool);
+        Run("set sliderSizeGrid 5\nclick BuildGrid");
+        Click(4, 0);
+        Run("click " + tool);
         Click(4, 4);
         Click(1, 1);
         Click(1, 1);
@@ -204,6 +206,8 @@ public class LevelEditorTests : Play
         string[] lines = File.ReadAllLines(folder + "/Moja.txt");
         Assert.Contains("SizeGrid=3", lines);
         Assert.DoesNotContain(lines, l => l.Contains("4#4"));
+        Assert.Equal("(-4.0, 0.2, 0.0)", Show("Person_Template.transform.position"));
+        Assert.Contains("PersonX=2", lines);
     }
 
     [Theory]
