@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Tab completes the word before the caret with the first dictionary entry that starts with it,
-/// ignoring case.
+/// Tab completes the word just typed before the caret with the first dictionary entry that starts
+/// with it, ignoring case.
 /// </summary>
 public class AutoCompleteField : MonoBehaviour{
 
@@ -31,6 +31,9 @@ public class AutoCompleteField : MonoBehaviour{
 	// saved position from previous frame
 	private int caretPosition;									
 
+	// caret position the matches were found for
+	private int matchPosition = -1;
+
 	void Start() {
 		// register event listeners
 		inputField.onValueChange.AddListener(delegate {ValueChangeCheck();});						
@@ -40,7 +43,7 @@ public class AutoCompleteField : MonoBehaviour{
 
 	void Update() {
 		// wait for tab and check if any word matches
-		if (Input.GetKeyDown(KeyCode.Tab) && possibleWords.Count != 0) {			
+		if (Input.GetKeyDown(KeyCode.Tab) && possibleWords.Count != 0 && caretPosition == matchPosition) {			
 			// first matching word
 			string bestMatch = dictionary[(int)possibleWords[0]];					
 			
@@ -98,6 +101,9 @@ public class AutoCompleteField : MonoBehaviour{
 				search = inputField.text;
 				spacePosition = -1;
 			}
+
+			// the matches hold for the caret just after the typed character
+			matchPosition = caretPosition + 1;
 
 			// for each word in dictionary
 			for (int i = 0; i < dictionary.Length; i++) {					

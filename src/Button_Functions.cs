@@ -48,6 +48,7 @@ public class Button_Functions : MonoBehaviour {
 	IEnumerator movePlayer(Vector3 dest, Vector3 move){
 		completed = false;
 		float journeyLength = Vector3.Distance (playerTransform.position, dest);
+		Vector3 start = playerTransform.position;
 		// Only one axis changes during a step. The other axis is saved here and written back every
 		// frame, so the character cannot drift sideways.
 		float posx = 0, posz = 0;
@@ -57,9 +58,10 @@ public class Button_Functions : MonoBehaviour {
 			posx = playerTransform.position.x;
 		}
 
-		// The loop stops once the character is within 0.09 units of the target. The position is
+		// The loop stops once the character is within 0.09 units of the target, or has come as far
+		// from start as dest lies (a fast frame can jump past that window). The position is
 		// then snapped exactly onto dest, so rounding errors do not build up over many steps.
-		while (journeyLength > 0.09f) {
+		while (journeyLength > 0.09f && Vector3.Distance (start, playerTransform.position) < Vector3.Distance (start, dest)) {
 			journeyLength = Vector3.Distance (playerTransform.position, dest);
 			if (posx != 0) {
 				thirdPersonScript.transform.position = new Vector3 (posx, 0, playerTransform.position.z);

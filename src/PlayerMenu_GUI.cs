@@ -284,7 +284,8 @@ public class PlayerMenu_GUI : MonoBehaviour
 		SelectPlayerChar.transform.localScale = new Vector3(0.16f, 0.16f, 0.16f);
 		SelectPlayerChar.transform.Rotate(0, -180, 0);
 
-		// Without a score file the label keeps its previous text.
+		// Without a score file the label shows a score of 0.
+		SelectPlayerSkoreText.text = "SKORE: 0";
 		if (File.Exists(SkorePath))
 		{
 			LoadSkore();
@@ -316,6 +317,7 @@ public class PlayerMenu_GUI : MonoBehaviour
 		SelectPlayerChar.transform.localScale = new Vector3(0.16f, 0.16f, 0.16f);
 		SelectPlayerChar.transform.Rotate(0, -180, 0);
 
+		SelectPlayerSkoreText.text = "SKORE: 0";
 		if (File.Exists(SkorePath))
 		{
 			LoadSkore();

@@ -164,10 +164,9 @@ public class StartMenu : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // While the IDDLE state plays, the flag is cleared here and set again by the next block in
-        // the same frame. A new random dance trigger is therefore fired on each frame the animator
-        // is still in IDDLE.
-        if (animator[PersonID].GetCurrentAnimatorStateInfo(0).IsName("IDDLE"))
+        // The flag is cleared once a dance plays, so the next block fires one random dance trigger
+        // each time the animator comes back to IDDLE, however many frames it stays there.
+        if (!animator[PersonID].GetCurrentAnimatorStateInfo(0).IsName("IDDLE"))
         {
             animator[PersonID].SetBool("ISPlay", false);
         }
@@ -1346,7 +1345,8 @@ public class StartMenu : MonoBehaviour
         {
 
                 // Commits the picked character before saving, so Settings.txt stores the new
-                // PersonID.
+                // PersonID. The character left keeps no dance flag, so it dances again when picked.
+                animator[PersonID].SetBool("ISPlay", false);
                 PersonID = PersonIDTemp;
 
 

@@ -17,7 +17,8 @@ public class onchangeText: MonoBehaviour
     #region Dependencies
     void Start()
     {
-        TextLength = ToolTipText.text.Length;
+        // Zero, so a tooltip that starts with text is laid out on the first Update.
+        TextLength = 0;
     }
 
     void Update () {

@@ -1,5 +1,6 @@
 using UnityEngine;
 
+[AddComponentMenu("Camera-Control/Smooth Follow")]
 public class smoothFollow : MonoBehaviour {
 
 	public Transform target;
@@ -8,7 +9,6 @@ public class smoothFollow : MonoBehaviour {
 	public float heightDamping = 2f;
 	public float rotationDamping = 3f;
 
-	[AddComponentMenu("Camera-Control/Smooth Follow")]
 	void LateUpdate ()
 	{
 		if (!target)

@@ -63,13 +63,27 @@ public class PrototypeTests : Play
         Assert.Equal(position, Show("Char.transform.position"));
     }
 
-    [Fact]
-    public void ButtonsWaitUntilAStepEnds()
+    [Theory]
+    [InlineData("1")]
+    [InlineData("3")]
+    public void ButtonsWaitUntilAStepEnds(string speed)
     {
         Host.Start("Prototype");
-        Run("click Walk\nclick Walk\nclick Right\nwait 1");
+        Run("set Char.ThirdPersonCharacter.m_MoveSpeedMultiplier " + speed + "\nclick Walk\nclick Walk\nclick Right\nwait 1");
         Assert.Equal("(2.0, 0.0, 4.0)", Show("Char.transform.position"));
         Assert.Equal("(0.0, 0.0, 0.0)", Show("Char.transform.eulerAngles"));
+        Run("click Right");
+        Assert.Equal("(0.0, 90.0, 0.0)", Show("Char.transform.eulerAngles"));
+    }
+
+    [Fact]
+    public void TabCompletesOnlyTheWordJustTyped()
+    {
+        Host.Start("Scene_Start");
+        Run("click StartGame\ntype InputFieldText dopredu 1 zob\nset InputFieldText.caretPosition 7\nkey Tab");
+        Assert.Equal("dopredu 1 zob", Show("InputFieldText"));
+        Run("type InputFieldText zob\nkey Tab\nkey Tab");
+        Assert.Equal("zobrat ", Show("InputFieldText"));
     }
 
     [Fact]

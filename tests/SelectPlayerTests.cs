@@ -62,6 +62,13 @@ public class SelectPlayerTests : Play
         Run("click SelectPreviousPlayer\nclick SelectPreviousPlayer");
         Assert.Equal("Bob", Show("SelectPlayerNameText"));
         Assert.Equal("(660.0, 317.0, 0.0)", Show("Selected Player.transform.position"));
+        // A player with no score file yet shows 0, not the score of the player browsed from.
+        System.IO.Directory.CreateDirectory("Players/Cid");
+        File.WriteAllLines("Players/Ada/Skore.txt", new[] { "Scena1#0#9#3#50" });
+        Run("click SetDefaultCanvases\nclick SelectPlayerMenuPressed\nclick SelectPreviousPlayer");
+        Assert.Equal("Cid SKORE: 0", Show("SelectPlayerNameText") + " " + Show("SelectPlayerSkoreText"));
+        Run("click SelectPreviousPlayer\nclick SelectNextPlayer");
+        Assert.Equal("Cid SKORE: 0", Show("SelectPlayerNameText") + " " + Show("SelectPlayerSkoreText"));
     }
 
     [Fact]
