@@ -199,6 +199,7 @@ public class GameGUIScript_3 : MonoBehaviour
 
     //Music and Sound Attributes
     private static bool AudioBegin = false;
+    private static AudioSource PlayingMusic;
 
     public AudioSource Music;
     public Text MusicVolemuTextPercent;
@@ -300,18 +301,27 @@ public class GameGUIScript_3 : MonoBehaviour
         GameSpeedSettingsLines = new List<string>();
         LoadGameSpeedSettings();
         LoadSkore();
+        LoadCommands();
     }
 
     private void Awake()
     {
         // The static flag keeps a single music source playing across scene reloads; ExitGame
-        // clears it.
+        // clears it. A reloaded scene's Music is pointed at that playing source.
         if (!AudioBegin)
         {
             Music.Play();
             Music.loop = true;
             DontDestroyOnLoad(Music);
+            PlayingMusic = Music;
             AudioBegin = true;
+        }
+        else
+        {
+            if (PlayingMusic != null)
+            {
+                Music = PlayingMusic;
+            }
         }
     }
 
@@ -1095,9 +1105,9 @@ public class GameGUIScript_3 : MonoBehaviour
                 {
                     // The value has the form word#open#close; all three parts are needed.
                     string[] RepeatCommands = line.Replace("Repeat=", string.Empty).Split(new Char[] { '#' });
-                    Commands[REPEAT] = RepeatCommands[0];
-                    Commands[REPEATBEGIN] = RepeatCommands[1];
-                    Commands[REPEATEND] = RepeatCommands[2];
+                    Commands[REPEAT] = RepeatCommands[0].ToLower();
+                    Commands[REPEATBEGIN] = RepeatCommands[1].ToLower();
+                    Commands[REPEATEND] = RepeatCommands[2].ToLower();
                     HelperRepeatText.text = Commands[REPEAT] + " XY " + Commands[REPEATBEGIN] + " " + Commands[REPEATEND];
                 }
             }
@@ -1424,7 +1434,8 @@ public class GameGUIScript_3 : MonoBehaviour
                     break;
                 }
             }
-            PersonY = 1.2f + (countUnder - 1) * 2 + 1;
+            // The cubes left have their top at countUnder - 1; the figure stands 0.2 above it.
+            PersonY = 0.2f + (countUnder - 1);
         }
         yield return new WaitForSeconds((4 - thirdPersonScript.m_AnimSpeedMultiplier) / 2);
         completed = true;
@@ -1629,6 +1640,7 @@ public class GameGUIScript_3 : MonoBehaviour
     private string input;
     private int adr = 0;
     private List<int> mem;
+    private int lastCell;
     private bool terminate = false;
     private char look;
     private string token;
@@ -1658,7 +1670,7 @@ public class GameGUIScript_3 : MonoBehaviour
                 Scan();
                 Reset();
                 adr = 0;
-                if (Parse())
+                if (Parse() && Fits())
                 {
                     // A correct program with no attempts left is a loss, and nothing runs. -1
                     // means unlimited attempts.
@@ -1680,8 +1692,8 @@ public class GameGUIScript_3 : MonoBehaviour
                             imageAttempts.SetActive(false);
                         }
                     }
-                    // Parse moved the scanner to the end of the input, so it is reset and the text
-                    // is scanned again before compiling.
+                    // Parse and Fits moved the scanner to the end of the input, so it is reset and
+                    // the text is scanned again before compiling.
                     index = 0;
                     input = inp_text;
                     AddToReport(inp_text);
@@ -1724,7 +1736,7 @@ public class GameGUIScript_3 : MonoBehaviour
                     Scan();
                     Reset();
                     adr = 0;
-                    if (Parse())
+                    if (Parse() && Fits())
                     {
                         if (numberOfAttempts == 0)
                         {
@@ -1894,9 +1906,29 @@ public class GameGUIScript_3 : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Compiles the input once without running it: the code before its closing 0 must end below
+    /// the lowest repeat counter cell, or below cell 99 without a repeat, else it would overwrite
+    /// a counter or run past the 100 cells. The memory is cleared again afterwards.
+    /// </summary>
+    private bool Fits()
+    {
+        lastCell = mem.Count - 1;
+        index = 0;
+        Next();
+        Scan();
+        Compile(99);
+        bool fits = adr <= lastCell;
+        Reset();
+        return fits;
+    }
+
     private void Poke(int code)
     {
-        mem[adr] = code;
+        if (adr < mem.Count)
+        {
+            mem[adr] = code;
+        }
         adr++;
     }
 
@@ -2025,12 +2057,13 @@ public class GameGUIScript_3 : MonoBehaviour
                                 // 99 by depth, so an outer loop's count is not overwritten by an
                                 // inner one. The program grows up from cell 0 while counters sit
                                 // at the top of the 100-cell memory, so very long or deeply nested
-                                // input can collide with them.
+                                // input could collide with them; Fits refuses such input.
                                 if (token == Commands[REPEAT])
                                 {
                                     Scan();
                                     Poke(4);
                                     Poke(counter);
+                                    lastCell = Math.Min(lastCell, counter);
                                     // Parse has already checked that a number follows the repeat
                                     // word, so this conversion only runs on input that passed
                                     // Parse.

@@ -107,6 +107,7 @@ public class guiScripts : MonoBehaviour
     private int index = 0;
     private int adr = 0;
     private List<int> mem = new List<int>();
+    private int lastCell;
     private bool terminate = false;
     private char look;
     private string token;
@@ -219,8 +220,8 @@ public class guiScripts : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears the 100-slot program memory. Compile and Poke do not bound adr, so a program longer
-    /// than 100 slots throws when written.
+    /// Clears the 100-slot program memory. Poke skips a write past the 100 slots, and Fits refuses
+    /// a program that would not fit before it is compiled to run.
     /// </summary>
     private void Reset()
     {
@@ -356,9 +357,29 @@ public class guiScripts : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Compiles the input once without running it: the code before its closing 0 must end below
+    /// the lowest repeat counter slot, or below slot 99 without a repeat, else it would overwrite
+    /// a counter or run past the 100 slots. The memory is cleared again afterwards.
+    /// </summary>
+    private bool Fits()
+    {
+        lastCell = mem.Count - 1;
+        index = 0;
+        Next();
+        Scan();
+        Compile(99);
+        bool fits = adr <= lastCell;
+        Reset();
+        return fits;
+    }
+
     private void Poke(int code)
     {
-        mem[adr] = code;
+        if (adr < mem.Count)
+        {
+            mem[adr] = code;
+        }
         adr++;
     }
 
@@ -437,6 +458,7 @@ public class guiScripts : MonoBehaviour
                 Scan();
                 Poke(4);
                 Poke(counter);
+                lastCell = Math.Min(lastCell, counter);
                 // Unlike the other commands, this conversion has no try block. Parse has already
                 // checked that the token is a number, so invalid text never reaches this point.
                 Poke(Convert.ToInt32(token));
@@ -900,16 +922,16 @@ public class guiScripts : MonoBehaviour
                         if (text != string.Empty)
                         {
                             {
-                                // The text is scanned twice: first by Parse to validate it, then
-                                // again from index 0 by Compile. All tokeniser state must be
-                                // rewound between the two passes.
+                                // The text is scanned three times: by Parse to validate it, by
+                                // Fits to measure it, then again from index 0 by Compile. All
+                                // tokeniser state must be rewound between the passes.
                                 index = 0;
                                 input = text;
                                 Next();
                                 Scan();
                                 Reset();
                                 adr = 0;
-                                if (Parse() == true)
+                                if (Parse() == true && Fits())
                                 {
                                     // In typed mode, a program is refused once the level's attempt
                                     // count reaches zero. A count of -1 means unlimited, so it is
@@ -969,7 +991,7 @@ public class guiScripts : MonoBehaviour
             Scan();
             Reset();
             adr = 0;
-            if (Parse() == true)
+            if (Parse() == true && Fits())
             {
                 index = 0;
                 input = inp_text;
@@ -1638,9 +1660,9 @@ public class guiScripts : MonoBehaviour
                     // The repeat line holds the keyword, the opening token and the closing token,
                     // separated by '#'. All three fields are required.
                     var lines = line.Replace("Repeat=", string.Empty).Split('#');
-                    Commands[REPEAT] = lines[0];
-                    Commands[REPEATBEGIN] = lines[1];
-                    Commands[REPEATEND] = lines[2];
+                    Commands[REPEAT] = lines[0].ToLower();
+                    Commands[REPEATBEGIN] = lines[1].ToLower();
+                    Commands[REPEATEND] = lines[2].ToLower();
                     textRepeat.text = Commands[REPEAT] + @" XY " + Commands[REPEATBEGIN] + @" " + Commands[REPEATEND];
                 }
             }

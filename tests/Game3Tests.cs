@@ -81,6 +81,11 @@ public class Game3Tests : Play
         Program("dopredu x");
         Assert.EndsWith("--> Zly format", Show("Report"));
         Assert.Equal("1", Show("textAttempts"));
+        // Too long for the 100 cells, and code reaching the nested repeats' counter cell 98.
+        Program(string.Concat(Enumerable.Repeat("vlavobok ", 50)));
+        Program("opakuj 2 [ opakuj 2 [ vlavobok ] ] " + string.Concat(Enumerable.Repeat("vlavobok ", 41)) + "polozit");
+        Assert.EndsWith("--> Zly format\n --> Zly format\n --> Zly format", Show("Report"));
+        Assert.Equal("1", Show("textAttempts"));
         Program("vlavo 180");
         Assert.Equal("0", Show("textAttempts"));
         Program("dopredu 1");

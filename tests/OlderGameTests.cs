@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -149,6 +150,11 @@ public class OlderGameTests : Play
         Run("click StartGame\ntype InputFieldText dopredu x\nclick InputDo");
         Assert.Equal("\n Zly format", Show("Report"));
         Assert.Equal("2", Show("textAttempts"));
+        // Too long for the 100 slots, and code reaching the nested repeats' counter slot 98.
+        Run("type InputFieldText " + string.Concat(Enumerable.Repeat("vlavobok ", 50)) + "\nclick InputDo");
+        Run("type InputFieldText opakuj 2 [ opakuj 2 [ vlavobok ] ] " + string.Concat(Enumerable.Repeat("vlavobok ", 41)) + "zobrat\nclick InputDo");
+        Assert.Equal("\n Zly format\n Zly format\n Zly format", Show("Report"));
+        Assert.Equal("2", Show("textAttempts"));
         Run("type InputFieldText dopredu 2\nclick InputDo\nwait 1");
         Assert.EndsWith("\n dopredu 2\n Tomik nemoze ist mimo mapy", Show("Report"));
         Assert.Equal("(2.0, 1.0, 2.0)", Show("Character.transform.position"));
@@ -298,8 +304,9 @@ public class OlderGameTests : Play
     public void SavedLanguageChangesTheCommandWords()
     {
         Menu();
+        // The repeat word is written with a capital letter; typed input is lowercased.
         File.WriteAllLines("Languages/Robo.txt", new[] { "Name=Robo", "GO=vpred", "Left=vlavo", "LeftSide=vlavobok",
-            "Right=vpravo", "RightSide=vpravobok", "GetApple=ber", "Repeat=krat#(#)" });
+            "Right=vpravo", "RightSide=vpravobok", "GetApple=ber", "Repeat=Krat#(#)" });
         Run("click SettingsPress");
         Assert.Equal("[Robo, Slovak]", Show("dropdownLanguages.options"));
         Assert.Equal("1", Show("dropdownLanguages.value"));
