@@ -342,6 +342,8 @@ public class GameGUIScript : MonoBehaviour
     /// down from 99, so the two must not meet.
     /// </summary>
     List<int> mem;
+    // Lowest repeat counter cell of the program Parse checked (100 when it has no repeat).
+    int lowestCounter;
     /// <summary>
     /// True when no program is running. InputDo only accepts a new program in this state, and STOP
     /// or opcode 0 sets it.
@@ -376,6 +378,7 @@ public class GameGUIScript : MonoBehaviour
     /// second time on RepeatLevel or NextLevel.
     /// </summary>
     static bool AudioBegin = false;
+    static AudioSource PlayingMusic;
     #endregion
 
     /// <summary>
@@ -514,7 +517,13 @@ public class GameGUIScript : MonoBehaviour
             // Keeps the music playing across LoadScene. ExitGame destroys it and clears AudioBegin
             // so the start menu can begin afresh.
             DontDestroyOnLoad(Music);
+            PlayingMusic = Music;
             AudioBegin = true;
+        }
+        else
+        {
+            // A repeated or next level sets the volume of the source that kept playing.
+            Music = PlayingMusic;
         }
     }
     #region Postavy
@@ -946,7 +955,7 @@ public class GameGUIScript : MonoBehaviour
         SkoreText.text = TotalSkore.ToString() + "\n+       " + (Skore - LastSkore).ToString() + "\n------------\n" + (TotalSkore + (Skore - LastSkore)).ToString();
         isLevel = false;
         
-        // Updates the Skore= line in memory only. No write of levellines follows.
+        // Updates the Skore= line of the level file.
         List<String> levellines = new List<string>(System.IO.File.ReadAllLines(LevelFullPath));
         for (int i = 0;i < levellines.Count;i++)
         {
@@ -961,6 +970,7 @@ public class GameGUIScript : MonoBehaviour
         {
             levellines.Add("Skore=" + Skore.ToString());
         }
+        System.IO.File.WriteAllLines(LevelFullPath, levellines.ToArray());
     }
     /// <summary>
     /// Hides every control while a win, loss or hint view is on screen. ShowAll restores them and
@@ -1783,12 +1793,12 @@ public class GameGUIScript : MonoBehaviour
                 }
                 if (line.Contains("Repeat="))
                 {
-                    // Repeat=word#open#close. The three parts are not lowercased, and Scan only
-                    // builds words from a–z.
+                    // Repeat=word#open#close. The three parts are lowercased like the other
+                    // words, and Scan only builds words from a–z.
                     String[] rep = line.Replace("Repeat=", String.Empty).Split('#');
-                    Commands[5] = rep[0];
-                    Commands[6] = rep[1];
-                    Commands[7] = rep[2];
+                    Commands[5] = rep[0].ToLower();
+                    Commands[6] = rep[1].ToLower();
+                    Commands[7] = rep[2].ToLower();
 
                     HelperRepeatText.text = Commands[5] + " XY " + Commands[6] + " " + Commands[7];
                 }
@@ -2129,6 +2139,8 @@ public class GameGUIScript : MonoBehaviour
                             Planes[p, n].price = int.MaxValue;
                         }
                     }
+                    // The start costs nothing, so sums stay small and the start gets no parent.
+                    pociatok.price = 0;
                     // Estimate is 10 times the larger axis distance: dx 3, dy 1 gives 30 (see
                     // VzdialenostKCielu).
                     pociatok.heuristicka_cena = pociatok.VzdialenostKCielu(ciel);
@@ -2189,7 +2201,7 @@ public class GameGUIScript : MonoBehaviour
             TemplatePlane sofar = Parent.parent;
             List<TemplatePlane> Road = new List<TemplatePlane>();
             // Walks parent links from treasure to start. Road is in treasure-to-start order and
-            // leaves out the start cell. The Contains check ends the walk if a link cycle appears.
+            // ends with the start cell. The Contains check ends the walk if a link cycle appears.
             while (sofar != null)
             {
                 if (Road.Contains(Parent))
@@ -2198,6 +2210,7 @@ public class GameGUIScript : MonoBehaviour
                 Parent = sofar;
                 sofar = sofar.parent;
             }
+            Road.Add(Parent);
             StartCoroutine(ShowRoad(Road));
         }
     }
@@ -2469,7 +2482,7 @@ public class GameGUIScript : MonoBehaviour
                         if ((l != Road[j].x) || (k != Road[j].y))
                         {
                             AddToHelpImageButton(0);
-                            Walk();
+                            Walk(1);
                             // Waits for movePlayer to finish before turning, because Left and
                             // Right do nothing while completed is false.
                             while (!completed)
@@ -2636,6 +2649,7 @@ public class GameGUIScript : MonoBehaviour
                 Parent = sofar;
                 sofar = sofar.parent;
             }
+            Road.Add(Parent);
             handCamera2D.enabled = true;
             StopHelpButton.gameObject.SetActive(true);
             HideAll();
@@ -2889,6 +2903,7 @@ public class GameGUIScript : MonoBehaviour
         {
             mem.Add(0);
         }
+        lowestCounter = 100;
         terminate = false;
     }
     public void Right(int multiple)
@@ -2949,7 +2964,7 @@ public class GameGUIScript : MonoBehaviour
             Scan();
             Reset();
             adr = 0;
-            if (Parse())
+            if (Parse() && adr < lowestCounter)
             {
              // With no commands left, the next valid command loses the level instead of running.
              if(numberOfAttempts == 0)
@@ -3007,7 +3022,7 @@ public class GameGUIScript : MonoBehaviour
             adr = 0;
 
             
-            if (Parse())
+            if (Parse() && adr < lowestCounter)
             {
                 Debug.Log(inp_text);
 
@@ -3047,15 +3062,17 @@ public class GameGUIScript : MonoBehaviour
     /// <summary>
     /// Checks the grammar: walk and turn words need a number, side turns and pick-up stand alone,
     /// repeat needs number [ body ]. It stops with true at a closing bracket or the end of input,
-    /// which lets the recursive call return at the end of a body.
+    /// which lets the recursive call return at the end of a body. It counts in adr the cells
+    /// Compile will use, and in lowestCounter the lowest repeat counter cell.
     /// </summary>
-    bool Parse()
+    bool Parse(int counter = 99)
     {
         while (true)
         {
             token = token.ToLower();
             if (IsIn(token))
             {
+                adr += 2;
                 Scan();
                 if (!isNumber(token))
                 {
@@ -3066,10 +3083,13 @@ public class GameGUIScript : MonoBehaviour
             }
             else if (IsInWithoutNumber(token))
             {
+                adr += (token == Commands[GETAPPLE]) ? 1 : 2;
                 Scan();
             }
             else if (token == Commands[REPEAT])
             {
+                adr += 7;
+                lowestCounter = Math.Min(lowestCounter, counter);
                 Scan();
                 if (!isNumber(token))
                 {
@@ -3084,7 +3104,7 @@ public class GameGUIScript : MonoBehaviour
 
                 Scan();
 
-                if (!Parse())
+                if (!Parse(counter - 1))
                 {
                     return false;
                 }

@@ -212,6 +212,7 @@ public class GameGUIScript_2 : MonoBehaviour
 
     int numberOfAttempts = -1;
     static bool AudioBegin = false;
+    static AudioSource PlayingMusic;
 
     float Height_Y = 0.1f;
     float Time_start;
@@ -246,6 +247,8 @@ public class GameGUIScript_2 : MonoBehaviour
     string input;
     int adr;
     List<int> mem;
+    // Lowest repeat counter cell of the program Parse checked (100 when it has no repeat).
+    int lowestCounter;
     bool terminate;
     char look;
     string token;
@@ -532,7 +535,13 @@ public class GameGUIScript_2 : MonoBehaviour
             Music.Play();
             Music.loop = true;
             DontDestroyOnLoad(Music);
+            PlayingMusic = Music;
             AudioBegin = true;
+        }
+        else
+        {
+            // A repeated or next level sets the volume of the source that kept playing.
+            Music = PlayingMusic;
         }
     }
 
@@ -893,6 +902,7 @@ public class GameGUIScript_2 : MonoBehaviour
         {
             Path.Add("Skore=" + currentSkore.ToString());
         }
+        File.WriteAllLines(LevelFullPath, Path.ToArray());
     }
 
     void HideAll()
@@ -2109,11 +2119,12 @@ public class GameGUIScript_2 : MonoBehaviour
 
                 if (temp.Contains("Repeat="))
                 {
-                    // The repeat line must hold exactly "word#open#close". It is not lowercased.
+                    // The repeat line must hold exactly "word#open#close". It is lowercased like
+                    // the other words.
                     string[] ErrorCommands = temp.Replace("Repeat=", string.Empty).Split('#');
-                    Commands[REPEAT] = ErrorCommands[0];
-                    Commands[REPEATBEGIN] = ErrorCommands[1];
-                    Commands[REPEATEND] = ErrorCommands[2];
+                    Commands[REPEAT] = ErrorCommands[0].ToLower();
+                    Commands[REPEATBEGIN] = ErrorCommands[1].ToLower();
+                    Commands[REPEATEND] = ErrorCommands[2].ToLower();
                     HelperRepeatText.text = Commands[REPEAT] + " XY " + Commands[REPEATBEGIN] + " " + Commands[REPEATEND];
                 }
             }
@@ -2330,6 +2341,8 @@ public class GameGUIScript_2 : MonoBehaviour
                             Planes[a, b].price = int.MaxValue;
                         }
                     }
+                    // The start costs nothing, so sums stay small and the start gets no parent.
+                    START.price = 0;
 
 
 
@@ -2392,8 +2405,8 @@ public class GameGUIScript_2 : MonoBehaviour
             List<TemplatePlane> Reverse = new List<TemplatePlane>();
 
             // The path is collected from the apple back toward the start. Index 0 is the apple,
-            // and the start cell itself is not added. The Contains check stops the walk if the
-            // parent links form a loop.
+            // and the start cell is the last. The Contains check stops the walk if the parent
+            // links form a loop.
             while (crecent != null)
             {
                 if (Reverse.Contains(mensiaCstaODlzka))
@@ -2406,6 +2419,7 @@ public class GameGUIScript_2 : MonoBehaviour
                 mensiaCstaODlzka = crecent;
                 crecent = crecent.parent;
             }
+            Reverse.Add(mensiaCstaODlzka);
 
             StartCoroutine(ShowRoad(Reverse));
         }
@@ -2920,11 +2934,8 @@ public class GameGUIScript_2 : MonoBehaviour
                 mensiaCstaODlzka = crecent;
                 crecent = crecent.parent;
             }
-            // An apple on the start cell has no parent: it is shown as the one-cell path.
-            if (Reverse.Count == 0)
-            {
-                Reverse.Add(mensiaCstaODlzka);
-            }
+            // The path ends with the start cell. An apple on the start cell is the one-cell path.
+            Reverse.Add(mensiaCstaODlzka);
 
             handCamera2D.enabled = true;
             StopHelpButton.gameObject.SetActive(true);
@@ -3379,6 +3390,7 @@ public class GameGUIScript_2 : MonoBehaviour
         {
             mem.Add(0);
         }
+        lowestCounter = 100;
         terminate = false;
     }
 
@@ -3451,7 +3463,7 @@ public class GameGUIScript_2 : MonoBehaviour
             Reset();
             adr = 0;
 
-            if (Parse() == true)
+            if (Parse() == true && adr < lowestCounter)
             {
                 // A valid command entered with no commands left ends the level as a loss instead
                 // of running.
@@ -3523,7 +3535,7 @@ public class GameGUIScript_2 : MonoBehaviour
                 Reset();
                 adr = 0;
 
-                if (Parse() == true)
+                if (Parse() == true && adr < lowestCounter)
                 {
                     if (numberOfAttempts == 0)
                     {
@@ -3564,9 +3576,10 @@ public class GameGUIScript_2 : MonoBehaviour
     /// <summary>
     /// Validates the token stream without emitting code. It returns true at end of input or at a
     /// closing bracket. The bracket is left unconsumed so that the recursive call for a loop body
-    /// hands it back to the caller, which checks it and moves past it.
+    /// hands it back to the caller, which checks it and moves past it. It counts in adr the cells
+    /// Compile will use, and in lowestCounter the lowest repeat counter cell.
     /// </summary>
-    bool Parse()
+    bool Parse(int counter = 99)
     {
         while (true)
         {
@@ -3575,6 +3588,7 @@ public class GameGUIScript_2 : MonoBehaviour
             // alone.
             if (IsIn(token))
             {
+                adr += 2;
                 Scan();
                 if (!isNumber(token)) { return false; }
                 Scan();
@@ -3582,10 +3596,13 @@ public class GameGUIScript_2 : MonoBehaviour
             }
             else if (IsInWithoutNumber(token))
             {
+                adr += (token == Commands[GETAPPLE]) ? 1 : 2;
                 Scan();
             }
             else if (token == Commands[REPEAT])
             {
+                adr += 7;
+                lowestCounter = Math.Min(lowestCounter, counter);
                 Scan();
                 if (!isNumber(token)) { return false; }
                 Scan();
@@ -3593,7 +3610,7 @@ public class GameGUIScript_2 : MonoBehaviour
                 Scan();
                 // Nested call for the loop body. It returns on the closing bracket without
                 // consuming it.
-                if (!Parse()) { return false; }
+                if (!Parse(counter - 1)) { return false; }
                 if (token != Commands[REPEATEND]) { return false; }
 
                 Scan();
@@ -3717,8 +3734,8 @@ public class GameGUIScript_2 : MonoBehaviour
     /// <summary>
     /// Emits bytecode for the current token stream. Program code fills mem upward from adr 0, and
     /// loop counters use slots downward from counter. The top level passes 99, so each nested
-    /// repeat uses one slot lower (99, 98, ...). With 100 cells, long programs or deep nesting meet
-    /// in the middle.
+    /// repeat uses one slot lower (99, 98, ...). With 100 cells, long programs or deep nesting
+    /// would meet in the middle; InputDo refuses those after Parse has counted them.
     /// </summary>
     void Compile(int counter)
     {

@@ -162,7 +162,7 @@ public class Game1Tests : Play
     public void InGameSettingsAreAppliedAndSaved()
     {
         System.IO.Directory.CreateDirectory("Languages");
-        File.WriteAllLines("Languages/English.txt", new[] { "GO=forward", "Left=left", "LeftSide=leftside", "Right=right", "RightSide=rightside", "Repeat=repeat#[#]", "Get=take" });
+        File.WriteAllLines("Languages/English.txt", new[] { "GO=forward", "Left=left", "LeftSide=leftside", "Right=right", "RightSide=rightside", "Repeat=Repeat#[#]", "Get=take" });
         Play(3);
         Run("click SettingsMenuPressed\nset MusicVolumeSlider 0.4\nclick SetMusicVolume\nset EffectsVolumeSlider 0.5\nclick SetEffectsVolume");
         Assert.Equal("True", Show("SettingsMenu.enabled"));
@@ -178,6 +178,9 @@ public class Game1Tests : Play
         Program("leftside forward 1");
         Run("wait 0.06");
         Assert.Equal("2,1", Cell());
+        Program("repeat 2 [ rightside ]");
+        Run("wait 0.2");
+        Assert.Equal("0", Show("side"));
     }
 
     [Fact]
@@ -313,5 +316,48 @@ public class Game1Tests : Play
         Assert.Equal("False", Show("StopHelpButton.gameObject.activeSelf"));
         Run("click " + hint + "\nwait 1");
         Assert.Equal("True", Show("StopHelpButton.gameObject.activeSelf"));
+    }
+
+    [Fact]
+    public void HintPathsStartOnTheRobotsCellAtAFork()
+    {
+        // The robot on 2,1 between a dead end 1,1 and the road 3,1-3,3-2,3 to a treasure on 2,2.
+        Play("SizeGrid=5", "PersonX=2", "PersonZ=1", "Side=1", "SetTreasure=2#2#0", "SetSpotlight=2#3",
+            "SetRoad=2#1", "SetRoad=1#1", "SetRoad=3#1", "SetRoad=3#2", "SetRoad=3#3", "SetRoad=2#3");
+        Run("click Help");
+        Assert.Equal("(20.0, 4.7, 42.0)", Show("ArrowTexture.transform.position"));
+        Run("wait 3");
+        Assert.Equal("(22.0, 4.7, 42.0)", Show("ArrowTexture.transform.position"));
+    }
+
+    [Fact]
+    public void TheFewestCommandsHintSpendsNoCommands()
+    {
+        Play("SizeGrid=4", "PersonX=1", "PersonZ=0", "Side=2", "SetTreasure=1#3#2", "SetSpotlight=1#2", "Attempts=1",
+            "SetRoad=1#0", "SetRoad=1#1", "SetRoad=1#2");
+        Run("click BigHelp_Experiment\nwait 8");
+        Assert.Equal("1,2", Cell(4));
+        Run("wait 20");
+        Assert.Equal("1,0", Cell(4));
+        Assert.Equal("Počet príkazov: 1", Show("textAttempts"));
+        Assert.Equal("", Show("Report"));
+        Assert.Empty(File.ReadAllLines("Players/Ema/Skore.txt"));
+    }
+
+    [Theory]
+    [InlineData(12, true)]   // code ends below the twelve counter cells 88-99
+    [InlineData(13, false)]  // code would reach the counter cells
+    [InlineData(15, false)]  // code would run past cell 99
+    public void ProgramsMustFitInTheHundredMemoryCells(int depth, bool fits)
+    {
+        Play(Small.Concat(new[] { "Attempts=5" }).ToArray());
+        string program = string.Concat(Enumerable.Repeat("opakuj 1 [ ", depth)) + "vlavobok" + string.Concat(Enumerable.Repeat(" ]", depth));
+        Program(program);
+        Run("wait 1");
+        Assert.EndsWith(fits ? program : "--> Zly format", Show("Report"));
+        Assert.Equal(fits ? "Počet príkazov: 4" : "Počet príkazov: 5", Show("textAttempts"));
+        Program("vpravobok");
+        Run("wait 0.1");
+        Assert.Equal(fits ? "2" : "3", Show("side"));
     }
 }

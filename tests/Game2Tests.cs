@@ -367,4 +367,45 @@ public class Game2Tests : Play
         Assert.EndsWith("#" + score, lines[0]);
         Assert.Contains(gain, Show("SkoreText"));
     }
+
+    [Fact]
+    public void HelpArrowsStartOnTheRobotsCellAtAFork()
+    {
+        // The robot on 1,1 between a dead end 1,0 and the road 1,2-3,2 to an apple on 3,1.
+        Custom("SizeGrid=4", "PersonX=1", "PersonZ=1", "Side=2", "Attempts=-1", "SetRoad=1#1", "SetRoad=1#0", "SetRoad=1#2",
+            "SetRoad=2#2", "SetRoad=3#2", "SetRoad=3#1", "SetApple=1#3#1", "SetSpotlight=3#1");
+        Run("click Help");
+        Assert.Equal("(12.0, 4.7, 48.0)", Show("ArrowTexture.transform.position"));
+        Run("wait 3");
+        Assert.Equal("(12.0, 4.7, 46.0)", Show("ArrowTexture.transform.position"));
+    }
+
+    [Theory]
+    [InlineData(12, true)]   // code ends below the twelve counter cells 88-99
+    [InlineData(13, false)]  // code would reach the counter cells
+    [InlineData(15, false)]  // code would run past cell 99
+    public void ProgramsMustFitInTheHundredMemoryCells(int depth, bool fits)
+    {
+        Level(0);
+        string program = string.Concat(Enumerable.Repeat("opakuj 1 [ ", depth)) + "vlavobok" + string.Concat(Enumerable.Repeat(" ]", depth));
+        Program(program);
+        Run("wait 1");
+        Assert.EndsWith(fits ? program : "--> Zly format", Show("Report"));
+        Assert.Equal(fits ? "Počet príkazov: 7" : "Počet príkazov: 8", Show("textAttempts"));
+        Program("vpravobok");
+        Run("wait 0.1");
+        Assert.Equal(fits ? "2" : "3", Show("side"));
+    }
+
+    [Fact]
+    public void ARepeatWordWithCapitalsFromTheLanguageFileWorks()
+    {
+        System.IO.Directory.CreateDirectory("Languages");
+        File.WriteAllLines("Languages/English.txt", new[] { "GO=forward", "Left=left", "LeftSide=leftside", "Right=right", "RightSide=rightside", "Repeat=Repeat#[#]", "Get=take" });
+        Level(0);
+        Run("click SettingsMenuPressed\nset ProgrammingLangDropdown 0\nclick SaveSettingsPress");
+        Program("repeat 2 [ forward 1 ]");
+        Run("wait 2");
+        Assert.Equal("(12.0, 0.1, 46.0)", Robot);
+    }
 }
