@@ -342,7 +342,8 @@ public class GameGUIScript : MonoBehaviour
     /// down from 99, so the two must not meet.
     /// </summary>
     List<int> mem;
-    // Lowest repeat counter cell of the program Parse checked (100 when it has no repeat).
+    // Lowest repeat counter cell of the program Parse checked (99 when it has no repeat). The
+    // closing 0 may sit there: a finished loop leaves 0 or less in it, which also ends the program.
     int lowestCounter;
     /// <summary>
     /// True when no program is running. InputDo only accepts a new program in this state, and STOP
@@ -500,6 +501,7 @@ public class GameGUIScript : MonoBehaviour
         GameSpeedSettingsLines = new System.Collections.Generic.List<String>();
         // Runs after BuildGrid because it writes multipliers on the chosen character.
         LoadGameSpeedSettings();
+        LoadCommands();
 
         // Start of the level clock that both the countdown and the score use.
         Time_start = Time.time;
@@ -1810,7 +1812,7 @@ public class GameGUIScript : MonoBehaviour
     }
     private void LoadCommands()
     {
-        if (File.Exists("./Commands.txt"))
+        if (File.Exists(CommandsPath))
         {
             WroteCommands = new List<string>(System.IO.File.ReadAllLines(CommandsPath));
             foreach (String l in WroteCommands)
@@ -2903,7 +2905,7 @@ public class GameGUIScript : MonoBehaviour
         {
             mem.Add(0);
         }
-        lowestCounter = 100;
+        lowestCounter = 99;
         terminate = false;
     }
     public void Right(int multiple)
@@ -2964,7 +2966,7 @@ public class GameGUIScript : MonoBehaviour
             Scan();
             Reset();
             adr = 0;
-            if (Parse() && adr < lowestCounter)
+            if (Parse() && adr <= lowestCounter)
             {
              // With no commands left, the next valid command loses the level instead of running.
              if(numberOfAttempts == 0)
@@ -3022,7 +3024,7 @@ public class GameGUIScript : MonoBehaviour
             adr = 0;
 
             
-            if (Parse() && adr < lowestCounter)
+            if (Parse() && adr <= lowestCounter)
             {
                 Debug.Log(inp_text);
 

@@ -247,7 +247,8 @@ public class GameGUIScript_2 : MonoBehaviour
     string input;
     int adr;
     List<int> mem;
-    // Lowest repeat counter cell of the program Parse checked (100 when it has no repeat).
+    // Lowest repeat counter cell of the program Parse checked (99 when it has no repeat). The
+    // closing 0 may sit there: a finished loop leaves 0 or less in it, which also ends the program.
     int lowestCounter;
     bool terminate;
     char look;
@@ -520,6 +521,7 @@ public class GameGUIScript_2 : MonoBehaviour
 
         GameSpeedSettingsLines = new List<string>();
         LoadGameSpeedSettings();
+        LoadCommands();
 
         Time_start = Time.time;
     }
@@ -3390,7 +3392,7 @@ public class GameGUIScript_2 : MonoBehaviour
         {
             mem.Add(0);
         }
-        lowestCounter = 100;
+        lowestCounter = 99;
         terminate = false;
     }
 
@@ -3463,7 +3465,7 @@ public class GameGUIScript_2 : MonoBehaviour
             Reset();
             adr = 0;
 
-            if (Parse() == true && adr < lowestCounter)
+            if (Parse() == true && adr <= lowestCounter)
             {
                 // A valid command entered with no commands left ends the level as a loss instead
                 // of running.
@@ -3535,7 +3537,7 @@ public class GameGUIScript_2 : MonoBehaviour
                 Reset();
                 adr = 0;
 
-                if (Parse() == true && adr < lowestCounter)
+                if (Parse() == true && adr <= lowestCounter)
                 {
                     if (numberOfAttempts == 0)
                     {
