@@ -342,9 +342,7 @@ public class GameGUIScript : MonoBehaviour
     /// down from 99, so the two must not meet.
     /// </summary>
     List<int> mem;
-    // Lowest repeat counter cell of the program Parse checked (99 when it has no repeat). The
-    // closing 0 may sit there: a finished loop leaves 0 or less in it, which also ends the program.
-    int lowestCounter;
+    int lastCell;
     /// <summary>
     /// True when no program is running. InputDo only accepts a new program in this state, and STOP
     /// or opcode 0 sets it.
@@ -2905,7 +2903,6 @@ public class GameGUIScript : MonoBehaviour
         {
             mem.Add(0);
         }
-        lowestCounter = 99;
         terminate = false;
     }
     public void Right(int multiple)
@@ -2951,8 +2948,8 @@ public class GameGUIScript : MonoBehaviour
         terminate = true;
     }
     /// <summary>
-    /// Runs a command built by a button. The text is parsed twice: first to check it, then, after
-    /// the scanner is reset, to compile it into mem. Input is ignored while a program runs
+    /// Runs a command built by a button. The text is parsed twice: first to check it and its size,
+    /// then, after the scanner is reset, to compile it into mem. Input is ignored while a program runs
     /// (terminate false), after a win, or on the frame a mouse button goes down.
     /// </summary>
     public void InputDo(string inp_text)
@@ -2966,7 +2963,7 @@ public class GameGUIScript : MonoBehaviour
             Scan();
             Reset();
             adr = 0;
-            if (Parse() && adr <= lowestCounter)
+            if (Parse() && Fits())
             {
              // With no commands left, the next valid command loses the level instead of running.
              if(numberOfAttempts == 0)
@@ -3024,7 +3021,7 @@ public class GameGUIScript : MonoBehaviour
             adr = 0;
 
             
-            if (Parse() && adr <= lowestCounter)
+            if (Parse() && Fits())
             {
                 Debug.Log(inp_text);
 
@@ -3064,17 +3061,15 @@ public class GameGUIScript : MonoBehaviour
     /// <summary>
     /// Checks the grammar: walk and turn words need a number, side turns and pick-up stand alone,
     /// repeat needs number [ body ]. It stops with true at a closing bracket or the end of input,
-    /// which lets the recursive call return at the end of a body. It counts in adr the cells
-    /// Compile will use, and in lowestCounter the lowest repeat counter cell.
+    /// which lets the recursive call return at the end of a body.
     /// </summary>
-    bool Parse(int counter = 99)
+    bool Parse()
     {
         while (true)
         {
             token = token.ToLower();
             if (IsIn(token))
             {
-                adr += 2;
                 Scan();
                 if (!isNumber(token))
                 {
@@ -3085,13 +3080,10 @@ public class GameGUIScript : MonoBehaviour
             }
             else if (IsInWithoutNumber(token))
             {
-                adr += (token == Commands[GETAPPLE]) ? 1 : 2;
                 Scan();
             }
             else if (token == Commands[REPEAT])
             {
-                adr += 7;
-                lowestCounter = Math.Min(lowestCounter, counter);
                 Scan();
                 if (!isNumber(token))
                 {
@@ -3106,7 +3098,7 @@ public class GameGUIScript : MonoBehaviour
 
                 Scan();
 
-                if (!Parse(counter - 1))
+                if (!Parse())
                 {
                     return false;
                 }
@@ -3176,9 +3168,28 @@ public class GameGUIScript : MonoBehaviour
             token += look; Next();
         }
     }
+    /// <summary>
+    /// Compiles the input once without running it: the code before its closing 0 must end below
+    /// the lowest repeat counter cell, or below cell 99 without a repeat, else it would overwrite
+    /// a counter or run past the 100 cells. The memory is cleared again afterwards.
+    /// </summary>
+    bool Fits()
+    {
+        lastCell = mem.Count - 1;
+        index = 0;
+        Next();
+        Scan();
+        Compile(99);
+        bool fits = adr <= lastCell;
+        Reset();
+        return fits;
+    }
     void Poke(int code)
     {
-        mem[adr] = code;
+        if (adr < mem.Count)
+        {
+            mem[adr] = code;
+        }
         adr++;
     }
     bool IsIn(string S)
@@ -3276,6 +3287,7 @@ public class GameGUIScript : MonoBehaviour
                 Poke(4);
                 // Counter setup: opcode 4, counter address, repeat count.
                 Poke(counter);
+                lastCell = Math.Min(lastCell, counter);
                 Poke(Convert.ToInt32(token)); Scan();
                 //Cykly
                 if (token == Commands[REPEATBEGIN])

@@ -247,9 +247,7 @@ public class GameGUIScript_2 : MonoBehaviour
     string input;
     int adr;
     List<int> mem;
-    // Lowest repeat counter cell of the program Parse checked (99 when it has no repeat). The
-    // closing 0 may sit there: a finished loop leaves 0 or less in it, which also ends the program.
-    int lowestCounter;
+    int lastCell;
     bool terminate;
     char look;
     string token;
@@ -3392,7 +3390,6 @@ public class GameGUIScript_2 : MonoBehaviour
         {
             mem.Add(0);
         }
-        lowestCounter = 99;
         terminate = false;
     }
 
@@ -3465,7 +3462,7 @@ public class GameGUIScript_2 : MonoBehaviour
             Reset();
             adr = 0;
 
-            if (Parse() == true && adr <= lowestCounter)
+            if (Parse() == true && Fits())
             {
                 // A valid command entered with no commands left ends the level as a loss instead
                 // of running.
@@ -3537,7 +3534,7 @@ public class GameGUIScript_2 : MonoBehaviour
                 Reset();
                 adr = 0;
 
-                if (Parse() == true && adr <= lowestCounter)
+                if (Parse() == true && Fits())
                 {
                     if (numberOfAttempts == 0)
                     {
@@ -3578,10 +3575,9 @@ public class GameGUIScript_2 : MonoBehaviour
     /// <summary>
     /// Validates the token stream without emitting code. It returns true at end of input or at a
     /// closing bracket. The bracket is left unconsumed so that the recursive call for a loop body
-    /// hands it back to the caller, which checks it and moves past it. It counts in adr the cells
-    /// Compile will use, and in lowestCounter the lowest repeat counter cell.
+    /// hands it back to the caller, which checks it and moves past it.
     /// </summary>
-    bool Parse(int counter = 99)
+    bool Parse()
     {
         while (true)
         {
@@ -3590,7 +3586,6 @@ public class GameGUIScript_2 : MonoBehaviour
             // alone.
             if (IsIn(token))
             {
-                adr += 2;
                 Scan();
                 if (!isNumber(token)) { return false; }
                 Scan();
@@ -3598,13 +3593,10 @@ public class GameGUIScript_2 : MonoBehaviour
             }
             else if (IsInWithoutNumber(token))
             {
-                adr += (token == Commands[GETAPPLE]) ? 1 : 2;
                 Scan();
             }
             else if (token == Commands[REPEAT])
             {
-                adr += 7;
-                lowestCounter = Math.Min(lowestCounter, counter);
                 Scan();
                 if (!isNumber(token)) { return false; }
                 Scan();
@@ -3612,7 +3604,7 @@ public class GameGUIScript_2 : MonoBehaviour
                 Scan();
                 // Nested call for the loop body. It returns on the closing bracket without
                 // consuming it.
-                if (!Parse(counter - 1)) { return false; }
+                if (!Parse()) { return false; }
                 if (token != Commands[REPEATEND]) { return false; }
 
                 Scan();
@@ -3683,9 +3675,28 @@ public class GameGUIScript_2 : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// Compiles the input once without running it: the code before its closing 0 must end below
+    /// the lowest repeat counter cell, or below cell 99 without a repeat, else it would overwrite
+    /// a counter or run past the 100 cells. The memory is cleared again afterwards.
+    /// </summary>
+    bool Fits()
+    {
+        lastCell = mem.Count - 1;
+        index = 0;
+        Next();
+        Scan();
+        Compile(99);
+        bool fits = adr <= lastCell;
+        Reset();
+        return fits;
+    }
     void Poke(int code)
     {
-        mem[adr] = code;
+        if (adr < mem.Count)
+        {
+            mem[adr] = code;
+        }
         adr++;
     }
 
@@ -3737,7 +3748,7 @@ public class GameGUIScript_2 : MonoBehaviour
     /// Emits bytecode for the current token stream. Program code fills mem upward from adr 0, and
     /// loop counters use slots downward from counter. The top level passes 99, so each nested
     /// repeat uses one slot lower (99, 98, ...). With 100 cells, long programs or deep nesting
-    /// would meet in the middle; InputDo refuses those after Parse has counted them.
+    /// would meet in the middle; Fits refuses such input.
     /// </summary>
     void Compile(int counter)
     {
@@ -3806,6 +3817,7 @@ public class GameGUIScript_2 : MonoBehaviour
                 Scan();
                 Poke(4);
                 Poke(counter);
+                lastCell = Math.Min(lastCell, counter);
                 Poke(Convert.ToInt32(token));
                 Scan();
                 if (token == Commands[REPEATBEGIN])
