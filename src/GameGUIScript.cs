@@ -828,10 +828,10 @@ public class GameGUIScript : MonoBehaviour
 
                     // The repeat word is inserted with its brackets and two spaces between them,
                     // so the body can be typed inside.
-                    if (sText == Commands[5] + " ")
+                    if (sText == Commands[REPEAT] + " ")
                     {
                         InputFieldText.text = InputFieldText.text.Insert(spacePosition + 1,
-                                sText + " " + Commands[6] + "  " + Commands[7] );
+                                sText + " " + Commands[REPEATBEGIN] + "  " + Commands[REPEATEND] );
                     }
                     else
                     {
@@ -1763,50 +1763,50 @@ public class GameGUIScript : MonoBehaviour
                 String line = l.Replace(" ", String.Empty);
                 if (line.Contains("GO="))
                 {
-                    Commands[0] = line.Replace("GO=", String.Empty).ToLower();
-                    HelperGoText.text = Commands[0] + " XY";
+                    Commands[GO] = line.Replace("GO=", String.Empty).ToLower();
+                    HelperGoText.text = Commands[GO] + " XY";
                 }
                 if (line.Contains("Left="))
                 {
-                    Commands[1] = line.Replace("Left=", String.Empty).ToLower();
-                    HelperLeftText.text = Commands[1] + " XY";
+                    Commands[LEFT] = line.Replace("Left=", String.Empty).ToLower();
+                    HelperLeftText.text = Commands[LEFT] + " XY";
                 }
                 if (line.Contains("LeftSide="))
                 {
-                    Commands[2] = line.Replace("LeftSide=", String.Empty).ToLower();
-                    HelperLeftSideText.text = Commands[2];
+                    Commands[LEFTSIDE] = line.Replace("LeftSide=", String.Empty).ToLower();
+                    HelperLeftSideText.text = Commands[LEFTSIDE];
                 }
                 if (line.Contains("Right="))
                 {
-                    Commands[3] = line.Replace("Right=", String.Empty).ToLower();
-                    HelperRightText.text = Commands[3] + " XY";
+                    Commands[RIGHT] = line.Replace("Right=", String.Empty).ToLower();
+                    HelperRightText.text = Commands[RIGHT] + " XY";
                 }
                 if (line.Contains("RightSide="))
                 {
-                    Commands[4] = line.Replace("RightSide=", String.Empty).ToLower();
-                    HelperRightSideText.text = Commands[4];
+                    Commands[RIGHTSIDE] = line.Replace("RightSide=", String.Empty).ToLower();
+                    HelperRightSideText.text = Commands[RIGHTSIDE];
                 }
                 if (line.Contains("Get="))
                 {
-                    Commands[8] = line.Replace("Get=", String.Empty).ToLower();
-                    HelperGetText.text = Commands[8];
+                    Commands[GETAPPLE] = line.Replace("Get=", String.Empty).ToLower();
+                    HelperGetText.text = Commands[GETAPPLE];
                 }
                 if (line.Contains("Repeat="))
                 {
                     // Repeat=word#open#close. The three parts are lowercased like the other
                     // words, and Scan only builds words from a–z.
                     String[] rep = line.Replace("Repeat=", String.Empty).Split('#');
-                    Commands[5] = rep[0].ToLower();
-                    Commands[6] = rep[1].ToLower();
-                    Commands[7] = rep[2].ToLower();
+                    Commands[REPEAT] = rep[0].ToLower();
+                    Commands[REPEATBEGIN] = rep[1].ToLower();
+                    Commands[REPEATEND] = rep[2].ToLower();
 
-                    HelperRepeatText.text = Commands[5] + " XY " + Commands[6] + " " + Commands[7];
+                    HelperRepeatText.text = Commands[REPEAT] + " XY " + Commands[REPEATBEGIN] + " " + Commands[REPEATEND];
                 }
             }
         }
         // Words for Tab completion, each ending in a space. Index 0 of possibleWords is the first
         // match in this order.
-        dictionary = new string[] { Commands[0] + " ", Commands[1] + " ", Commands[3] + " ", Commands[2] + " ", Commands[4] + " ", Commands[8] + " ", Commands[5] + " " };
+        dictionary = new string[] { Commands[GO] + " ", Commands[LEFT] + " ", Commands[RIGHT] + " ", Commands[LEFTSIDE] + " ", Commands[RIGHTSIDE] + " ", Commands[GETAPPLE] + " ", Commands[REPEAT] + " " };
     }
     private void LoadCommands()
     {
@@ -1832,7 +1832,7 @@ public class GameGUIScript : MonoBehaviour
     {
         int length = Buttons.Count;
 
-        String Command = Commands[5] +" "+ RepeatSlider.value + " " + Commands[6] + " ";
+        String Command = Commands[REPEAT] +" "+ RepeatSlider.value + " " + Commands[REPEATBEGIN] + " ";
 
         for (int i = 0; i < length; i++)
         {
@@ -1841,20 +1841,20 @@ public class GameGUIScript : MonoBehaviour
              switch (part[3])
             {
                 case "0":
-                    Command += Commands[0] + " 1 ";
+                    Command += Commands[GO] + " 1 ";
                     break;
                 case "1":
-                    Command += Commands[1] + " 90 ";
+                    Command += Commands[LEFT] + " 90 ";
                     break;
                 case "2":
-                    Command += Commands[3] + " 90 ";
+                    Command += Commands[RIGHT] + " 90 ";
                     break;
                 case "3":
-                    Command += Commands[8] + " ";
+                    Command += Commands[GETAPPLE] + " ";
                     break;
             }
         }
-        Command += Commands[7];
+        Command += Commands[REPEATEND];
         InputDo(Command);
         cycleMenuSelected = false;
         CycleMeu.enabled = false;
@@ -1922,7 +1922,7 @@ public class GameGUIScript : MonoBehaviour
     {
         if (!cycleMenuSelected)
         {
-            InputDo(Commands[8]);
+            InputDo(Commands[GETAPPLE]);
         }
         else
             AddToImageButton(3);
@@ -1931,7 +1931,7 @@ public class GameGUIScript : MonoBehaviour
     {
         if (!cycleMenuSelected)
         {
-            InputDo(Commands[0] + " 1");
+            InputDo(Commands[GO] + " 1");
         }
         else
             AddToImageButton(0);
@@ -1944,7 +1944,7 @@ public class GameGUIScript : MonoBehaviour
     {
         if (!cycleMenuSelected)
         {
-            InputDo(Commands[2]);
+            InputDo(Commands[LEFTSIDE]);
         }
         else
             AddToImageButton(1);
@@ -1953,7 +1953,7 @@ public class GameGUIScript : MonoBehaviour
     {
         if (!cycleMenuSelected)
         {
-            InputDo(Commands[4]);
+            InputDo(Commands[RIGHTSIDE]);
         }
         else
             AddToImageButton(2);
