@@ -189,7 +189,7 @@ public class GameGUIScript : MonoBehaviour
     System.Int32 GridCenterPosition_Z = 40;
     /// <summary>
     /// Size of one grid cell in world units. Several places turn a world position back into a cell
-    /// with "/ 2", so those divisions assume this stays 2.
+    /// by dividing by it.
     /// </summary>
     System.Int32 width = 2;
     float Height_Y = 4.6f;
@@ -2045,8 +2045,8 @@ public class GameGUIScript : MonoBehaviour
                 if (Mathf.Abs(checkPosX - checkNewPosX) < 2 && Mathf.Abs(checkPosZ - checkNewPosZ) < 2)
                 {
                     // World position back to cell: (14 - 10) / 2 = 2 for the earlier grid example.
-                    int i = (int)(Person.transform.position.x - GridStartPosition_X) / 2;
-                    int j = (int)(GridStartPosition_Z - Person.transform.position.z) / 2;
+                    int i = (int)(Person.transform.position.x - GridStartPosition_X) / width;
+                    int j = (int)(GridStartPosition_Z - Person.transform.position.z) / width;
                     string[] aktX_Y = Treas.name.Split(' ');
 
                     // Pick-up needs a spotlight on the character's own cell. Without one, the
@@ -2192,8 +2192,8 @@ public class GameGUIScript : MonoBehaviour
 
         TemporaryPersonX = Person.transform.position.x;
         TemporaryPersonZ = Person.transform.position.z;
-        int i = (int)(Person.transform.position.x - GridStartPosition_X) / 2;
-        int j = (int)(GridStartPosition_Z - Person.transform.position.z) / 2;
+        int i = (int)(Person.transform.position.x - GridStartPosition_X) / width;
+        int j = (int)(GridStartPosition_Z - Person.transform.position.z) / width;
 
         TemplatePlane Parent = TestGridRoadPersonToTreasures(i, j, Planes);
         if (Parent != null)
@@ -2226,8 +2226,8 @@ public class GameGUIScript : MonoBehaviour
         TemporaryPersonZ = Person.transform.position.z;
 
         TemporarysPersonSide = side;
-        int i = (int)(Person.transform.position.x - GridStartPosition_X) / 2;
-        int j = (int)(GridStartPosition_Z - Person.transform.position.z) / 2;
+        int i = (int)(Person.transform.position.x - GridStartPosition_X) / width;
+        int j = (int)(GridStartPosition_Z - Person.transform.position.z) / width;
 
         Treasures = new List<TemplatePlane>();
         StopHelpMenu = false;
@@ -2257,8 +2257,8 @@ public class GameGUIScript : MonoBehaviour
     /// </summary>
     List<List<TemplatePlane>> GetRoads(List<List<TemplatePlane>> Roads)
     {
-        int l = (int)(Person.transform.position.x - GridStartPosition_X) / 2;
-        int k = (int)(GridStartPosition_Z - Person.transform.position.z) / 2;
+        int l = (int)(Person.transform.position.x - GridStartPosition_X) / width;
+        int k = (int)(GridStartPosition_Z - Person.transform.position.z) / width;
         TemplatePlane Parent = TestGridRoadPersonToTreasures(l, k, Planes);
         
         if (Parent != null)
@@ -2297,8 +2297,8 @@ public class GameGUIScript : MonoBehaviour
     /// </summary>
     List<TemplatePlane> GetRoadWithMinCommands(List<List<TemplatePlane>> Roads)
     {
-        int l = (int)(Person.transform.position.x - GridStartPosition_X) / 2;
-        int k = (int)(GridStartPosition_Z - Person.transform.position.z) / 2;
+        int l = (int)(Person.transform.position.x - GridStartPosition_X) / width;
+        int k = (int)(GridStartPosition_Z - Person.transform.position.z) / width;
 
         List<TemplatePlane> FinalRoad = new List<TemplatePlane>();
         int MINCommands = 999;
@@ -2455,8 +2455,8 @@ public class GameGUIScript : MonoBehaviour
             for (int j = Road.Count - 1; j >= 0; j--)
             {
                 // Re-reads the character's cell each step because Walk may refuse a move.
-                l = (int)(Person.transform.position.x - GridStartPosition_X) / 2;
-                k = (int)(GridStartPosition_Z - Person.transform.position.z) / 2;
+                l = (int)(Person.transform.position.x - GridStartPosition_X) / width;
+                k = (int)(GridStartPosition_Z - Person.transform.position.z) / width;
 
                 if (StopHelpMenu == false)
                 {
@@ -2626,8 +2626,8 @@ public class GameGUIScript : MonoBehaviour
 
         TemporaryPersonX = Person.transform.position.x;
         TemporaryPersonZ = Person.transform.position.z;
-        int l = (int)(Person.transform.position.x - GridStartPosition_X) / 2;
-        int k = (int)(GridStartPosition_Z - Person.transform.position.z) / 2;
+        int l = (int)(Person.transform.position.x - GridStartPosition_X) / width;
+        int k = (int)(GridStartPosition_Z - Person.transform.position.z) / width;
         Treasures = new List<TemplatePlane>();
         StopHelpMenu = false;
         StartCoroutine(BigShowRoad(l, k));
