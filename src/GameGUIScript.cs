@@ -1201,7 +1201,7 @@ public class GameGUIScript : MonoBehaviour
                         {
                             // Splits the time into thirds for colours and scoring. Time=100 gives
                             // Temp 33, timeFirst 67 and timeSecond 34.
-                            int Temp = (int)(gameTime / 3);
+                            int Temp = gameTime / 3;
                             timeFirst = gameTime - Temp;
                             timeSecond = timeFirst - Temp;
 
@@ -1616,7 +1616,7 @@ public class GameGUIScript : MonoBehaviour
                     thirdPersonScript.m_AnimSpeedMultiplier = Convert.ToInt32(line.Replace("GameSpeed=", String.Empty));
                     thirdPersonScript.m_MoveSpeedMultiplier = Convert.ToInt32(line.Replace("GameSpeed=", String.Empty));
                     GameSpeedText.text = "Rýchlosť hry " +((int)thirdPersonScript.m_MoveSpeedMultiplier).ToString()+"x";
-                    GameSpeedSlider.value = (float)(int)thirdPersonScript.m_MoveSpeedMultiplier;
+                    GameSpeedSlider.value = (int)thirdPersonScript.m_MoveSpeedMultiplier;
 
                 }
             }
