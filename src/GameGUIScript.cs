@@ -3440,7 +3440,7 @@ public class GameGUIScript : MonoBehaviour
         {
             int VzdialenostX = Math.Abs(x - ciel.x);
             int VzdialenostY = Math.Abs(y - ciel.y);
-            return 10 * (VzdialenostX + VzdialenostY) + (-10) * Math.Min(VzdialenostX, VzdialenostY);
+            return 10 * (VzdialenostX + VzdialenostY) - 10 * Math.Min(VzdialenostX, VzdialenostY);
         }
     }
     /// <summary>
@@ -3463,7 +3463,7 @@ public class GameGUIScript : MonoBehaviour
         {
             int i = length();
             // Finds the slot from the back, so a new entry goes after others with the same value.
-            while (i >= (0 + 1) && tempVrch.heuristicka_cena < data[i - 1].heuristicka_cena)
+            while (i >= 1 && tempVrch.heuristicka_cena < data[i - 1].heuristicka_cena)
             {
                 i--;
             }
