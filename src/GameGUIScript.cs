@@ -2114,11 +2114,9 @@ public class GameGUIScript : MonoBehaviour
 
         // Parents from an earlier search are cleared so path walks do not follow stale links.
         TemplatePlane pociatok = Planes_lokal[l, k];
-        TemplatePlane par;
         foreach (TemplatePlane t in Planes_lokal)
         {
-            par = t;
-            par.parent = null;
+            t.parent = null;
         }
         for (int i = 0; i < SizeGrid; i++)
         {
@@ -3212,8 +3210,7 @@ public class GameGUIScript : MonoBehaviour
     bool isNumber(string S)
     {
         int x;
-        bool isNumber = Int32.TryParse(S, out x);
-        return isNumber;
+        return Int32.TryParse(S, out x);
     }
     /// <summary>
     /// Emits code for the current token until one it does not know, such as ']' or end of input.
