@@ -1059,16 +1059,16 @@ public class GameGUIScript : MonoBehaviour
         GameObject ToDestroy = GameObject.Find("Plane " + X.ToString() + " " + Z.ToString());
         DestroyObject(ToDestroy);
 
-        GameObject planeTemporary2;
-        planeTemporary2 = (GameObject)Instantiate(PlaneRoad_Template, new Vector3(GridStartPosition_X + X * width, Height_Y, GridStartPosition_Z - Z * width), Quaternion.identity);
-        planeTemporary2.name = "Road " + X.ToString() + " " + Z.ToString();
-        planeTemporary2.tag = "Road";
+        GameObject road;
+        road = (GameObject)Instantiate(PlaneRoad_Template, new Vector3(GridStartPosition_X + X * width, Height_Y, GridStartPosition_Z - Z * width), Quaternion.identity);
+        road.name = "Road " + X.ToString() + " " + Z.ToString();
+        road.tag = "Road";
 
         // A cell that already holds a treasure keeps its treasure entry, so a SetRoad line after
         // SetTreasure does not erase it.
         if (!Planes[X,Z].isTreasure)
         {
-            Planes[X, Z] = new TemplatePlane(X, Z, null, null, planeTemporary2);
+            Planes[X, Z] = new TemplatePlane(X, Z, null, null, road);
         }
      }
 
@@ -1103,11 +1103,11 @@ public class GameGUIScript : MonoBehaviour
     }
     void SetPlane(int X, int Z)
     {
-        GameObject planeTemporary1;
-        planeTemporary1 = (GameObject)Instantiate(Plane_Template, new Vector3(GridStartPosition_X + X * width, Height_Y, GridStartPosition_Z - Z * width), Quaternion.identity);
-        planeTemporary1.name = "Plane " + X.ToString() + " " + Z.ToString() ;
-        planeTemporary1.tag = "Plane";
-        Planes[X, Z] = new TemplatePlane(X, Z, planeTemporary1, null, null);
+        GameObject plane;
+        plane = (GameObject)Instantiate(Plane_Template, new Vector3(GridStartPosition_X + X * width, Height_Y, GridStartPosition_Z - Z * width), Quaternion.identity);
+        plane.name = "Plane " + X.ToString() + " " + Z.ToString() ;
+        plane.tag = "Plane";
+        Planes[X, Z] = new TemplatePlane(X, Z, plane, null, null);
     }
     /// <summary>
     /// Reads the level file one key per line. Spaces are removed first, and any line that fails to
@@ -1200,10 +1200,10 @@ public class GameGUIScript : MonoBehaviour
                         }else
                         {
                             // Splits the time into thirds for colours and scoring. Time=100 gives
-                            // Temp 33, timeFirst 67 and timeSecond 34.
-                            int Temp = gameTime / 3;
-                            timeFirst = gameTime - Temp;
-                            timeSecond = timeFirst - Temp;
+                            // Third 33, timeFirst 67 and timeSecond 34.
+                            int Third = gameTime / 3;
+                            timeFirst = gameTime - Third;
+                            timeSecond = timeFirst - Third;
 
                         }
                     }
@@ -1321,7 +1321,7 @@ public class GameGUIScript : MonoBehaviour
     public void RemoveButton(String name)
     {
         String[] remove = name.Replace("ButtonClone", String.Empty).Split('#');
-        int x_remove = Convert.ToInt32(remove[0]);
+        int removedIndex = Convert.ToInt32(remove[0]);
         int X = Convert.ToInt32(remove[1]);
         int Y = Convert.ToInt32(remove[2]);
         
@@ -1335,19 +1335,19 @@ public class GameGUIScript : MonoBehaviour
 
         int length = Buttons.Count;
         List<int> after_remove = new List<int>();
-        for ( int i = x_remove + 1; i < length; i++)
+        for ( int i = removedIndex + 1; i < length; i++)
         {
             String[] part = Buttons[i].name.Replace("ButtonClone", String.Empty).Split('#');
             after_remove.Add( Convert.ToInt32(part[3]));
         }
         
-            for (int i = length - 1; i >= (x_remove); i--)
+            for (int i = length - 1; i >= (removedIndex); i--)
             {
                 Destroy(GameObject.Find(Buttons[i].name));
                 Buttons.Remove(Buttons[i]);        
             }
             int index = 0;
-            for (int i = x_remove; i < length - 1; i++)
+            for (int i = removedIndex; i < length - 1; i++)
             {
 
                 Button ImageButton = Instantiate(ButtonOfClone[after_remove[index]], new Vector3((130 + X * buttonSize), (-165 + Y * buttonSize), 11), Quaternion.identity);
