@@ -416,8 +416,8 @@ public class GameGUIScript_2 : MonoBehaviour
         /// </summary>
         public double VzdialenostKCielu(TemplatePlane ciel)
         {
-            int deltaX = (int)System.Math.Abs(this.x - ciel.x);
-            int deltaY = (int)System.Math.Abs(this.y - ciel.y);
+            int deltaX = System.Math.Abs(this.x - ciel.x);
+            int deltaY = System.Math.Abs(this.y - ciel.y);
             return 10 * (deltaX + deltaY) + (-10) * System.Math.Min(deltaX, deltaY); //heuristicka cena
         }
 
