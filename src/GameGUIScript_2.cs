@@ -418,7 +418,7 @@ public class GameGUIScript_2 : MonoBehaviour
         {
             int deltaX = System.Math.Abs(this.x - ciel.x);
             int deltaY = System.Math.Abs(this.y - ciel.y);
-            return 10 * (deltaX + deltaY) + (-10) * System.Math.Min(deltaX, deltaY); //heuristicka cena
+            return 10 * (deltaX + deltaY) - 10 * System.Math.Min(deltaX, deltaY); //heuristicka cena
         }
 
     }
@@ -1196,7 +1196,7 @@ public class GameGUIScript_2 : MonoBehaviour
             float journeyLength_OLD = journeyLength + 0.5f;
             // The loop stops within 0.3 of the target, or once the distance grows by more than 0.5
             // between frames, which means the character overshot.
-            while (journeyLength > (0.3f) && journeyLength <= journeyLength_OLD)
+            while (journeyLength > 0.3f && journeyLength <= journeyLength_OLD)
             {
                 journeyLength_OLD = journeyLength + 0.5f;
                 journeyLength = Vector3.Distance(playerTransform.position, dest);
@@ -1309,7 +1309,7 @@ public class GameGUIScript_2 : MonoBehaviour
 
             Buttons.Add(Command);
             if (indexs[pocitadlo] == 0)
-                (((Command)).transform).Rotate(0.0f, 0.0f, 270.0f);
+                Command.transform.Rotate(0.0f, 0.0f, 270.0f);
             i++;
             if (i == buttonMaxX)
             {
@@ -1336,7 +1336,7 @@ public class GameGUIScript_2 : MonoBehaviour
             Buttons.Add(Command);
             // The walk icon is rotated to point forward.
             if (index == 0)
-                (((Command)).transform).Rotate(0.0f, 0.0f, 270.0f);
+                Command.transform.Rotate(0.0f, 0.0f, 270.0f);
             ButtonPositionX++;
             if (ButtonPositionX == buttonMaxX)
             {
@@ -2497,7 +2497,7 @@ public class GameGUIScript_2 : MonoBehaviour
 
         Buttons.Add(Command);
         if (index == 0)
-            (((Command)).transform).Rotate(0.0f, 0.0f, 270.0f);
+            Command.transform.Rotate(0.0f, 0.0f, 270.0f);
         ButtonHelpPositionX++;
     }
 
@@ -3659,9 +3659,9 @@ public class GameGUIScript_2 : MonoBehaviour
                 Next();
             }
         }
-        else if ((look >= 'a' && look <= 'z'))
+        else if (look >= 'a' && look <= 'z')
         {
-            while ((look >= 'a' && look <= 'z'))
+            while (look >= 'a' && look <= 'z')
             {
                 token += look;
                 Next();
