@@ -2305,19 +2305,15 @@ public class GameGUIScript_2 : MonoBehaviour
         #endregion
 
         #region SET DEFAULT PARENTS AND PRICES
-        TemplatePlane T;
         // The parent links are cleared on every cell first, so reconstruction cannot follow links
         // left by an earlier search.
-        TemplatePlane[,] AAA = Planes_lokal;
-
-        int rows = AAA.GetLength(0);
-        int columns = AAA.GetLength(1);
+        int rows = Planes_lokal.GetLength(0);
+        int columns = Planes_lokal.GetLength(1);
         for (int i = 0; i < rows; i++)
         {
             for (int j = 0; j < columns; j++)
             {
-                T = AAA[i, j];
-                T.parent = null;
+                Planes_lokal[i, j].parent = null;
             }
         }
 
@@ -3741,8 +3737,7 @@ public class GameGUIScript_2 : MonoBehaviour
     bool isNumber(string S)
     {
         int q;
-        bool res = Int32.TryParse(S, out q);
-        return (res);
+        return Int32.TryParse(S, out q);
     }
     /// <summary>
     /// Emits bytecode for the current token stream. Program code fills mem upward from adr 0, and
