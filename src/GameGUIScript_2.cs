@@ -686,8 +686,8 @@ public class GameGUIScript_2 : MonoBehaviour
                 HideAll();
                 // Random.Range on ints excludes the upper bound, so this picks one of triggers 1
                 // to 34.
-                string index = UnityEngine.Random.Range(1, 35).ToString();
-                Animators[PersonID].SetTrigger(index);
+                string trigger = UnityEngine.Random.Range(1, 35).ToString();
+                Animators[PersonID].SetTrigger(trigger);
                 FireWorks.SetActive(true);
                 WinMenu.enabled = true;
             }
@@ -888,21 +888,21 @@ public class GameGUIScript_2 : MonoBehaviour
         SkoreText.text = TotalSkore.ToString() + "\n+       " + (currentSkore - olderSkore).ToString() + "\n------------\n" + (TotalSkore + (currentSkore - olderSkore)).ToString();
         foundComparation = false;
 
-        List<string> Path = new List<string>(File.ReadAllLines(LevelFullPath));
-        for (int i = 0; i < Path.Count; i++)
+        List<string> levelLines = new List<string>(File.ReadAllLines(LevelFullPath));
+        for (int i = 0; i < levelLines.Count; i++)
         {
-            if (Path[i].Contains("Skore="))
+            if (levelLines[i].Contains("Skore="))
             {
-                Path[i] = "Skore=" + currentSkore.ToString();
+                levelLines[i] = "Skore=" + currentSkore.ToString();
                 foundComparation = true;
                 break;
             }
         }
         if (!foundComparation)
         {
-            Path.Add("Skore=" + currentSkore.ToString());
+            levelLines.Add("Skore=" + currentSkore.ToString());
         }
-        File.WriteAllLines(LevelFullPath, Path.ToArray());
+        File.WriteAllLines(LevelFullPath, levelLines.ToArray());
     }
 
     void HideAll()
@@ -975,8 +975,8 @@ public class GameGUIScript_2 : MonoBehaviour
     /// </summary>
     void SetRoad(int X, int Z)
     {
-        GameObject Y = GameObject.Find("Plane " + X.ToString() + " " + Z.ToString());
-        Destroy(Y);
+        GameObject oldPlane = GameObject.Find("Plane " + X.ToString() + " " + Z.ToString());
+        Destroy(oldPlane);
         GameObject RoadPlane = (GameObject)Instantiate(PlaneRoad_Template, new Vector3(GridStartPosition_X + X * width, Height_Y, GridStartPosition_Z - Z * width), Quaternion.identity);
         RoadPlane.name = "Road " + X.ToString() + " " + Z.ToString();
         RoadPlane.tag = "Road";
@@ -1023,8 +1023,8 @@ public class GameGUIScript_2 : MonoBehaviour
         if (File.Exists(LevelFullPath))
         {
 
-            List<string> path = new List<string>(File.ReadAllLines(LevelFullPath));
-            foreach (string line in path)
+            List<string> levelLines = new List<string>(File.ReadAllLines(LevelFullPath));
+            foreach (string line in levelLines)
             {
                 string temp = line.Replace(" ", string.Empty);
                 try
@@ -2068,11 +2068,11 @@ public class GameGUIScript_2 : MonoBehaviour
     /// </summary>
     void SetProgrammingLanguage()
     {
-        string progressPath = LanguagesPath + ProgrammingLanguage + ".txt";
+        string languagePath = LanguagesPath + ProgrammingLanguage + ".txt";
         HelperProgrammingNameText.text = ProgrammingLanguage;
-        if (File.Exists(progressPath))
+        if (File.Exists(languagePath))
         {
-            SettingsLines = new List<string>(File.ReadAllLines(progressPath));
+            SettingsLines = new List<string>(File.ReadAllLines(languagePath));
             foreach (string line in SettingsLines)
             {
 
@@ -2121,10 +2121,10 @@ public class GameGUIScript_2 : MonoBehaviour
                 {
                     // The repeat line must hold exactly "word#open#close". It is lowercased like
                     // the other words.
-                    string[] ErrorCommands = temp.Replace("Repeat=", string.Empty).Split('#');
-                    Commands[REPEAT] = ErrorCommands[0].ToLower();
-                    Commands[REPEATBEGIN] = ErrorCommands[1].ToLower();
-                    Commands[REPEATEND] = ErrorCommands[2].ToLower();
+                    string[] repeatWords = temp.Replace("Repeat=", string.Empty).Split('#');
+                    Commands[REPEAT] = repeatWords[0].ToLower();
+                    Commands[REPEATBEGIN] = repeatWords[1].ToLower();
+                    Commands[REPEATEND] = repeatWords[2].ToLower();
                     HelperRepeatText.text = Commands[REPEAT] + " XY " + Commands[REPEATBEGIN] + " " + Commands[REPEATEND];
                 }
             }
@@ -3351,7 +3351,7 @@ public class GameGUIScript_2 : MonoBehaviour
 
             int px = GridStartPosition_X + SizeGrid * width;
             int pz = GridStartPosition_Z - SizeGrid * width;
-            bool a = false;
+            bool roadAhead = false;
 
             float posX2 = Mathf.Abs(pos2.x);
             float posZ2 = Mathf.Abs(pos2.z);
@@ -3364,11 +3364,11 @@ public class GameGUIScript_2 : MonoBehaviour
                 // world axis.
                 if (Mathf.Abs(posX - posX2) < 2 && Mathf.Abs(posZ - posZ2) < 2)
                 {
-                    a = true;
+                    roadAhead = true;
                 }
             }
 
-            if (a == true)
+            if (roadAhead == true)
             {
                 StartCoroutine(movePlayer(pos2, pos));
             }
@@ -3818,13 +3818,12 @@ public class GameGUIScript_2 : MonoBehaviour
                 if (token == Commands[REPEATBEGIN])
                 {
                     Scan();
-                    // A records the address of the first body instruction, which opcode 5 jumps
-                    // back to.
-                    int A = adr;
+                    // The address of the first body instruction, which opcode 5 jumps back to.
+                    int bodyStart = adr;
                     Compile(counter - 1);
                     Poke(5);
                     Poke(counter);
-                    Poke(A);
+                    Poke(bodyStart);
                     // This keeps one empty cell after each loop end. The opcode 5 handler in
                     // Update skips exactly three cells and counts on it.
                     adr++;
