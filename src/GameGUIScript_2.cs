@@ -2389,8 +2389,8 @@ public class GameGUIScript_2 : MonoBehaviour
         TemporaryPersonX = Person.transform.position.x;
         TemporaryPersonZ = Person.transform.position.z;
 
-        int pos_Person_X = (int)(Person.transform.position.x - GridStartPosition_X) / 2;
-        int pos_Person_Z = (int)(GridStartPosition_Z - Person.transform.position.z) / 2;
+        int pos_Person_X = (int)(Person.transform.position.x - GridStartPosition_X) / width;
+        int pos_Person_Z = (int)(GridStartPosition_Z - Person.transform.position.z) / width;
 
         TemplatePlane mensiaCstaODlzka = TestGridRoadPersonToTreasures(pos_Person_X, pos_Person_Z, Planes);
 
@@ -2427,8 +2427,8 @@ public class GameGUIScript_2 : MonoBehaviour
         TemporaryPersonZ = Person.transform.position.z;
         TemporarysPersonSide = side;
 
-        int pos_Person_X = (int)(Person.transform.position.x - GridStartPosition_X) / 2;
-        int pos_Person_Z = (int)(GridStartPosition_Z - Person.transform.position.z) / 2;
+        int pos_Person_X = (int)(Person.transform.position.x - GridStartPosition_X) / width;
+        int pos_Person_Z = (int)(GridStartPosition_Z - Person.transform.position.z) / width;
 
         Apples = new List<TemplatePlane>();
 
@@ -2525,10 +2525,10 @@ public class GameGUIScript_2 : MonoBehaviour
     /// </summary>
     List<TemplatePlane> GetRoadWithMinCommands(List<List<TemplatePlane>> Roads)
     {
-        // World position to cell index: (world − GridStartPosition_X) / 2, and
-        // (GridStartPosition_Z − world) / 2 for rows. The 2 equals width.
-        int NewPersonX = (int)(Person.transform.position.x - GridStartPosition_X) / 2;
-        int NewPersonZ = (int)(GridStartPosition_Z - Person.transform.position.z) / 2;
+        // World position to cell index: (world − GridStartPosition_X) / width, and
+        // (GridStartPosition_Z − world) / width for rows.
+        int NewPersonX = (int)(Person.transform.position.x - GridStartPosition_X) / width;
+        int NewPersonZ = (int)(GridStartPosition_Z - Person.transform.position.z) / width;
 
         List<TemplatePlane> Road_min = new List<TemplatePlane>();
         // 999 is used as "no path chosen yet". Any real path needs fewer commands.
@@ -2727,8 +2727,8 @@ public class GameGUIScript_2 : MonoBehaviour
             {
                 if (StopHelpMenu != true)
                 {
-                    pos_Person_X = (int)(Person.transform.position.x - GridStartPosition_X) / 2;
-                    pos_Person_Z = (int)(GridStartPosition_Z - Person.transform.position.z) / 2;
+                    pos_Person_X = (int)(Person.transform.position.x - GridStartPosition_X) / width;
+                    pos_Person_Z = (int)(GridStartPosition_Z - Person.transform.position.z) / width;
 
 
                     if (pos_Person_X != Road[i].x || pos_Person_Z != Road[i].y)
@@ -2894,8 +2894,8 @@ public class GameGUIScript_2 : MonoBehaviour
         TemporaryPersonX = Person.transform.position.x;
         TemporaryPersonZ = Person.transform.position.z;
 
-        int pos_Person_X = (int)(Person.transform.position.x - GridStartPosition_X) / 2;
-        int pos_Person_Z = (int)(GridStartPosition_Z - Person.transform.position.z) / 2;
+        int pos_Person_X = (int)(Person.transform.position.x - GridStartPosition_X) / width;
+        int pos_Person_Z = (int)(GridStartPosition_Z - Person.transform.position.z) / width;
 
         Apples = new List<TemplatePlane>();
 
@@ -3249,7 +3249,7 @@ public class GameGUIScript_2 : MonoBehaviour
                     }
                 }
 
-                if (Mathf.Abs(posX_fruit - posX) < 2 && Mathf.Abs(posZ_fruit - posZ) < 2 /* 2 == width */)
+                if (Mathf.Abs(posX_fruit - posX) < width && Mathf.Abs(posZ_fruit - posZ) < width)
                 {
                     del.Add(Fruit);
 
@@ -3272,8 +3272,8 @@ public class GameGUIScript_2 : MonoBehaviour
                     del[i].SetActive(false);
                     Destroy(del[i]);
                 }
-                // Cell index from world position, the same conversion as elsewhere with width 2.
-                SetApple(del.Count - 1, ((int)posX - GridStartPosition_X) / 2, (-((int)posZ - GridStartPosition_Z)) / 2);
+                // Cell index from world position, the same conversion as elsewhere.
+                SetApple(del.Count - 1, ((int)posX - GridStartPosition_X) / width, (-((int)posZ - GridStartPosition_Z)) / width);
 
                 foreach (GameObject Fruit in GameObject.FindGameObjectsWithTag("Fruit"))
                 {
@@ -3286,8 +3286,8 @@ public class GameGUIScript_2 : MonoBehaviour
 
                 if (del.Count - 1 == 0)
                 {
-                    int x = (int)(Person.transform.position.x - GridStartPosition_X) / 2;
-                    int z = (int)(GridStartPosition_Z - Person.transform.position.z) / 2;
+                    int x = (int)(Person.transform.position.x - GridStartPosition_X) / width;
+                    int z = (int)(GridStartPosition_Z - Person.transform.position.z) / width;
                     GameObject LightDestroy = GameObject.Find("SpotLight " + x.ToString() + " " + z.ToString());
                     DestroyObject(LightDestroy);
 
@@ -3314,7 +3314,7 @@ public class GameGUIScript_2 : MonoBehaviour
 
     /// <summary>
     /// Moves multiple cells along the current facing, but only when some Road-tagged tile lies
-    /// within 2 units of the destination. Otherwise the command does nothing.
+    /// closer than one cell width to the destination. Otherwise the command does nothing.
     /// </summary>
     public void Walk(int multiple)
     {
@@ -3362,7 +3362,7 @@ public class GameGUIScript_2 : MonoBehaviour
                 float posZ = Mathf.Abs(road.transform.position.z);
                 // Absolute values are compared, so the test assumes the board does not cross a
                 // world axis.
-                if (Mathf.Abs(posX - posX2) < 2 && Mathf.Abs(posZ - posZ2) < 2)
+                if (Mathf.Abs(posX - posX2) < width && Mathf.Abs(posZ - posZ2) < width)
                 {
                     roadAhead = true;
                 }
