@@ -416,9 +416,9 @@ public class GameGUIScript_2 : MonoBehaviour
         /// </summary>
         public double VzdialenostKCielu(TemplatePlane ciel)
         {
-            int deltaX = (int)System.Math.Abs(this.x - ciel.x);
-            int deltaY = (int)System.Math.Abs(this.y - ciel.y);
-            return 10 * (deltaX + deltaY) + (-10) * System.Math.Min(deltaX, deltaY); //heuristicka cena
+            int deltaX = System.Math.Abs(this.x - ciel.x);
+            int deltaY = System.Math.Abs(this.y - ciel.y);
+            return 10 * (deltaX + deltaY) - 10 * System.Math.Min(deltaX, deltaY); //heuristicka cena
         }
 
     }
@@ -686,8 +686,8 @@ public class GameGUIScript_2 : MonoBehaviour
                 HideAll();
                 // Random.Range on ints excludes the upper bound, so this picks one of triggers 1
                 // to 34.
-                string index = UnityEngine.Random.Range(1, 35).ToString();
-                Animators[PersonID].SetTrigger(index);
+                string trigger = UnityEngine.Random.Range(1, 35).ToString();
+                Animators[PersonID].SetTrigger(trigger);
                 FireWorks.SetActive(true);
                 WinMenu.enabled = true;
             }
@@ -888,21 +888,21 @@ public class GameGUIScript_2 : MonoBehaviour
         SkoreText.text = TotalSkore.ToString() + "\n+       " + (currentSkore - olderSkore).ToString() + "\n------------\n" + (TotalSkore + (currentSkore - olderSkore)).ToString();
         foundComparation = false;
 
-        List<string> Path = new List<string>(File.ReadAllLines(LevelFullPath));
-        for (int i = 0; i < Path.Count; i++)
+        List<string> levelLines = new List<string>(File.ReadAllLines(LevelFullPath));
+        for (int i = 0; i < levelLines.Count; i++)
         {
-            if (Path[i].Contains("Skore="))
+            if (levelLines[i].Contains("Skore="))
             {
-                Path[i] = "Skore=" + currentSkore.ToString();
+                levelLines[i] = "Skore=" + currentSkore.ToString();
                 foundComparation = true;
                 break;
             }
         }
         if (!foundComparation)
         {
-            Path.Add("Skore=" + currentSkore.ToString());
+            levelLines.Add("Skore=" + currentSkore.ToString());
         }
-        File.WriteAllLines(LevelFullPath, Path.ToArray());
+        File.WriteAllLines(LevelFullPath, levelLines.ToArray());
     }
 
     void HideAll()
@@ -975,8 +975,8 @@ public class GameGUIScript_2 : MonoBehaviour
     /// </summary>
     void SetRoad(int X, int Z)
     {
-        GameObject Y = GameObject.Find("Plane " + X.ToString() + " " + Z.ToString());
-        Destroy(Y);
+        GameObject oldPlane = GameObject.Find("Plane " + X.ToString() + " " + Z.ToString());
+        Destroy(oldPlane);
         GameObject RoadPlane = (GameObject)Instantiate(PlaneRoad_Template, new Vector3(GridStartPosition_X + X * width, Height_Y, GridStartPosition_Z - Z * width), Quaternion.identity);
         RoadPlane.name = "Road " + X.ToString() + " " + Z.ToString();
         RoadPlane.tag = "Road";
@@ -1023,8 +1023,8 @@ public class GameGUIScript_2 : MonoBehaviour
         if (File.Exists(LevelFullPath))
         {
 
-            List<string> path = new List<string>(File.ReadAllLines(LevelFullPath));
-            foreach (string line in path)
+            List<string> levelLines = new List<string>(File.ReadAllLines(LevelFullPath));
+            foreach (string line in levelLines)
             {
                 string temp = line.Replace(" ", string.Empty);
                 try
@@ -1196,7 +1196,7 @@ public class GameGUIScript_2 : MonoBehaviour
             float journeyLength_OLD = journeyLength + 0.5f;
             // The loop stops within 0.3 of the target, or once the distance grows by more than 0.5
             // between frames, which means the character overshot.
-            while (journeyLength > (0.3f) && journeyLength <= journeyLength_OLD)
+            while (journeyLength > 0.3f && journeyLength <= journeyLength_OLD)
             {
                 journeyLength_OLD = journeyLength + 0.5f;
                 journeyLength = Vector3.Distance(playerTransform.position, dest);
@@ -1309,7 +1309,7 @@ public class GameGUIScript_2 : MonoBehaviour
 
             Buttons.Add(Command);
             if (indexs[pocitadlo] == 0)
-                (((Command)).transform).Rotate(0.0f, 0.0f, 270.0f);
+                Command.transform.Rotate(0.0f, 0.0f, 270.0f);
             i++;
             if (i == buttonMaxX)
             {
@@ -1336,7 +1336,7 @@ public class GameGUIScript_2 : MonoBehaviour
             Buttons.Add(Command);
             // The walk icon is rotated to point forward.
             if (index == 0)
-                (((Command)).transform).Rotate(0.0f, 0.0f, 270.0f);
+                Command.transform.Rotate(0.0f, 0.0f, 270.0f);
             ButtonPositionX++;
             if (ButtonPositionX == buttonMaxX)
             {
@@ -2068,11 +2068,11 @@ public class GameGUIScript_2 : MonoBehaviour
     /// </summary>
     void SetProgrammingLanguage()
     {
-        string progressPath = LanguagesPath + ProgrammingLanguage + ".txt";
+        string languagePath = LanguagesPath + ProgrammingLanguage + ".txt";
         HelperProgrammingNameText.text = ProgrammingLanguage;
-        if (File.Exists(progressPath))
+        if (File.Exists(languagePath))
         {
-            SettingsLines = new List<string>(File.ReadAllLines(progressPath));
+            SettingsLines = new List<string>(File.ReadAllLines(languagePath));
             foreach (string line in SettingsLines)
             {
 
@@ -2121,10 +2121,10 @@ public class GameGUIScript_2 : MonoBehaviour
                 {
                     // The repeat line must hold exactly "word#open#close". It is lowercased like
                     // the other words.
-                    string[] ErrorCommands = temp.Replace("Repeat=", string.Empty).Split('#');
-                    Commands[REPEAT] = ErrorCommands[0].ToLower();
-                    Commands[REPEATBEGIN] = ErrorCommands[1].ToLower();
-                    Commands[REPEATEND] = ErrorCommands[2].ToLower();
+                    string[] repeatWords = temp.Replace("Repeat=", string.Empty).Split('#');
+                    Commands[REPEAT] = repeatWords[0].ToLower();
+                    Commands[REPEATBEGIN] = repeatWords[1].ToLower();
+                    Commands[REPEATEND] = repeatWords[2].ToLower();
                     HelperRepeatText.text = Commands[REPEAT] + " XY " + Commands[REPEATBEGIN] + " " + Commands[REPEATEND];
                 }
             }
@@ -2305,19 +2305,15 @@ public class GameGUIScript_2 : MonoBehaviour
         #endregion
 
         #region SET DEFAULT PARENTS AND PRICES
-        TemplatePlane T;
         // The parent links are cleared on every cell first, so reconstruction cannot follow links
         // left by an earlier search.
-        TemplatePlane[,] AAA = Planes_lokal;
-
-        int rows = AAA.GetLength(0);
-        int columns = AAA.GetLength(1);
+        int rows = Planes_lokal.GetLength(0);
+        int columns = Planes_lokal.GetLength(1);
         for (int i = 0; i < rows; i++)
         {
             for (int j = 0; j < columns; j++)
             {
-                T = AAA[i, j];
-                T.parent = null;
+                Planes_lokal[i, j].parent = null;
             }
         }
 
@@ -2393,8 +2389,8 @@ public class GameGUIScript_2 : MonoBehaviour
         TemporaryPersonX = Person.transform.position.x;
         TemporaryPersonZ = Person.transform.position.z;
 
-        int pos_Person_X = (int)(Person.transform.position.x - GridStartPosition_X) / 2;
-        int pos_Person_Z = (int)(GridStartPosition_Z - Person.transform.position.z) / 2;
+        int pos_Person_X = (int)(Person.transform.position.x - GridStartPosition_X) / width;
+        int pos_Person_Z = (int)(GridStartPosition_Z - Person.transform.position.z) / width;
 
         TemplatePlane mensiaCstaODlzka = TestGridRoadPersonToTreasures(pos_Person_X, pos_Person_Z, Planes);
 
@@ -2431,8 +2427,8 @@ public class GameGUIScript_2 : MonoBehaviour
         TemporaryPersonZ = Person.transform.position.z;
         TemporarysPersonSide = side;
 
-        int pos_Person_X = (int)(Person.transform.position.x - GridStartPosition_X) / 2;
-        int pos_Person_Z = (int)(GridStartPosition_Z - Person.transform.position.z) / 2;
+        int pos_Person_X = (int)(Person.transform.position.x - GridStartPosition_X) / width;
+        int pos_Person_Z = (int)(GridStartPosition_Z - Person.transform.position.z) / width;
 
         Apples = new List<TemplatePlane>();
 
@@ -2497,7 +2493,7 @@ public class GameGUIScript_2 : MonoBehaviour
 
         Buttons.Add(Command);
         if (index == 0)
-            (((Command)).transform).Rotate(0.0f, 0.0f, 270.0f);
+            Command.transform.Rotate(0.0f, 0.0f, 270.0f);
         ButtonHelpPositionX++;
     }
 
@@ -2529,10 +2525,10 @@ public class GameGUIScript_2 : MonoBehaviour
     /// </summary>
     List<TemplatePlane> GetRoadWithMinCommands(List<List<TemplatePlane>> Roads)
     {
-        // World position to cell index: (world − GridStartPosition_X) / 2, and
-        // (GridStartPosition_Z − world) / 2 for rows. The 2 equals width.
-        int NewPersonX = (int)(Person.transform.position.x - GridStartPosition_X) / 2;
-        int NewPersonZ = (int)(GridStartPosition_Z - Person.transform.position.z) / 2;
+        // World position to cell index: (world − GridStartPosition_X) / width, and
+        // (GridStartPosition_Z − world) / width for rows.
+        int NewPersonX = (int)(Person.transform.position.x - GridStartPosition_X) / width;
+        int NewPersonZ = (int)(GridStartPosition_Z - Person.transform.position.z) / width;
 
         List<TemplatePlane> Road_min = new List<TemplatePlane>();
         // 999 is used as "no path chosen yet". Any real path needs fewer commands.
@@ -2731,8 +2727,8 @@ public class GameGUIScript_2 : MonoBehaviour
             {
                 if (StopHelpMenu != true)
                 {
-                    pos_Person_X = (int)(Person.transform.position.x - GridStartPosition_X) / 2;
-                    pos_Person_Z = (int)(GridStartPosition_Z - Person.transform.position.z) / 2;
+                    pos_Person_X = (int)(Person.transform.position.x - GridStartPosition_X) / width;
+                    pos_Person_Z = (int)(GridStartPosition_Z - Person.transform.position.z) / width;
 
 
                     if (pos_Person_X != Road[i].x || pos_Person_Z != Road[i].y)
@@ -2898,8 +2894,8 @@ public class GameGUIScript_2 : MonoBehaviour
         TemporaryPersonX = Person.transform.position.x;
         TemporaryPersonZ = Person.transform.position.z;
 
-        int pos_Person_X = (int)(Person.transform.position.x - GridStartPosition_X) / 2;
-        int pos_Person_Z = (int)(GridStartPosition_Z - Person.transform.position.z) / 2;
+        int pos_Person_X = (int)(Person.transform.position.x - GridStartPosition_X) / width;
+        int pos_Person_Z = (int)(GridStartPosition_Z - Person.transform.position.z) / width;
 
         Apples = new List<TemplatePlane>();
 
@@ -3253,7 +3249,7 @@ public class GameGUIScript_2 : MonoBehaviour
                     }
                 }
 
-                if (Mathf.Abs(posX_fruit - posX) < 2 && Mathf.Abs(posZ_fruit - posZ) < 2 /* 2 == width */)
+                if (Mathf.Abs(posX_fruit - posX) < width && Mathf.Abs(posZ_fruit - posZ) < width)
                 {
                     del.Add(Fruit);
 
@@ -3276,8 +3272,8 @@ public class GameGUIScript_2 : MonoBehaviour
                     del[i].SetActive(false);
                     Destroy(del[i]);
                 }
-                // Cell index from world position, the same conversion as elsewhere with width 2.
-                SetApple(del.Count - 1, ((int)posX - GridStartPosition_X) / 2, (-((int)posZ - GridStartPosition_Z)) / 2);
+                // Cell index from world position, the same conversion as elsewhere.
+                SetApple(del.Count - 1, ((int)posX - GridStartPosition_X) / width, (-((int)posZ - GridStartPosition_Z)) / width);
 
                 foreach (GameObject Fruit in GameObject.FindGameObjectsWithTag("Fruit"))
                 {
@@ -3290,8 +3286,8 @@ public class GameGUIScript_2 : MonoBehaviour
 
                 if (del.Count - 1 == 0)
                 {
-                    int x = (int)(Person.transform.position.x - GridStartPosition_X) / 2;
-                    int z = (int)(GridStartPosition_Z - Person.transform.position.z) / 2;
+                    int x = (int)(Person.transform.position.x - GridStartPosition_X) / width;
+                    int z = (int)(GridStartPosition_Z - Person.transform.position.z) / width;
                     GameObject LightDestroy = GameObject.Find("SpotLight " + x.ToString() + " " + z.ToString());
                     DestroyObject(LightDestroy);
 
@@ -3318,7 +3314,7 @@ public class GameGUIScript_2 : MonoBehaviour
 
     /// <summary>
     /// Moves multiple cells along the current facing, but only when some Road-tagged tile lies
-    /// within 2 units of the destination. Otherwise the command does nothing.
+    /// closer than one cell width to the destination. Otherwise the command does nothing.
     /// </summary>
     public void Walk(int multiple)
     {
@@ -3355,7 +3351,7 @@ public class GameGUIScript_2 : MonoBehaviour
 
             int px = GridStartPosition_X + SizeGrid * width;
             int pz = GridStartPosition_Z - SizeGrid * width;
-            bool a = false;
+            bool roadAhead = false;
 
             float posX2 = Mathf.Abs(pos2.x);
             float posZ2 = Mathf.Abs(pos2.z);
@@ -3366,13 +3362,13 @@ public class GameGUIScript_2 : MonoBehaviour
                 float posZ = Mathf.Abs(road.transform.position.z);
                 // Absolute values are compared, so the test assumes the board does not cross a
                 // world axis.
-                if (Mathf.Abs(posX - posX2) < 2 && Mathf.Abs(posZ - posZ2) < 2)
+                if (Mathf.Abs(posX - posX2) < width && Mathf.Abs(posZ - posZ2) < width)
                 {
-                    a = true;
+                    roadAhead = true;
                 }
             }
 
-            if (a == true)
+            if (roadAhead == true)
             {
                 StartCoroutine(movePlayer(pos2, pos));
             }
@@ -3659,9 +3655,9 @@ public class GameGUIScript_2 : MonoBehaviour
                 Next();
             }
         }
-        else if ((look >= 'a' && look <= 'z'))
+        else if (look >= 'a' && look <= 'z')
         {
-            while ((look >= 'a' && look <= 'z'))
+            while (look >= 'a' && look <= 'z')
             {
                 token += look;
                 Next();
@@ -3741,8 +3737,7 @@ public class GameGUIScript_2 : MonoBehaviour
     bool isNumber(string S)
     {
         int q;
-        bool res = Int32.TryParse(S, out q);
-        return (res);
+        return Int32.TryParse(S, out q);
     }
     /// <summary>
     /// Emits bytecode for the current token stream. Program code fills mem upward from adr 0, and
@@ -3823,13 +3818,12 @@ public class GameGUIScript_2 : MonoBehaviour
                 if (token == Commands[REPEATBEGIN])
                 {
                     Scan();
-                    // A records the address of the first body instruction, which opcode 5 jumps
-                    // back to.
-                    int A = adr;
+                    // The address of the first body instruction, which opcode 5 jumps back to.
+                    int bodyStart = adr;
                     Compile(counter - 1);
                     Poke(5);
                     Poke(counter);
-                    Poke(A);
+                    Poke(bodyStart);
                     // This keeps one empty cell after each loop end. The opcode 5 handler in
                     // Update skips exactly three cells and counts on it.
                     adr++;
