@@ -512,9 +512,9 @@ public class GameGUIScript_3 : MonoBehaviour
                 // Replaces the partial word before the caret with the first match. The repeat word
                 // expands to a template with its brackets.
                 InputFieldText.text = InputFieldText.text.Remove(spacePosition + 1, caretPosition - spacePosition - 1);
-                if (str == Commands[5] + " ")
+                if (str == Commands[REPEAT] + " ")
                 {
-                    InputFieldText.text = InputFieldText.text.Insert(spacePosition + 1, (str + " " + Commands[6] + "  " + Commands[7]));
+                    InputFieldText.text = InputFieldText.text.Insert(spacePosition + 1, (str + " " + Commands[REPEATBEGIN] + "  " + Commands[REPEATEND]));
                 }
                 else
                 {
@@ -1069,37 +1069,37 @@ public class GameGUIScript_3 : MonoBehaviour
                 if (line.Contains("GO="))
                 {
                     Commands[GO] = line.Replace("GO=", string.Empty).ToLower();
-                    HelperGoText.text = Commands[0] + " XY";
+                    HelperGoText.text = Commands[GO] + " XY";
                 }
                 if (line.Contains("Left="))
                 {
                     Commands[LEFT] = line.Replace("Left=", string.Empty).ToLower();
-                    HelperLeftText.text = Commands[1] + " XY";
+                    HelperLeftText.text = Commands[LEFT] + " XY";
                 }
                 if (line.Contains("LeftSide="))
                 {
                     Commands[LEFTSIDE] = line.Replace("LeftSide=", string.Empty).ToLower();
-                    HelperLeftSideText.text = Commands[2];
+                    HelperLeftSideText.text = Commands[LEFTSIDE];
                 }
                 if (line.Contains("Right="))
                 {
                     Commands[RIGHT] = line.Replace("Right=", string.Empty).ToLower();
-                    HelperRightText.text = Commands[3] + " XY";
+                    HelperRightText.text = Commands[RIGHT] + " XY";
                 }
                 if (line.Contains("RightSide="))
                 {
                     Commands[RIGHTSIDE] = line.Replace("RightSide=", string.Empty).ToLower();
-                    HelperRightSideText.text = Commands[4];
+                    HelperRightSideText.text = Commands[RIGHTSIDE];
                 }
                 if (line.Contains("Get="))
                 {
                     Commands[GETUP] = line.Replace("Get=", string.Empty).ToLower();
-                    HelperGetText.text = Commands[8];
+                    HelperGetText.text = Commands[GETUP];
                 }
                 if (line.Contains("Set="))
                 {
                     Commands[DROPDOWN] = line.Replace("Set=", string.Empty).ToLower();
-                    HelperSetText.text = Commands[9];
+                    HelperSetText.text = Commands[DROPDOWN];
                 }
                 if (line.Contains("Repeat="))
                 {
