@@ -615,9 +615,9 @@ public class GameGUIScript_3 : MonoBehaviour
         if (File.Exists(LevelFullPath))
         {
             List<string> Maps = new List<string>(File.ReadAllLines(LevelFullPath));
-            foreach (string space in Maps)
+            foreach (string rawLine in Maps)
             {
-                string line = space.Replace(" ", string.Empty);
+                string line = rawLine.Replace(" ", string.Empty);
                 // A malformed value skips that line and keeps the default.
                 try
                 {
@@ -710,12 +710,12 @@ public class GameGUIScript_3 : MonoBehaviour
             ButtonPositionX--;
         }
         int allbuttons = Buttons.Count;
-        List<int> numberOfButtons = new List<int>();
+        List<int> buttonTypes = new List<int>();
 
         for (int i = indexOfButton + 1; i < allbuttons; i++)
         {
             string[] wordsButton = Buttons[i].name.Replace("ButtonClone", string.Empty).Split(new Char[] { '#' });
-            numberOfButtons.Add(Convert.ToInt32(wordsButton[3]));
+            buttonTypes.Add(Convert.ToInt32(wordsButton[3]));
         }
         for (int i = allbuttons - 1; i >= indexOfButton; i--)
         {
@@ -725,16 +725,16 @@ public class GameGUIScript_3 : MonoBehaviour
         int index = 0;
         for (int i = indexOfButton; i < allbuttons - 1; i++)
         {
-            Button newButton = Instantiate(ButtonOfClone[numberOfButtons[index]], new Vector3(130 + positionX * buttonSize, -165 + positionY * buttonSize, 11), Quaternion.identity) as Button;
+            Button newButton = Instantiate(ButtonOfClone[buttonTypes[index]], new Vector3(130 + positionX * buttonSize, -165 + positionY * buttonSize, 11), Quaternion.identity) as Button;
             newButton.enabled = true;
-            newButton.name = "ButtonClone" + i + "#" + positionX + "#" + positionY + "#" + numberOfButtons[index];
+            newButton.name = "ButtonClone" + i + "#" + positionX + "#" + positionY + "#" + buttonTypes[index];
             newButton.transform.SetParent(image.transform, false);
             newButton.onClick.AddListener(() =>
             {
                 RemoveButton(newButton.name);
             });
             Buttons.Add(newButton);
-            if (numberOfButtons[index] == 0)
+            if (buttonTypes[index] == 0)
             { newButton.transform.Rotate(0, 0, 270f); }
 
             positionX++;
@@ -783,9 +783,9 @@ public class GameGUIScript_3 : MonoBehaviour
             Camera3DToggle.enabled = true;
             ProgrammingLangDropdown.enabled = true;
             SettingsLines = new List<string>(File.ReadAllLines(SettingsPath));
-            foreach (var space in SettingsLines)
+            foreach (var rawLine in SettingsLines)
             {
-                string line = space.Replace(" ", string.Empty);
+                string line = rawLine.Replace(" ", string.Empty);
                 if (line.Contains("Camera3D="))
                 {
                     Camera3DToggle.isOn = Convert.ToBoolean(line.Replace("Camera3D=", string.Empty));
@@ -855,9 +855,9 @@ public class GameGUIScript_3 : MonoBehaviour
                     var soundEffects = GameObject.FindGameObjectsWithTag("SoundEffect");
                     foreach (var item in soundEffects)
                     {
-                        AudioSource Music = item.GetComponent<AudioSource>();
+                        AudioSource effect = item.GetComponent<AudioSource>();
 
-                        Music.volume = (float)EffectsVolume;
+                        effect.volume = (float)EffectsVolume;
                     }
 
                     EffectsVolemuTextPercent.text = Math.Round(EffectsVolume * 100, 0).ToString() + "%";
@@ -889,7 +889,7 @@ public class GameGUIScript_3 : MonoBehaviour
         // Only completes when the caret is before the end of the text.
         if (caretPosition != -1 && InputFieldText.text.Length > caretPosition)
         {
-            string textEditor = string.Empty;
+            string typedWord = string.Empty;
             spacePosition = -1;
             for (int i = caretPosition - 1; i >= 0; i--)
             {
@@ -901,16 +901,16 @@ public class GameGUIScript_3 : MonoBehaviour
             }
             if (spacePosition != -1)
             {
-                textEditor = InputFieldText.text.Substring(spacePosition + 1, caretPosition - spacePosition);
+                typedWord = InputFieldText.text.Substring(spacePosition + 1, caretPosition - spacePosition);
             }
             else
             {
-                textEditor = InputFieldText.text;
+                typedWord = InputFieldText.text;
                 spacePosition = -1;
             }
             for (int i = 0; i < dictionary.Length; i++)
             {
-                if (dictionary[i].StartsWith(textEditor, true, null))
+                if (dictionary[i].StartsWith(typedWord, true, null))
                 {
                     possibleWords.Add(i);
                 }
@@ -941,9 +941,9 @@ public class GameGUIScript_3 : MonoBehaviour
         if (File.Exists(GameSpeedSettingsPath))
         {
             GameSpeedSettingsLines = new List<string>(File.ReadAllLines(GameSpeedSettingsPath));
-            foreach (var space in GameSpeedSettingsLines)
+            foreach (var rawLine in GameSpeedSettingsLines)
             {
-                string line = space.Replace(" ", string.Empty);
+                string line = rawLine.Replace(" ", string.Empty);
                 if (line.Contains("GameSpeed="))
                 {
                     thirdPersonScript.m_AnimSpeedMultiplier = Convert.ToInt32(line.Replace("GameSpeed=", string.Empty));
@@ -986,9 +986,9 @@ public class GameGUIScript_3 : MonoBehaviour
         var soundEffects = GameObject.FindGameObjectsWithTag("SoundEffect");
         foreach (var item in soundEffects)
         {
-            AudioSource Music = item.GetComponent<AudioSource>();
+            AudioSource effect = item.GetComponent<AudioSource>();
 
-            Music.volume = (float)EffectsVolume;
+            effect.volume = (float)EffectsVolume;
         }
     }
 
@@ -1063,9 +1063,9 @@ public class GameGUIScript_3 : MonoBehaviour
         if (File.Exists(LanguagePath))
         {
             SettingsLines = new List<string>(File.ReadAllLines(LanguagePath));
-            foreach (var space in SettingsLines)
+            foreach (var rawLine in SettingsLines)
             {
-                string line = space.Replace(" ", string.Empty);
+                string line = rawLine.Replace(" ", string.Empty);
                 if (line.Contains("GO="))
                 {
                     Commands[GO] = line.Replace("GO=", string.Empty).ToLower();
