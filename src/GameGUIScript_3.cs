@@ -1975,8 +1975,7 @@ public class GameGUIScript_3 : MonoBehaviour
     private bool isNumber(string S)
     {
         int i;
-        bool b = int.TryParse(S, out i);
-        return b;
+        return int.TryParse(S, out i);
     }
 
     /// <summary>
