@@ -237,8 +237,7 @@ public class PlayerMenu_GUI : MonoBehaviour
 		foreach (string dir in dirs)
 		{
 			DirectoryInfo info = new DirectoryInfo(dir);
-			string PlayerName = info.Name;
-			PlayersNames.Add(PlayerName);
+			PlayersNames.Add(info.Name);
 		}
 		// With no player folders the menu stays open and only a notice is shown.
 		if (PlayersNames.Count == 0)
