@@ -61,7 +61,7 @@ public class PlayerMenu_GUI : MonoBehaviour
 
 	void Start()
 	{
-		// Paths are relative to the working directory and use backslash separators.
+		// Paths are relative to the working directory and use forward slash separators.
 		PlayersDirectory = "." + @"/Players";
 		PlayerNamePath = "." + @"/Players/PlayerName.txt";
 		if (!Directory.Exists(PlayersDirectory))

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Drives the main menu: shows one canvas at a time, loads and saves Settings.txt, edits
-/// command-language files in .\Languages and starts the game or level-editor scene.
+/// command-language files in ./Languages and starts the game or level-editor scene.
 /// </summary>
 public class menuScript : MonoBehaviour {
 
@@ -319,7 +319,7 @@ public class menuScript : MonoBehaviour {
 
     #region Settings
     /// <summary>
-    /// Lists every .txt in .\Languages as an option and preselects the saved language. If none
+    /// Lists every .txt in ./Languages as an option and preselects the saved language. If none
     /// matches, index 0 is used.
     /// </summary>
     void LoadLanguages()
@@ -330,7 +330,7 @@ public class menuScript : MonoBehaviour {
         int Index = 0;
         int Iter = 0;
         foreach (string s in files) {
-            // Strips the folder prefix and extension. For example, ".\Languages\Slovak.txt"
+            // Strips the folder prefix and extension. For example, "./Languages/Slovak.txt"
             // becomes "Slovak".
             string option = s.Replace(@"./Languages/", string.Empty).Replace(".txt", string.Empty);
             dropdownLanguages.options.Add(new Dropdown.OptionData() { text = option });
@@ -477,8 +477,8 @@ public class menuScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// Picks the first file in .\Levels. When the under toggle is off, the first file in
-    /// .\LevelsUnder is used instead. If the folder is empty, LevelPath stays empty.
+    /// Picks the first file in ./Levels. When the under toggle is off, the first file in
+    /// ./LevelsUnder is used instead. If the folder is empty, LevelPath stays empty.
     /// </summary>
     public void StartGame()
     {
