@@ -466,16 +466,16 @@ public class guiScripts : MonoBehaviour
                 if (token == Commands[REPEATBEGIN])
                 {
                     Scan();
-                    // The body begins at from, just after the store instruction. The jump
+                    // The body begins at bodyStart, just after the store instruction. The jump
                     // therefore goes back to the first body instruction, and the count is not
                     // reset on each pass.
-                    int @from = adr;
+                    int bodyStart = adr;
                     // The recursive call returns at the first token it does not recognise,
                     // normally the closing bracket, and that token is consumed just below.
                     Compile(counter - 1);
                     Poke(5);
                     Poke(counter);
-                    Poke(@from);
+                    Poke(bodyStart);
                     // One extra slot is skipped past the jump target. Update's exit path steps
                     // three slots past the decrement opcode, which lands on the instruction after
                     // this skipped slot.
@@ -1659,10 +1659,10 @@ public class guiScripts : MonoBehaviour
                 {
                     // The repeat line holds the keyword, the opening token and the closing token,
                     // separated by '#'. All three fields are required.
-                    var lines = line.Replace("Repeat=", string.Empty).Split('#');
-                    Commands[REPEAT] = lines[0].ToLower();
-                    Commands[REPEATBEGIN] = lines[1].ToLower();
-                    Commands[REPEATEND] = lines[2].ToLower();
+                    var parts = line.Replace("Repeat=", string.Empty).Split('#');
+                    Commands[REPEAT] = parts[0].ToLower();
+                    Commands[REPEATBEGIN] = parts[1].ToLower();
+                    Commands[REPEATEND] = parts[2].ToLower();
                     textRepeat.text = Commands[REPEAT] + @" XY " + Commands[REPEATBEGIN] + @" " + Commands[REPEATEND];
                 }
             }
@@ -1953,8 +1953,8 @@ public class guiScripts : MonoBehaviour
                     }
                     if (line.Contains("SetApple="))
                     {
-                        var lines2 = line.Replace("SetApple=", string.Empty).Split('#');
-                        SetApple(Convert.ToInt32(lines2[0]), Convert.ToInt32(lines2[1]), Convert.ToInt32(lines2[2]));
+                        var parts = line.Replace("SetApple=", string.Empty).Split('#');
+                        SetApple(Convert.ToInt32(parts[0]), Convert.ToInt32(parts[1]), Convert.ToInt32(parts[2]));
                         setApple = true;
                     }
                 }catch
