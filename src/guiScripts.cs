@@ -591,8 +591,7 @@ public class guiScripts : MonoBehaviour
             {
                 // The level is won only when no objects tagged Apple are left after a program has
                 // stopped.
-                int x = GameObject.FindGameObjectsWithTag("Apple").Length;
-                if (x == 0)
+                if (GameObject.FindGameObjectsWithTag("Apple").Length == 0)
                 {
                     AddToReport("Vyhral si!");
                     cameraMulti.SetTarget(Winner.transform);
@@ -604,8 +603,7 @@ public class guiScripts : MonoBehaviour
                     animator.SetBool("ISPlay", true);
                     // Picks one of the animator triggers named "1" to "34"; Random.Range's upper
                     // bound is exclusive for ints.
-                    string random = Random.Range(1, 35).ToString();
-                    animator.SetTrigger(random);
+                    animator.SetTrigger(Random.Range(1, 35).ToString());
                 }
             }
         }
@@ -836,8 +834,7 @@ public class guiScripts : MonoBehaviour
     private bool isNumber(string S)
     {
         int number;
-        bool result = int.TryParse(S, out number);
-        return result;
+        return int.TryParse(S, out number);
     }
 
     public void buttonClick()
