@@ -1474,9 +1474,7 @@ public class guiScripts : MonoBehaviour
     }
 
     /// <summary>
-    /// Reads key=value lines from Settings.txt. A missing file keeps the current values. Matching
-    /// uses Contains, so "Level=" also matches the "LevelIndex=" line; because LevelIndex comes
-    /// later in the saved file, the Level value is read before it.
+    /// Reads key=value lines from Settings.txt. A missing file keeps the current values.
     /// </summary>
     public void LoadSettings()
     {
@@ -1609,9 +1607,7 @@ public class guiScripts : MonoBehaviour
     }
 
     /// <summary>
-    /// Replaces the command words with those from Languages/&lt;name&gt;.txt. Because the checks
-    /// use Contains, a "LeftSide=" line also matches "Left=". The later, more specific check
-    /// overwrites it only if the lines are in a suitable order.
+    /// Replaces the command words with those from Languages/&lt;name&gt;.txt.
     /// </summary>
     private void SetProgrammingLanguage()
     {
