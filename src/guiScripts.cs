@@ -466,16 +466,16 @@ public class guiScripts : MonoBehaviour
                 if (token == Commands[REPEATBEGIN])
                 {
                     Scan();
-                    // The body begins at from, just after the store instruction. The jump
+                    // The body begins at bodyStart, just after the store instruction. The jump
                     // therefore goes back to the first body instruction, and the count is not
                     // reset on each pass.
-                    int @from = adr;
+                    int bodyStart = adr;
                     // The recursive call returns at the first token it does not recognise,
                     // normally the closing bracket, and that token is consumed just below.
                     Compile(counter - 1);
                     Poke(5);
                     Poke(counter);
-                    Poke(@from);
+                    Poke(bodyStart);
                     // One extra slot is skipped past the jump target. Update's exit path steps
                     // three slots past the decrement opcode, which lands on the instruction after
                     // this skipped slot.
@@ -591,8 +591,7 @@ public class guiScripts : MonoBehaviour
             {
                 // The level is won only when no objects tagged Apple are left after a program has
                 // stopped.
-                int x = GameObject.FindGameObjectsWithTag("Apple").Length;
-                if (x == 0)
+                if (GameObject.FindGameObjectsWithTag("Apple").Length == 0)
                 {
                     AddToReport("Vyhral si!");
                     cameraMulti.SetTarget(Winner.transform);
@@ -604,8 +603,7 @@ public class guiScripts : MonoBehaviour
                     animator.SetBool("ISPlay", true);
                     // Picks one of the animator triggers named "1" to "34"; Random.Range's upper
                     // bound is exclusive for ints.
-                    string random = Random.Range(1, 35).ToString();
-                    animator.SetTrigger(random);
+                    animator.SetTrigger(Random.Range(1, 35).ToString());
                 }
             }
         }
@@ -836,8 +834,7 @@ public class guiScripts : MonoBehaviour
     private bool isNumber(string S)
     {
         int number;
-        bool result = int.TryParse(S, out number);
-        return result;
+        return int.TryParse(S, out number);
     }
 
     public void buttonClick()
@@ -1477,9 +1474,7 @@ public class guiScripts : MonoBehaviour
     }
 
     /// <summary>
-    /// Reads key=value lines from Settings.txt. A missing file keeps the current values. Matching
-    /// uses Contains, so "Level=" also matches the "LevelIndex=" line; because LevelIndex comes
-    /// later in the saved file, the Level value is read before it.
+    /// Reads key=value lines from Settings.txt. A missing file keeps the current values.
     /// </summary>
     public void LoadSettings()
     {
@@ -1612,9 +1607,7 @@ public class guiScripts : MonoBehaviour
     }
 
     /// <summary>
-    /// Replaces the command words with those from Languages/&lt;name&gt;.txt. Because the checks
-    /// use Contains, a "LeftSide=" line also matches "Left=". The later, more specific check
-    /// overwrites it only if the lines are in a suitable order.
+    /// Replaces the command words with those from Languages/&lt;name&gt;.txt.
     /// </summary>
     private void SetProgrammingLanguage()
     {
@@ -1659,10 +1652,10 @@ public class guiScripts : MonoBehaviour
                 {
                     // The repeat line holds the keyword, the opening token and the closing token,
                     // separated by '#'. All three fields are required.
-                    var lines = line.Replace("Repeat=", string.Empty).Split('#');
-                    Commands[REPEAT] = lines[0].ToLower();
-                    Commands[REPEATBEGIN] = lines[1].ToLower();
-                    Commands[REPEATEND] = lines[2].ToLower();
+                    var parts = line.Replace("Repeat=", string.Empty).Split('#');
+                    Commands[REPEAT] = parts[0].ToLower();
+                    Commands[REPEATBEGIN] = parts[1].ToLower();
+                    Commands[REPEATEND] = parts[2].ToLower();
                     textRepeat.text = Commands[REPEAT] + @" XY " + Commands[REPEATBEGIN] + @" " + Commands[REPEATEND];
                 }
             }
@@ -1953,8 +1946,8 @@ public class guiScripts : MonoBehaviour
                     }
                     if (line.Contains("SetApple="))
                     {
-                        var lines2 = line.Replace("SetApple=", string.Empty).Split('#');
-                        SetApple(Convert.ToInt32(lines2[0]), Convert.ToInt32(lines2[1]), Convert.ToInt32(lines2[2]));
+                        var parts = line.Replace("SetApple=", string.Empty).Split('#');
+                        SetApple(Convert.ToInt32(parts[0]), Convert.ToInt32(parts[1]), Convert.ToInt32(parts[2]));
                         setApple = true;
                     }
                 }catch
