@@ -210,7 +210,7 @@ public class CreateLevelScript : MonoBehaviour
             }
         }
         //DIJKSTRA for ROADS
-        bool FirstTest = false; //zame minimaly jedneho jablka v testovanom objekte
+        bool anyApple = false; //zame minimaly jedneho jablka v testovanom objekte
         // The search always starts from the cell the person stands on. Person.SetPosition turns
         // that cell into a road.
         TemplatePlane Start = Person_Object.ParentPlane;
@@ -223,7 +223,7 @@ public class CreateLevelScript : MonoBehaviour
                 // cell can always be part of the road graph.
                 if (target.count != 0)  //ak je jablko v somali poli
                 {
-                    FirstTest = true;
+                    anyApple = true;
                     TemplatePlane ciel = target;
                     // Prices are reset before each search so that costs left over from the
                     // previous fruit cannot stop a node from being improved.
@@ -269,7 +269,7 @@ public class CreateLevelScript : MonoBehaviour
             }
         }
         //testing fruits if exist
-        if (!FirstTest) {return false;}
+        if (!anyApple) {return false;}
 
         return true;
     }
@@ -714,9 +714,9 @@ public class CreateLevelScript : MonoBehaviour
         /// </summary>
         public double VzdialenostKCielu(TemplatePlane ciel)
         {
-            int x = Math.Abs(this.x - ciel.x), y = Math.Abs(this.y - ciel.y);
+            int dx = Math.Abs(this.x - ciel.x), dy = Math.Abs(this.y - ciel.y);
 
-            return (10 * (x + y)) + (-10 * (System.Math.Min(x, y)));
+            return (10 * (dx + dy)) + (-10 * (System.Math.Min(dx, dy)));
         }
 
         public void SetPlane()

@@ -206,16 +206,16 @@ public class CreateLevelScript2 : MonoBehaviour
             }
         }
 
-        bool treasure = false;
+        bool anyTreasure = false;
         TemplatePlane Start = this.Person_Object.ParentPlane;
         for (int X = 0; X < n; X++)
         {
             for (int Z = 0; Z < n; Z++)
             {
-                TemplatePlane Treasure = this.Planes[X, Z];
-                if (Treasure.isTreasure)
+                TemplatePlane target = this.Planes[X, Z];
+                if (target.isTreasure)
                 {
-                    treasure = true;
+                    anyTreasure = true;
                     // Prices are reset before each treasure's search, because the previous search
                     // left its own costs in them.
                     for (int x = 0; x < n; x++)
@@ -227,37 +227,37 @@ public class CreateLevelScript2 : MonoBehaviour
                     }
 
 
-                    Start.heuristicka_cena = Start.VzdialenostKCielu(Treasure);
+                    Start.heuristicka_cena = Start.VzdialenostKCielu(target);
                     SortedPriorityQueueWithHeuristicPrice Q = new SortedPriorityQueueWithHeuristicPrice();
                     Q.Add(Start);
-                    bool test = false;
+                    bool find = false;
                     while (Q.length() != 0)
                     {
-                        TemplatePlane N = Q.min();
+                        TemplatePlane current = Q.min();
                         Q.remove_min();
-                        if (N == Treasure)
+                        if (current == target)
                         {
-                            test = true;
+                            find = true;
                             break;
                         }
 
-                        foreach (Neighbour V in N.Neighbours)
+                        foreach (Neighbour neighbor in current.Neighbours)
                         {
-                            int cena = N.price + N.GetPrice(V.n);
-                            if (V.n.price > cena)
+                            int cena = current.price + current.GetPrice(neighbor.n);
+                            if (neighbor.n.price > cena)
                             {
-                                V.n.price = cena;
-                                V.n.heuristicka_cena = cena +V.n.VzdialenostKCielu(Treasure);
-                                V.n.parent = N;
-                                if (!Q.data.Contains(V.n))
+                                neighbor.n.price = cena;
+                                neighbor.n.heuristicka_cena = cena +neighbor.n.VzdialenostKCielu(target);
+                                neighbor.n.parent = current;
+                                if (!Q.data.Contains(neighbor.n))
                                 {
-                                    Q.Add(V.n);
+                                    Q.Add(neighbor.n);
                                 }
                             }
                         }
                     }
                     // A single unreachable treasure makes the whole level invalid.
-                    if (!test)
+                    if (!find)
                     {
                         return false;
                     }
@@ -267,7 +267,7 @@ public class CreateLevelScript2 : MonoBehaviour
         }
 
         // A level with no treasures is refused too.
-        if (!treasure)
+        if (!anyTreasure)
         {
             return false;
         }
