@@ -103,11 +103,11 @@ public class CreateLevelScript : MonoBehaviour
     void BuildGridFirstTime()
     {
         // The slider value becomes N, so the slider's starting value decides the first grid size.
-        int min = N = (int)sliderSizeGrid.value;
-        textSizeGrid.text = "Veľkosť:" + min + "x" + min;
-        for (int x = 0; x < min; x++)
+        int n = N = (int)sliderSizeGrid.value;
+        textSizeGrid.text = "Veľkosť:" + n + "x" + n;
+        for (int x = 0; x < n; x++)
         {
-            for (int z = 0; z < min; z++)
+            for (int z = 0; z < n; z++)
             {
                 SetPlane(x, z);
             }
@@ -304,7 +304,7 @@ public class CreateLevelScript : MonoBehaviour
     /// </summary>
     public void SaveLevel() //ak chce ulozit - ked sa stlaci tlacidlo ulozit level v SaveLevelGUI
     {
-        bool Test = false;
+        bool NameExists = false;
 
         LevelPaths = new List<string>();
         LevelPaths.Clear();
@@ -314,10 +314,10 @@ public class CreateLevelScript : MonoBehaviour
         {
             foreach (string path in LevelPaths)
             {
-                if (SaveLevelNewName.text == path.Replace(LevelPathDir, string.Empty).Replace(".txt", string.Empty)) { Test = true; break; }
+                if (SaveLevelNewName.text == path.Replace(LevelPathDir, string.Empty).Replace(".txt", string.Empty)) { NameExists = true; break; }
             }
         }
-        if (!Test) { SaveLevelFile(); SetDefaultCanvas(); } // OBLBEHNE ULOZENIE
+        if (!NameExists) { SaveLevelFile(); SetDefaultCanvas(); } // OBLBEHNE ULOZENIE
         else {
             SaveLevelConfirmationGUI.enabled = true; }
     }
@@ -405,9 +405,9 @@ public class CreateLevelScript : MonoBehaviour
         LevelsDropDown.options.Clear();
         if (LevelPaths.Count > 0)
         {
-            foreach (string i in LevelPaths)
+            foreach (string path in LevelPaths)
             {
-                LevelsDropDown.options.Add(new Dropdown.OptionData() { text = i.Replace(LevelPathDir, string.Empty).Replace(".txt", string.Empty) });
+                LevelsDropDown.options.Add(new Dropdown.OptionData() { text = path.Replace(LevelPathDir, string.Empty).Replace(".txt", string.Empty) });
             }
             // Setting the value to 1 and then back to 0 forces the dropdown to refresh its caption
             // with the new options. Setting it to 0 alone would not change anything if the value
@@ -431,8 +431,8 @@ public class CreateLevelScript : MonoBehaviour
         // SetSideRight is applied (4 - side) times to bring side back to 0 before the file's Side
         // is added. For example, side 2 takes two turns: 2 -> 3 -> 0. Side 0 takes four turns, one
         // full circle.
-        int add = Person_Object.side;
-        for (int i = 0; i < (4 - add); i++)
+        int oldSide = Person_Object.side;
+        for (int i = 0; i < (4 - oldSide); i++)
         {
             Person_Object.SetSideRight();
         } // reset the side
@@ -524,18 +524,18 @@ public class CreateLevelScript : MonoBehaviour
                 }
                 if (tempReplaceLine.Contains("SetRoad="))
                 {
-                    string[] i = tempReplaceLine.Replace("SetRoad=", string.Empty).Split('#');
+                    string[] parts = tempReplaceLine.Replace("SetRoad=", string.Empty).Split('#');
                     // A road line placed before SizeGrid, or one that points at a cell that does
                     // not exist, fails and is skipped.
-                    Planes[Convert.ToInt32(i[0]), Convert.ToInt32(i[1])].SetRoad();
+                    Planes[Convert.ToInt32(parts[0]), Convert.ToInt32(parts[1])].SetRoad();
                 }
                 if (tempReplaceLine.Contains("SetApple="))
                 {
-                    string[] i = tempReplaceLine.Replace("SetApple=", string.Empty).Split('#');
+                    string[] parts = tempReplaceLine.Replace("SetApple=", string.Empty).Split('#');
                     // The count is set one lower because SetApple adds one. A saved count of 3 is
                     // stored as 2 and becomes 3.
-                    Planes[Convert.ToInt32(i[1]), Convert.ToInt32(i[2])].count =  Convert.ToInt32(i[0])-1;
-                    Planes[Convert.ToInt32(i[1]), Convert.ToInt32(i[2])].SetApple();
+                    Planes[Convert.ToInt32(parts[1]), Convert.ToInt32(parts[2])].count =  Convert.ToInt32(parts[0])-1;
+                    Planes[Convert.ToInt32(parts[1]), Convert.ToInt32(parts[2])].SetApple();
                 }
             }
             catch
@@ -584,8 +584,8 @@ public class CreateLevelScript : MonoBehaviour
         }
         else
         {
-            int mode = CurrentSize - Lastsize;
-            for (int deep = 1; deep <= mode; deep++)
+            int maxDeep = CurrentSize - Lastsize;
+            for (int deep = 1; deep <= maxDeep; deep++)
             {
                 // Growing rebuilds the new outer border the same way. The second loop skips the
                 // corner that the first loop already created.
@@ -738,7 +738,7 @@ public class CreateLevelScript : MonoBehaviour
 
         public void DestroyApples()
         {
-            foreach (GameObject i in Apples) { UnityEngine.Object.Destroy(i); }
+            foreach (GameObject apple in Apples) { UnityEngine.Object.Destroy(apple); }
             Apples.Clear();
         }
 

@@ -295,7 +295,7 @@ public class CreateLevelScript2 : MonoBehaviour
     }
     public void SaveLevel()
     {
-        bool NameIsNew = false;
+        bool NameExists = false;
         LevelPaths = new List<string>();
         LevelPaths.Clear();
 
@@ -304,17 +304,17 @@ public class CreateLevelScript2 : MonoBehaviour
         {
             foreach (string s in LevelPaths)
             {
-                // NameIsNew is set when the typed name matches an existing file, and in that case
+                // NameExists is set when the typed name matches an existing file, and in that case
                 // the overwrite confirmation is shown.
                 if (SaveLevelNewName.text == s.Replace(LevelPathDir, string.Empty).Replace(".txt", string.Empty))
                 {
-                    NameIsNew = true;
+                    NameExists = true;
                     break;
                 }
             }
         }
 
-        if (!NameIsNew)
+        if (!NameExists)
         {
             SaveLevelFile();
             SetDefaultCanvas();
@@ -451,7 +451,7 @@ public class CreateLevelScript2 : MonoBehaviour
         LevelFullPath = LevelPaths[LevelsDropDown.value];
         // Turns the person right 4-side times to bring it back to side 0 before the file's Side
         // value is applied. At side 0 it turns four times and ends at 0 again.
-        for (int i = Person_Object.side, j = 0; j < (4-i); j++)
+        for (int oldSide = Person_Object.side, j = 0; j < (4-oldSide); j++)
         {
             Person_Object.SetSideRight();
         }
@@ -542,26 +542,26 @@ public class CreateLevelScript2 : MonoBehaviour
                 }
                 if(text.Contains("SetRoad="))
                 {
-                    string[] temp1=text.Replace("SetRoad=",string.Empty).Split('#');
-                    Planes[Convert.ToInt32(temp1[0]), Convert.ToInt32(temp1[1])].SetRoad();
+                    string[] parts=text.Replace("SetRoad=",string.Empty).Split('#');
+                    Planes[Convert.ToInt32(parts[0]), Convert.ToInt32(parts[1])].SetRoad();
                 }
                 if (text.Contains("SetTreasure="))
                 {
-                    string[] temp1 = text.Replace("SetTreasure=", string.Empty).Split('#');
-                    Planes[Convert.ToInt32(temp1[0]), Convert.ToInt32(temp1[1])].SetTreasure();
+                    string[] parts = text.Replace("SetTreasure=", string.Empty).Split('#');
+                    Planes[Convert.ToInt32(parts[0]), Convert.ToInt32(parts[1])].SetTreasure();
 
                     // SetTreasure has already moved the side to 0, so the stored side count of
                     // further turns restores the saved facing.
-                    for (int i = 0; i < Convert.ToInt32(temp1[2]); i++)
+                    for (int i = 0; i < Convert.ToInt32(parts[2]); i++)
                     {
-                        Planes[Convert.ToInt32(temp1[0]), Convert.ToInt32(temp1[1])].AddSide();
+                        Planes[Convert.ToInt32(parts[0]), Convert.ToInt32(parts[1])].AddSide();
                     }
                 }
                 // The spotlight lines are read but do nothing on load. The spotlight is shown
                 // again through SetTreasure.
                 if (text.Contains("SetSpotlight="))
                 {
-                    string[] temp1 = text.Replace("SetSpotlight=", string.Empty).Split('#');
+                    string[] parts = text.Replace("SetSpotlight=", string.Empty).Split('#');
                 }
 
             }
@@ -595,8 +595,8 @@ public class CreateLevelScript2 : MonoBehaviour
         if (n < on)
         {
             int r = 1;
-            int g = on - n;
-            while (r <= g)
+            int maxDeep = on - n;
+            while (r <= maxDeep)
             {
                 for (int j = on - r; j >= 0; j--)
                 {
@@ -618,8 +618,8 @@ public class CreateLevelScript2 : MonoBehaviour
         else
         {
             int r = 1;
-            int g = n - on;
-            while (r <= g)
+            int maxDeep = n - on;
+            while (r <= maxDeep)
             {
                 for (int j = n - r; j >= 0; j--)
                 {
