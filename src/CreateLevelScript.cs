@@ -716,7 +716,7 @@ public class CreateLevelScript : MonoBehaviour
         {
             int dx = Math.Abs(this.x - ciel.x), dy = Math.Abs(this.y - ciel.y);
 
-            return (10 * (dx + dy)) + (-10 * (System.Math.Min(dx, dy)));
+            return 10 * (dx + dy) - 10 * System.Math.Min(dx, dy);
         }
 
         public void SetPlane()

@@ -787,7 +787,7 @@ public class CreateLevelScript2 : MonoBehaviour
             int dy = System.Math.Abs(this.y - ciel.y);
             // This is 10*(dx+dy) minus 10*min(dx,dy), which equals 10*max(dx,dy). For dx=3, dy=1
             // that is 40-10=30.
-            return (10 * (dx + dy) + (-10) * System.Math.Min(dx, dy));
+            return 10 * (dx + dy) - 10 * System.Math.Min(dx, dy);
         }
         public void HideSpotLight()
         {
