@@ -142,7 +142,7 @@ public class CreateLevelScript : MonoBehaviour
                 {
                     // Turns the hit cell's world position back into grid indices by reversing the
                     // -X*2 / Z*2 placement. For example, a hit at x = -6, z = 4 gives cell (3, 2).
-                    int x = -1 * (int)hit.transform.position.x / 2, y = (int)hit.transform.position.z / 2;
+                    int x = -1 * (int)hit.transform.position.x / width, y = (int)hit.transform.position.z / width;
                     // Left click with the fruit tool adds one fruit; SetApple wraps 9 back to 0.
                     if (selectedApple) { Planes[x, y].SetApple(); }
                     if (selectedRoad) { Planes[x, y].SwitchGround(); }
@@ -162,7 +162,7 @@ public class CreateLevelScript : MonoBehaviour
                 if (Physics.Raycast(MainCamera.ScreenPointToRay(Input.mousePosition), out hit))
                 {
                     // Same world-to-index conversion as for the left button.
-                    int x = -1 * (int)hit.transform.position.x / 2, y = (int)hit.transform.position.z / 2;
+                    int x = -1 * (int)hit.transform.position.x / width, y = (int)hit.transform.position.z / width;
                     // Subtracting 2 and letting SetApple add 1 removes one fruit in total. From 0
                     // the count goes to -2, is reset to 8, and SetApple makes it 9, so the right
                     // button cycles downward with wraparound: 0 -> 9 -> 8 ... -> 1 -> 0.

@@ -104,8 +104,8 @@ public class CreateLevelScript2 : MonoBehaviour
                     // Planes sit at x = -(X*width) and z = Z*width with width 2, so the cell index
                     // is recovered by negating and halving, e.g. a plane at x=-6, z=4 gives X=3,
                     // Z=2.
-                    int X = (-1 * (int)hit.transform.position.x) / 2;
-                    int Z = (int)hit.transform.position.z / 2;
+                    int X = (-1 * (int)hit.transform.position.x) / width;
+                    int Z = (int)hit.transform.position.z / width;
 
                     if (selectedTreasure)
                     {
@@ -139,8 +139,8 @@ public class CreateLevelScript2 : MonoBehaviour
 
                 if (Physics.Raycast(ray, out hit))
                 {
-                    int X = (-1 * (int)hit.transform.position.x) / 2;
-                    int Z = (int)hit.transform.position.z / 2;
+                    int X = (-1 * (int)hit.transform.position.x) / width;
+                    int Z = (int)hit.transform.position.z / width;
 
                     if (selectedTreasure)
                     {
