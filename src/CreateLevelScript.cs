@@ -103,11 +103,11 @@ public class CreateLevelScript : MonoBehaviour
     void BuildGridFirstTime()
     {
         // The slider value becomes N, so the slider's starting value decides the first grid size.
-        int min = N = (int)sliderSizeGrid.value;
-        textSizeGrid.text = "Veľkosť:" + min + "x" + min;
-        for (int x = 0; x < min; x++)
+        int n = N = (int)sliderSizeGrid.value;
+        textSizeGrid.text = "Veľkosť:" + n + "x" + n;
+        for (int x = 0; x < n; x++)
         {
-            for (int z = 0; z < min; z++)
+            for (int z = 0; z < n; z++)
             {
                 SetPlane(x, z);
             }
@@ -142,7 +142,7 @@ public class CreateLevelScript : MonoBehaviour
                 {
                     // Turns the hit cell's world position back into grid indices by reversing the
                     // -X*2 / Z*2 placement. For example, a hit at x = -6, z = 4 gives cell (3, 2).
-                    int x = -1 * (int)hit.transform.position.x / 2, y = (int)hit.transform.position.z / 2;
+                    int x = -1 * (int)hit.transform.position.x / width, y = (int)hit.transform.position.z / width;
                     // Left click with the fruit tool adds one fruit; SetApple wraps 9 back to 0.
                     if (selectedApple) { Planes[x, y].SetApple(); }
                     if (selectedRoad) { Planes[x, y].SwitchGround(); }
@@ -162,7 +162,7 @@ public class CreateLevelScript : MonoBehaviour
                 if (Physics.Raycast(MainCamera.ScreenPointToRay(Input.mousePosition), out hit))
                 {
                     // Same world-to-index conversion as for the left button.
-                    int x = -1 * (int)hit.transform.position.x / 2, y = (int)hit.transform.position.z / 2;
+                    int x = -1 * (int)hit.transform.position.x / width, y = (int)hit.transform.position.z / width;
                     // Subtracting 2 and letting SetApple add 1 removes one fruit in total. From 0
                     // the count goes to -2, is reset to 8, and SetApple makes it 9, so the right
                     // button cycles downward with wraparound: 0 -> 9 -> 8 ... -> 1 -> 0.
@@ -210,7 +210,7 @@ public class CreateLevelScript : MonoBehaviour
             }
         }
         //DIJKSTRA for ROADS
-        bool FirstTest = false; //zame minimaly jedneho jablka v testovanom objekte
+        bool anyApple = false; //zame minimaly jedneho jablka v testovanom objekte
         // The search always starts from the cell the person stands on. Person.SetPosition turns
         // that cell into a road.
         TemplatePlane Start = Person_Object.ParentPlane;
@@ -223,7 +223,7 @@ public class CreateLevelScript : MonoBehaviour
                 // cell can always be part of the road graph.
                 if (target.count != 0)  //ak je jablko v somali poli
                 {
-                    FirstTest = true;
+                    anyApple = true;
                     TemplatePlane ciel = target;
                     // Prices are reset before each search so that costs left over from the
                     // previous fruit cannot stop a node from being improved.
@@ -269,7 +269,7 @@ public class CreateLevelScript : MonoBehaviour
             }
         }
         //testing fruits if exist
-        if (!FirstTest) {return false;}
+        if (!anyApple) {return false;}
 
         return true;
     }
@@ -304,7 +304,7 @@ public class CreateLevelScript : MonoBehaviour
     /// </summary>
     public void SaveLevel() //ak chce ulozit - ked sa stlaci tlacidlo ulozit level v SaveLevelGUI
     {
-        bool Test = false;
+        bool NameExists = false;
 
         LevelPaths = new List<string>();
         LevelPaths.Clear();
@@ -314,10 +314,10 @@ public class CreateLevelScript : MonoBehaviour
         {
             foreach (string path in LevelPaths)
             {
-                if (SaveLevelNewName.text == path.Replace(LevelPathDir, string.Empty).Replace(".txt", string.Empty)) { Test = true; break; }
+                if (SaveLevelNewName.text == path.Replace(LevelPathDir, string.Empty).Replace(".txt", string.Empty)) { NameExists = true; break; }
             }
         }
-        if (!Test) { SaveLevelFile(); SetDefaultCanvas(); } // OBLBEHNE ULOZENIE
+        if (!NameExists) { SaveLevelFile(); SetDefaultCanvas(); } // OBLBEHNE ULOZENIE
         else {
             SaveLevelConfirmationGUI.enabled = true; }
     }
@@ -405,9 +405,9 @@ public class CreateLevelScript : MonoBehaviour
         LevelsDropDown.options.Clear();
         if (LevelPaths.Count > 0)
         {
-            foreach (string i in LevelPaths)
+            foreach (string path in LevelPaths)
             {
-                LevelsDropDown.options.Add(new Dropdown.OptionData() { text = i.Replace(LevelPathDir, string.Empty).Replace(".txt", string.Empty) });
+                LevelsDropDown.options.Add(new Dropdown.OptionData() { text = path.Replace(LevelPathDir, string.Empty).Replace(".txt", string.Empty) });
             }
             // Setting the value to 1 and then back to 0 forces the dropdown to refresh its caption
             // with the new options. Setting it to 0 alone would not change anything if the value
@@ -431,8 +431,8 @@ public class CreateLevelScript : MonoBehaviour
         // SetSideRight is applied (4 - side) times to bring side back to 0 before the file's Side
         // is added. For example, side 2 takes two turns: 2 -> 3 -> 0. Side 0 takes four turns, one
         // full circle.
-        int add = Person_Object.side;
-        for (int i = 0; i < (4 - add); i++)
+        int oldSide = Person_Object.side;
+        for (int i = 0; i < (4 - oldSide); i++)
         {
             Person_Object.SetSideRight();
         } // reset the side
@@ -524,18 +524,18 @@ public class CreateLevelScript : MonoBehaviour
                 }
                 if (tempReplaceLine.Contains("SetRoad="))
                 {
-                    string[] i = tempReplaceLine.Replace("SetRoad=", string.Empty).Split('#');
+                    string[] parts = tempReplaceLine.Replace("SetRoad=", string.Empty).Split('#');
                     // A road line placed before SizeGrid, or one that points at a cell that does
                     // not exist, fails and is skipped.
-                    Planes[Convert.ToInt32(i[0]), Convert.ToInt32(i[1])].SetRoad();
+                    Planes[Convert.ToInt32(parts[0]), Convert.ToInt32(parts[1])].SetRoad();
                 }
                 if (tempReplaceLine.Contains("SetApple="))
                 {
-                    string[] i = tempReplaceLine.Replace("SetApple=", string.Empty).Split('#');
+                    string[] parts = tempReplaceLine.Replace("SetApple=", string.Empty).Split('#');
                     // The count is set one lower because SetApple adds one. A saved count of 3 is
                     // stored as 2 and becomes 3.
-                    Planes[Convert.ToInt32(i[1]), Convert.ToInt32(i[2])].count =  Convert.ToInt32(i[0])-1;
-                    Planes[Convert.ToInt32(i[1]), Convert.ToInt32(i[2])].SetApple();
+                    Planes[Convert.ToInt32(parts[1]), Convert.ToInt32(parts[2])].count =  Convert.ToInt32(parts[0])-1;
+                    Planes[Convert.ToInt32(parts[1]), Convert.ToInt32(parts[2])].SetApple();
                 }
             }
             catch
@@ -584,8 +584,8 @@ public class CreateLevelScript : MonoBehaviour
         }
         else
         {
-            int mode = CurrentSize - Lastsize;
-            for (int deep = 1; deep <= mode; deep++)
+            int maxDeep = CurrentSize - Lastsize;
+            for (int deep = 1; deep <= maxDeep; deep++)
             {
                 // Growing rebuilds the new outer border the same way. The second loop skips the
                 // corner that the first loop already created.
@@ -714,9 +714,9 @@ public class CreateLevelScript : MonoBehaviour
         /// </summary>
         public double VzdialenostKCielu(TemplatePlane ciel)
         {
-            int x = Math.Abs(this.x - ciel.x), y = Math.Abs(this.y - ciel.y);
+            int dx = Math.Abs(this.x - ciel.x), dy = Math.Abs(this.y - ciel.y);
 
-            return (10 * (x + y)) + (-10 * (System.Math.Min(x, y)));
+            return 10 * (dx + dy) - 10 * System.Math.Min(dx, dy);
         }
 
         public void SetPlane()
@@ -738,7 +738,7 @@ public class CreateLevelScript : MonoBehaviour
 
         public void DestroyApples()
         {
-            foreach (GameObject i in Apples) { UnityEngine.Object.Destroy(i); }
+            foreach (GameObject apple in Apples) { UnityEngine.Object.Destroy(apple); }
             Apples.Clear();
         }
 

@@ -104,8 +104,8 @@ public class CreateLevelScript2 : MonoBehaviour
                     // Planes sit at x = -(X*width) and z = Z*width with width 2, so the cell index
                     // is recovered by negating and halving, e.g. a plane at x=-6, z=4 gives X=3,
                     // Z=2.
-                    int X = (-1 * (int)hit.transform.position.x) / 2;
-                    int Z = (int)hit.transform.position.z / 2;
+                    int X = (-1 * (int)hit.transform.position.x) / width;
+                    int Z = (int)hit.transform.position.z / width;
 
                     if (selectedTreasure)
                     {
@@ -139,8 +139,8 @@ public class CreateLevelScript2 : MonoBehaviour
 
                 if (Physics.Raycast(ray, out hit))
                 {
-                    int X = (-1 * (int)hit.transform.position.x) / 2;
-                    int Z = (int)hit.transform.position.z / 2;
+                    int X = (-1 * (int)hit.transform.position.x) / width;
+                    int Z = (int)hit.transform.position.z / width;
 
                     if (selectedTreasure)
                     {
@@ -206,16 +206,16 @@ public class CreateLevelScript2 : MonoBehaviour
             }
         }
 
-        bool treasure = false;
+        bool anyTreasure = false;
         TemplatePlane Start = this.Person_Object.ParentPlane;
         for (int X = 0; X < n; X++)
         {
             for (int Z = 0; Z < n; Z++)
             {
-                TemplatePlane Treasure = this.Planes[X, Z];
-                if (Treasure.isTreasure)
+                TemplatePlane target = this.Planes[X, Z];
+                if (target.isTreasure)
                 {
-                    treasure = true;
+                    anyTreasure = true;
                     // Prices are reset before each treasure's search, because the previous search
                     // left its own costs in them.
                     for (int x = 0; x < n; x++)
@@ -227,37 +227,37 @@ public class CreateLevelScript2 : MonoBehaviour
                     }
 
 
-                    Start.heuristicka_cena = Start.VzdialenostKCielu(Treasure);
+                    Start.heuristicka_cena = Start.VzdialenostKCielu(target);
                     SortedPriorityQueueWithHeuristicPrice Q = new SortedPriorityQueueWithHeuristicPrice();
                     Q.Add(Start);
-                    bool test = false;
+                    bool find = false;
                     while (Q.length() != 0)
                     {
-                        TemplatePlane N = Q.min();
+                        TemplatePlane current = Q.min();
                         Q.remove_min();
-                        if (N == Treasure)
+                        if (current == target)
                         {
-                            test = true;
+                            find = true;
                             break;
                         }
 
-                        foreach (Neighbour V in N.Neighbours)
+                        foreach (Neighbour neighbor in current.Neighbours)
                         {
-                            int cena = N.price + N.GetPrice(V.n);
-                            if (V.n.price > cena)
+                            int cena = current.price + current.GetPrice(neighbor.n);
+                            if (neighbor.n.price > cena)
                             {
-                                V.n.price = cena;
-                                V.n.heuristicka_cena = cena +V.n.VzdialenostKCielu(Treasure);
-                                V.n.parent = N;
-                                if (!Q.data.Contains(V.n))
+                                neighbor.n.price = cena;
+                                neighbor.n.heuristicka_cena = cena +neighbor.n.VzdialenostKCielu(target);
+                                neighbor.n.parent = current;
+                                if (!Q.data.Contains(neighbor.n))
                                 {
-                                    Q.Add(V.n);
+                                    Q.Add(neighbor.n);
                                 }
                             }
                         }
                     }
                     // A single unreachable treasure makes the whole level invalid.
-                    if (!test)
+                    if (!find)
                     {
                         return false;
                     }
@@ -267,7 +267,7 @@ public class CreateLevelScript2 : MonoBehaviour
         }
 
         // A level with no treasures is refused too.
-        if (!treasure)
+        if (!anyTreasure)
         {
             return false;
         }
@@ -295,7 +295,7 @@ public class CreateLevelScript2 : MonoBehaviour
     }
     public void SaveLevel()
     {
-        bool NameIsNew = false;
+        bool NameExists = false;
         LevelPaths = new List<string>();
         LevelPaths.Clear();
 
@@ -304,17 +304,17 @@ public class CreateLevelScript2 : MonoBehaviour
         {
             foreach (string s in LevelPaths)
             {
-                // NameIsNew is set when the typed name matches an existing file, and in that case
+                // NameExists is set when the typed name matches an existing file, and in that case
                 // the overwrite confirmation is shown.
                 if (SaveLevelNewName.text == s.Replace(LevelPathDir, string.Empty).Replace(".txt", string.Empty))
                 {
-                    NameIsNew = true;
+                    NameExists = true;
                     break;
                 }
             }
         }
 
-        if (!NameIsNew)
+        if (!NameExists)
         {
             SaveLevelFile();
             SetDefaultCanvas();
@@ -451,7 +451,7 @@ public class CreateLevelScript2 : MonoBehaviour
         LevelFullPath = LevelPaths[LevelsDropDown.value];
         // Turns the person right 4-side times to bring it back to side 0 before the file's Side
         // value is applied. At side 0 it turns four times and ends at 0 again.
-        for (int i = Person_Object.side, j = 0; j < (4-i); j++)
+        for (int oldSide = Person_Object.side, j = 0; j < (4-oldSide); j++)
         {
             Person_Object.SetSideRight();
         }
@@ -542,26 +542,26 @@ public class CreateLevelScript2 : MonoBehaviour
                 }
                 if(text.Contains("SetRoad="))
                 {
-                    string[] temp1=text.Replace("SetRoad=",string.Empty).Split('#');
-                    Planes[Convert.ToInt32(temp1[0]), Convert.ToInt32(temp1[1])].SetRoad();
+                    string[] parts=text.Replace("SetRoad=",string.Empty).Split('#');
+                    Planes[Convert.ToInt32(parts[0]), Convert.ToInt32(parts[1])].SetRoad();
                 }
                 if (text.Contains("SetTreasure="))
                 {
-                    string[] temp1 = text.Replace("SetTreasure=", string.Empty).Split('#');
-                    Planes[Convert.ToInt32(temp1[0]), Convert.ToInt32(temp1[1])].SetTreasure();
+                    string[] parts = text.Replace("SetTreasure=", string.Empty).Split('#');
+                    Planes[Convert.ToInt32(parts[0]), Convert.ToInt32(parts[1])].SetTreasure();
 
                     // SetTreasure has already moved the side to 0, so the stored side count of
                     // further turns restores the saved facing.
-                    for (int i = 0; i < Convert.ToInt32(temp1[2]); i++)
+                    for (int i = 0; i < Convert.ToInt32(parts[2]); i++)
                     {
-                        Planes[Convert.ToInt32(temp1[0]), Convert.ToInt32(temp1[1])].AddSide();
+                        Planes[Convert.ToInt32(parts[0]), Convert.ToInt32(parts[1])].AddSide();
                     }
                 }
                 // The spotlight lines are read but do nothing on load. The spotlight is shown
                 // again through SetTreasure.
                 if (text.Contains("SetSpotlight="))
                 {
-                    string[] temp1 = text.Replace("SetSpotlight=", string.Empty).Split('#');
+                    string[] parts = text.Replace("SetSpotlight=", string.Empty).Split('#');
                 }
 
             }
@@ -595,8 +595,8 @@ public class CreateLevelScript2 : MonoBehaviour
         if (n < on)
         {
             int r = 1;
-            int g = on - n;
-            while (r <= g)
+            int maxDeep = on - n;
+            while (r <= maxDeep)
             {
                 for (int j = on - r; j >= 0; j--)
                 {
@@ -618,8 +618,8 @@ public class CreateLevelScript2 : MonoBehaviour
         else
         {
             int r = 1;
-            int g = n - on;
-            while (r <= g)
+            int maxDeep = n - on;
+            while (r <= maxDeep)
             {
                 for (int j = n - r; j >= 0; j--)
                 {
@@ -787,7 +787,7 @@ public class CreateLevelScript2 : MonoBehaviour
             int dy = System.Math.Abs(this.y - ciel.y);
             // This is 10*(dx+dy) minus 10*min(dx,dy), which equals 10*max(dx,dy). For dx=3, dy=1
             // that is 40-10=30.
-            return (10 * (dx + dy) + (-10) * System.Math.Min(dx, dy));
+            return 10 * (dx + dy) - 10 * System.Math.Min(dx, dy);
         }
         public void HideSpotLight()
         {
