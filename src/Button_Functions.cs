@@ -150,55 +150,55 @@ public class Button_Functions : MonoBehaviour {
 	public void GetApple(){
 		if (completed) {
 			hand = GameObject.Find ("ThirdPersonController(Clone)");
-			Vector3 tra = new Vector3 ();
+			Vector3 target = new Vector3 ();
 
 			if (side == 0) {
-				tra = new Vector3 (hand.transform.position.x, 0, hand.transform.position.z + 2);
+				target = new Vector3 (hand.transform.position.x, 0, hand.transform.position.z + 2);
 			}
 			if (side == 1) {
-				tra = new Vector3 (hand.transform.position.x + 2, 0, hand.transform.position.z);
+				target = new Vector3 (hand.transform.position.x + 2, 0, hand.transform.position.z);
 			}
 			if (side == 2) {
-				tra = new Vector3 (hand.transform.position.x, 0, hand.transform.position.z - 2);
+				target = new Vector3 (hand.transform.position.x, 0, hand.transform.position.z - 2);
 			}
 			if (side == 3) {
-				tra = new Vector3 (hand.transform.position.x - 2, 0, hand.transform.position.z);
+				target = new Vector3 (hand.transform.position.x - 2, 0, hand.transform.position.z);
 			}
 
-			// tra is the centre of the tile in front of the character. Absolute values are used
+			// target is the centre of the tile in front of the character. Absolute values are used
 			// for both the target and the apples, so the comparison below works on magnitudes.
-			float tc = Mathf.Abs (tra.x);
-			float td = Mathf.Abs (tra.z);
-			List<GameObject> appleMass = new List<GameObject> ();
-			foreach (GameObject balancer in GameObject.FindGameObjectsWithTag ("Apple")) {
-				float te = Mathf.Abs (balancer.transform.position.x);
+			float targetX = Mathf.Abs (target.x);
+			float targetZ = Mathf.Abs (target.z);
+			List<GameObject> apples = new List<GameObject> ();
+			foreach (GameObject apple in GameObject.FindGameObjectsWithTag ("Apple")) {
+				float appleX = Mathf.Abs (apple.transform.position.x);
 				// Each tree coordinate is snapped back to the even tile centre it was offset from.
 				// Example: 4.5 becomes 5, which is odd, so it becomes 4; 3.5 becomes 4, which is
 				// even, so it stays 4; 4 is already even and stays 4.
-				if (te % 2 != 0) {
-					te += 0.5f;
-					if (te % 2 != 0) {
-						te -= 1;
+				if (appleX % 2 != 0) {
+					appleX += 0.5f;
+					if (appleX % 2 != 0) {
+						appleX -= 1;
 					}
 				}
-				float tf = Mathf.Abs (balancer.transform.position.z);
-				if (tf % 2 != 0) {
-					tf += 0.5f;
-					if (tf % 2 != 0) {
-						tf -= 1;
+				float appleZ = Mathf.Abs (apple.transform.position.z);
+				if (appleZ % 2 != 0) {
+					appleZ += 0.5f;
+					if (appleZ % 2 != 0) {
+						appleZ -= 1;
 					}
 				}
 				// A tree is taken only when both of its snapped coordinates fall within 2 units of
 				// the target tile's centre.
-				if (Mathf.Abs (te - tc) < 2 && Mathf.Abs (tf - td) < 2) {
-					appleMass.Add (balancer);
+				if (Mathf.Abs (appleX - targetX) < 2 && Mathf.Abs (appleZ - targetZ) < 2) {
+					apples.Add (apple);
 				}
 			}
-			for (int i = 0; i < appleMass.Count; i++) {
-				Debug.Log (appleMass [i].name);
+			for (int i = 0; i < apples.Count; i++) {
+				Debug.Log (apples [i].name);
 				// Deactivated trees are not returned by FindGameObjectsWithTag any more, so
 				// picking the same tile again finds nothing.
-				appleMass [i].SetActive (false);
+				apples [i].SetActive (false);
 			}
 		}
 	}
