@@ -350,20 +350,20 @@ public class StartMenu : MonoBehaviour
     /// </summary>
     private void LoadLanguages()
     {
-        string[] languageDirectories = Directory.GetFiles(LanguagesPath, "*.txt");
+        string[] languageFiles = Directory.GetFiles(LanguagesPath, "*.txt");
 
         ProgrammingLangDropdown.options.Clear();
         // Starts at 1, so when no file matches the saved language the second option is chosen.
         int index = 1;
         int index2 = 0;
-        foreach (string languageDirectory in languageDirectories)
+        foreach (string languageFile in languageFiles)
         {
-            string directoryTemp = languageDirectory.Replace(LanguagesPath, String.Empty).Replace(".txt", String.Empty);
+            string languageName = languageFile.Replace(LanguagesPath, String.Empty).Replace(".txt", String.Empty);
 
-            ProgrammingLangDropdown.options.Add(new Dropdown.OptionData() { text = directoryTemp });
+            ProgrammingLangDropdown.options.Add(new Dropdown.OptionData() { text = languageName });
 
 
-            if (ProgrammingLanguage == directoryTemp)
+            if (ProgrammingLanguage == languageName)
             {
                 index = index2;
             }
@@ -386,10 +386,10 @@ public class StartMenu : MonoBehaviour
         string[] levelNames = Directory.GetFiles(LevelGame1Path, "*.txt");
 
         Game1_Dropdown.options.Clear();
-        int tempLevelStatus = 0;
+        int levelPosition = 0;
         foreach (string levelName in levelNames)
         {
-            string levelCategory = levelName.Replace(LevelGame1Path, String.Empty).Replace(".txt", String.Empty);
+            string levelTitle = levelName.Replace(LevelGame1Path, String.Empty).Replace(".txt", String.Empty);
           
             int skore=0;
             if (File.Exists(SkorePath))
@@ -404,22 +404,22 @@ public class StartMenu : MonoBehaviour
                     if (SkoreLine.Contains("#"))
                     {
                         var SkoreItems = SkoreLine.Split('#');
-                        string commandTemp = SkoreItems[0];
-                        if (commandTemp == "Scena1")
+                        string sceneTag = SkoreItems[0];
+                        if (sceneTag == "Scena1")
                         {
                             int levelIndex = Convert.ToInt32(SkoreItems[1]);
-                            if (levelIndex == tempLevelStatus)
+                            if (levelIndex == levelPosition)
                             {
                                 skore = Convert.ToInt32(SkoreItems[4]);
                                 // Only 100, 300 and 500 add an entry, as one, two or three filled
                                 // squares. Several matching lines for one level add several
                                 // entries.
                                 if (skore == 100)
-                                    Game1_Dropdown.options.Add(new Dropdown.OptionData() { text = (levelCategory + " ■□□") });
+                                    Game1_Dropdown.options.Add(new Dropdown.OptionData() { text = (levelTitle + " ■□□") });
                                 if (skore==300)
-                                    Game1_Dropdown.options.Add(new Dropdown.OptionData() { text = (levelCategory + " ■■□") });
+                                    Game1_Dropdown.options.Add(new Dropdown.OptionData() { text = (levelTitle + " ■■□") });
                                 if (skore == 500)
-                                    Game1_Dropdown.options.Add(new Dropdown.OptionData() { text = (levelCategory + " ■■■") });
+                                    Game1_Dropdown.options.Add(new Dropdown.OptionData() { text = (levelTitle + " ■■■") });
                             }
                             
                         }
@@ -428,9 +428,9 @@ public class StartMenu : MonoBehaviour
                 // Zero means no matching score line was found, so the level is listed with three
                 // empty squares.
                 if (skore == 0)
-                    Game1_Dropdown.options.Add(new Dropdown.OptionData() { text = (levelCategory + " □□□") });
+                    Game1_Dropdown.options.Add(new Dropdown.OptionData() { text = (levelTitle + " □□□") });
             }
-            tempLevelStatus++;
+            levelPosition++;
         }
         // Setting 1 and then 0 makes the dropdown refresh its caption after the options were
         // replaced.
@@ -442,10 +442,10 @@ public class StartMenu : MonoBehaviour
         string[] levelNames = Directory.GetFiles(LevelGame2Path, "*.txt");
 
         Game2_Dropdown.options.Clear();
-        int tempLevelStatus = 0;
+        int levelPosition = 0;
         foreach (string levelName in levelNames)
         {
-            string levelCategory = levelName.Replace(LevelGame2Path, String.Empty).Replace(".txt", String.Empty);
+            string levelTitle = levelName.Replace(LevelGame2Path, String.Empty).Replace(".txt", String.Empty);
 
             int skore = 0;
             if (File.Exists(SkorePath))
@@ -456,28 +456,28 @@ public class StartMenu : MonoBehaviour
                     if (SkoreLine.Contains("#"))
                     {
                         var SkoreItems = SkoreLine.Split('#');
-                        string commandTemp = SkoreItems[0];
-                        if (commandTemp == "Scena2")
+                        string sceneTag = SkoreItems[0];
+                        if (sceneTag == "Scena2")
                         {
                             int levelIndex = Convert.ToInt32(SkoreItems[1]);
-                            if (levelIndex == tempLevelStatus)
+                            if (levelIndex == levelPosition)
                             {
                                 skore = Convert.ToInt32(SkoreItems[4]);
                                 if (skore == 100)
-                                    Game2_Dropdown.options.Add(new Dropdown.OptionData() { text = (levelCategory + " ■□□") });
+                                    Game2_Dropdown.options.Add(new Dropdown.OptionData() { text = (levelTitle + " ■□□") });
                                 if (skore == 300)
-                                    Game2_Dropdown.options.Add(new Dropdown.OptionData() { text = (levelCategory + " ■■□") });
+                                    Game2_Dropdown.options.Add(new Dropdown.OptionData() { text = (levelTitle + " ■■□") });
                                 if (skore == 500)
-                                    Game2_Dropdown.options.Add(new Dropdown.OptionData() { text = (levelCategory + " ■■■") });
+                                    Game2_Dropdown.options.Add(new Dropdown.OptionData() { text = (levelTitle + " ■■■") });
                             }
 
                         }
                     }
                 }
                 if (skore == 0)
-                    Game2_Dropdown.options.Add(new Dropdown.OptionData() { text = (levelCategory + " □□□") });
+                    Game2_Dropdown.options.Add(new Dropdown.OptionData() { text = (levelTitle + " □□□") });
             }
-            tempLevelStatus++;
+            levelPosition++;
         }
         Game2_Dropdown.value = 1;
         Game2_Dropdown.value = 0;
@@ -493,8 +493,8 @@ public class StartMenu : MonoBehaviour
         Game3_Dropdown.options.Clear();
         foreach (string levelName in levelNames)
         {
-            string directoryTemp = levelName.Replace(LevelGame3Path, String.Empty).Replace(".txt", String.Empty);
-            Game3_Dropdown.options.Add(new Dropdown.OptionData() { text = directoryTemp });
+            string levelTitle = levelName.Replace(LevelGame3Path, String.Empty).Replace(".txt", String.Empty);
+            Game3_Dropdown.options.Add(new Dropdown.OptionData() { text = levelTitle });
 
         }
         Game3_Dropdown.value = 1;
