@@ -1538,7 +1538,7 @@ public class GameGUIScript : MonoBehaviour
                 {
                     MusicVolume = Convert.ToDouble(line.Replace("MusicVolume=", String.Empty));
                     Music.volume = (float)MusicVolume;
-                    MusicVolemuTextPercent.text = (Math.Round((MusicVolume * 100), 0)).ToString() + "%";
+                    MusicVolemuTextPercent.text = Math.Round(MusicVolume * 100, 0).ToString() + "%";
                     MusicVolumeSlider.value = (float)MusicVolume;
                 }
                 if (line.Contains("EffectsVolume="))
@@ -1553,7 +1553,7 @@ public class GameGUIScript : MonoBehaviour
                         AudioSource audio_from_tag = Sound.GetComponent<AudioSource>();
                         audio_from_tag.volume = (float)EffectsVolume;
                     }
-                    EffectsVolemuTextPercent.text = (Math.Round((EffectsVolume * 100), 0)).ToString() + "%";
+                    EffectsVolemuTextPercent.text = Math.Round(EffectsVolume * 100, 0).ToString() + "%";
                     EffectsVolumeSlider.value = (float)EffectsVolume;
 
                 }
@@ -1648,13 +1648,13 @@ public class GameGUIScript : MonoBehaviour
     public void SetMusicVolume()
     {
         MusicVolume = MusicVolumeSlider.value;
-        MusicVolemuTextPercent.text = (Math.Round((MusicVolume * 100), 0)).ToString() + "%";
+        MusicVolemuTextPercent.text = Math.Round(MusicVolume * 100, 0).ToString() + "%";
         Music.volume = (float)MusicVolume;
     }
     public void SetEffectsVolume()
     {
         EffectsVolume = EffectsVolumeSlider.value;
-        EffectsVolemuTextPercent.text = (Math.Round((EffectsVolume * 100), 0)).ToString() + "%";
+        EffectsVolemuTextPercent.text = Math.Round(EffectsVolume * 100, 0).ToString() + "%";
 
         GameObject[] Sounds = GameObject.FindGameObjectsWithTag("SoundEffect");
         foreach (GameObject Sound in Sounds)
@@ -1747,9 +1747,8 @@ public class GameGUIScript : MonoBehaviour
         ProgrammingLanguage = ProgrammingLangDropdown.options[ProgrammingLangDropdown.value].text;
     }
     /// <summary>
-    /// Replaces command words from the chosen language file. Files are matched with Contains after
-    /// spaces are removed, so "Left=" also matches a "LeftSide=" line and "Right=" matches
-    /// "RightSide="; the later, more specific check runs afterwards and overwrites the right entry.
+    /// Replaces command words from the chosen language file. Lines are matched with Contains after
+    /// spaces are removed.
     /// </summary>
     private void SetProgrammingLanguage()
     {
@@ -2040,9 +2039,9 @@ public class GameGUIScript : MonoBehaviour
                 CountTreasures += 1;
                 float checkPosX = Mathf.Abs(Treas.transform.position.x);
                 float checkPosZ = Mathf.Abs(Treas.transform.position.z);
-                // Within 2 units on both axes counts as the same cell. Absolute values are
-                // compared, so this assumes the grid does not cross world 0.
-                if (Mathf.Abs(checkPosX - checkNewPosX) < 2 && Mathf.Abs(checkPosZ - checkNewPosZ) < 2)
+                // Closer than one cell width on both axes counts as the same cell. Absolute values
+                // are compared, so this assumes the grid does not cross world 0.
+                if (Mathf.Abs(checkPosX - checkNewPosX) < width && Mathf.Abs(checkPosZ - checkNewPosZ) < width)
                 {
                     // World position back to cell: (14 - 10) / 2 = 2 for the earlier grid example.
                     int i = (int)(Person.transform.position.x - GridStartPosition_X) / width;
@@ -2651,10 +2650,10 @@ public class GameGUIScript : MonoBehaviour
             handCamera2D.enabled = true;
             StopHelpButton.gameObject.SetActive(true);
             HideAll();
-            float randomX = 50;
-            float randomZ = 50;
+            float offBoardX = 50;
+            float offBoardZ = 50;
             // Moves the character to 50,50 so it does not hide the arrows.
-            Person.transform.position = new Vector3(randomX, Height_Y, randomZ);
+            Person.transform.position = new Vector3(offBoardX, Height_Y, offBoardZ);
             if (Road.Count != 1)
             {
                 if ((Road[(Road.Count - 1)].x != l) || (Road[(Road.Count - 1)].y != k))
@@ -2754,9 +2753,9 @@ public class GameGUIScript : MonoBehaviour
         handCamera2D.enabled = true;
         StopHelpButton.gameObject.SetActive(true);
         HideAll();
-        float randomX = 50;
-        float randomZ = 50;
-        Person.transform.position = new Vector3(randomX, Height_Y, randomZ);
+        float offBoardX = 50;
+        float offBoardZ = 50;
+        Person.transform.position = new Vector3(offBoardX, Height_Y, offBoardZ);
         for (int i = Road.Count - 1; i >= 0; i--)
         {
             if (StopHelpMenu == false)
@@ -2859,7 +2858,7 @@ public class GameGUIScript : MonoBehaviour
             {
                 float checkPosX = Mathf.Abs(Road.transform.position.x);
                 float checkPosZ = Mathf.Abs(Road.transform.position.z);
-                if (Mathf.Abs(checkPosX - checkNewPosX) < 2 && Mathf.Abs(checkPosZ - checkNewPosZ) < 2)
+                if (Mathf.Abs(checkPosX - checkNewPosX) < width && Mathf.Abs(checkPosZ - checkNewPosZ) < width)
                 {
                     IsRoad = true;
                 }
@@ -2872,7 +2871,7 @@ public class GameGUIScript : MonoBehaviour
             {
                 float checkPosX = Mathf.Abs(Treas.transform.position.x);
                 float checkPosZ = Mathf.Abs(Treas.transform.position.z);
-                if (Mathf.Abs(checkPosX - checkNewPosX) < 2 && Mathf.Abs(checkPosZ - checkNewPosZ) < 2)
+                if (Mathf.Abs(checkPosX - checkNewPosX) < width && Mathf.Abs(checkPosZ - checkNewPosZ) < width)
                 {
                     IsTreasure = true;
                 }
@@ -3291,14 +3290,14 @@ public class GameGUIScript : MonoBehaviour
                 {
                     Scan();
                     // Address of the first body instruction, used as the jump target.
-                    int temp = adr;
+                    int bodyStart = adr;
                     // [
                     Compile(counter - 1);
                     // Druhé ]
                     Poke(5);
                     Poke(counter);
 
-                    Poke(temp);
+                    Poke(bodyStart);
                     // Leaves one unused cell after the loop-end instruction. Update's exit path
                     // skips it.
                     adr++;

@@ -616,13 +616,13 @@ public class GameGUIScript_2 : MonoBehaviour
                             // Degrees become quarter turns, rounded and taken mod 4. For example
                             // 90 gives 1, 180 gives 2, 270 gives 3 and 360 gives 0. Math.Round
                             // rounds halves to even, so 45 gives 0 and 135 gives 2.
-                            int polohaLeft = (Convert.ToInt32(Math.Round(((double)mem[pocitadlo]) / 90)) % 4);
+                            int polohaLeft = Convert.ToInt32(Math.Round((double)mem[pocitadlo] / 90)) % 4;
                             Left(polohaLeft);
                             pocitadlo++;
                             break;
                         case 3:
                             pocitadlo++;
-                            int polohaRight = (Convert.ToInt32(Math.Round(((double)mem[pocitadlo]) / 90)) % 4);
+                            int polohaRight = Convert.ToInt32(Math.Round((double)mem[pocitadlo] / 90)) % 4;
                             Right(polohaRight);
                             pocitadlo++;
                             break;
@@ -2937,11 +2937,11 @@ public class GameGUIScript_2 : MonoBehaviour
             StopHelpButton.gameObject.SetActive(true);
             HideAll();
 
-            float randomX = 50;
-            float randomZ = 50;
+            float offBoardX = 50;
+            float offBoardZ = 50;
             // Moves the character off the board while arrows are shown. It is put back at the
             // saved position at the end.
-            Person.transform.position = new Vector3(randomX, Height_Y, randomZ);
+            Person.transform.position = new Vector3(offBoardX, Height_Y, offBoardZ);
 
             if (Reverse.Count != 0)
             {
@@ -3053,9 +3053,9 @@ public class GameGUIScript_2 : MonoBehaviour
         handCamera2D.enabled = true;
         StopHelpButton.gameObject.SetActive(true);
         HideAll();
-        float randomX = 50;
-        float randomZ = 50;
-        Person.transform.position = new Vector3(randomX, Height_Y, randomZ);
+        float offBoardX = 50;
+        float offBoardZ = 50;
+        Person.transform.position = new Vector3(offBoardX, Height_Y, offBoardZ);
 
         for (int i = Reverse.Count - 1; i >= 0; i--)
         {

@@ -437,7 +437,7 @@ public class GameGUIScript_3 : MonoBehaviour
                                 else
                                 {
                                     pocitadlo++;
-                                    // Jumps to the stored body start n; the counter-loading opcode
+                                    // Jumps to the stored body start; the counter-loading opcode
                                     // 4 before it is not run again.
                                     pocitadlo = mem[pocitadlo];
                                 }
@@ -2071,14 +2071,15 @@ public class GameGUIScript_3 : MonoBehaviour
                                     if (token == Commands[REPEATBEGIN])
                                     {
                                         Scan();
-                                        // n is the address of the first body instruction; opcode 5
-                                        // jumps back here, so the body runs again without
-                                        // re-running the opcode 4 that reloads the counter.
-                                        int n = adr;
+                                        // bodyStart is the address of the first body
+                                        // instruction; opcode 5 jumps back here, so the body
+                                        // runs again without re-running the opcode 4 that
+                                        // reloads the counter.
+                                        int bodyStart = adr;
                                         Compile(counter - 1);
                                         Poke(5);
                                         Poke(counter);
-                                        Poke(n);
+                                        Poke(bodyStart);
                                         // Skips one extra cell after the 5 a t triple. The
                                         // interpreter's fall-through path advances pocitadlo by
                                         // three from the counter operand, which lands on this
